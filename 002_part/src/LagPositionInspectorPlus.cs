@@ -1,0 +1,230 @@
+using UnityEngine;
+using UnityEditor;
+
+/// <summary>
+/// Custom inspector for LagPosition; with multi-object editing, a value shown for several selected
+/// objects is written back to all of them on apply.
+/// </summary>
+[CanEditMultipleObjects]
+[CustomEditor (typeof(LagPosition))]
+public class LagPositionInspectorPlus : Editor
+{
+
+	SerializedObject so;
+	
+	SerializedProperty[] properties;
+	int count;
+	string name;
+
+	void OnEnable ()
+	{
+		so = serializedObject;
+		
+		count = 3;
+		properties = new SerializedProperty[count];
+	}
+
+	void ProgressBar (float value, string label)
+	{
+		
+		// Get a rect for the progress bar using the same margins as a textfield:
+		GUILayout.Space (3);
+		Rect rect = GUILayoutUtility.GetRect (18, 18);
+		EditorGUI.ProgressBar (rect, value, label);
+		GUILayout.Space (3);
+	}
+
+	void PropertyField (SerializedProperty sp, string name)
+	{
+		if (sp.hasChildren) {
+			while (true) {
+				// Stops once the iterator leaves the subtree rooted at name; NextVisible keeps
+				// walking into the following sibling fields otherwise.
+				if (sp.propertyPath != name && !sp.propertyPath.StartsWith (name + "."))
+					break;
+
+				// Indent follows nesting depth, so children of a struct or array appear under
+				// their parent.
+				EditorGUI.indentLevel = sp.depth;
+				bool enterChildren = EditorGUILayout.PropertyField (sp);
+				if (!sp.NextVisible (enterChildren))
+					break;
+			}
+		} else
+			EditorGUILayout.PropertyField (sp);
+	}
+
+	void ArrayGUI (SerializedProperty sp, string name)
+	{
+		EditorGUIUtility.LookLikeControls (120, 40);
+		GUILayout.Space(4);
+		EditorGUILayout.BeginVertical ("box");
+		int i = 0;
+		
+		//Array Operation
+		int indexTobeDeleted = -1;
+		SerializedProperty spArray = sp.Copy ();
+		SerializedProperty arraySize = null;
+		
+		bool flag = true;
+		while (true) {
+			// Same subtree guard as PropertyField: only paths equal to name or starting with name
+			// plus a dot are drawn.
+			if (sp.propertyPath != name && !sp.propertyPath.StartsWith (name + "."))
+				break;
+			
+			EditorGUI.indentLevel = sp.depth;
+			bool enterChildren;
+			
+			// The first depth-1 child of an array is its size field; flag marks that it has been
+			// passed, so later depth-1 children are elements.
+			if (sp.depth == 1 && !flag) {
+				//ELement
+				EditorGUILayout.BeginHorizontal ();
+				if (GUILayout.Button ("-", GUILayout.Width (24)))
+					indexTobeDeleted = i;
+				enterChildren = EditorGUILayout.PropertyField (sp);
+				GUI.enabled = i > 0;
+				if (GUILayout.Button ("U", GUILayout.Width (24), GUILayout.Height (18)))
+					spArray.MoveArrayElement (i - 1, i);
+				GUI.enabled = i < spArray.arraySize - 1;
+				if (GUILayout.Button ("D", GUILayout.Width (24), GUILayout.Height (18)))
+					spArray.MoveArrayElement (i + 1, i);
+				i++;
+				GUI.enabled = true;
+				EditorGUILayout.EndHorizontal ();
+			} else if (sp.depth == 1) {
+				flag = false;
+				//ArraySize
+				arraySize = sp.Copy ();
+				
+				EditorGUILayout.BeginHorizontal ();
+				if (!arraySize.hasMultipleDifferentValues)
+					if (GUILayout.Button ("+", GUILayout.Width (24)))
+						spArray.arraySize++;
+				enterChildren = EditorGUILayout.PropertyField (sp);
+				
+				EditorGUILayout.EndHorizontal ();
+			} else
+				enterChildren = EditorGUILayout.PropertyField (sp);
+			if (!sp.NextVisible (enterChildren))
+				break;
+		}
+		//Reset sp
+		sp.Reset ();
+		// Deletion is deferred until iteration ends, so removing an element does not shift the
+		// entries still being walked.
+		if (indexTobeDeleted != -1)
+			spArray.DeleteArrayElementAtIndex (indexTobeDeleted);
+		
+		// arraySize is set only when the size row was met; the extra add row is hidden when
+		// selected objects differ in length.
+		if (spArray.isExpanded && !arraySize.hasMultipleDifferentValues) {
+			//Add button
+			EditorGUILayout.BeginHorizontal ();
+			if (GUILayout.Button ("+", GUILayout.Width (24)))
+				spArray.arraySize++;
+			
+			GUI.enabled = false;
+			// Shows the last element read-only with the count as its label, e.g. a size of 3
+			// labels element 2 as 3.
+			EditorGUILayout.PropertyField (spArray.GetArrayElementAtIndex (spArray.arraySize - 1), new GUIContent ("" + spArray.arraySize));
+			GUI.enabled = true;
+			
+			EditorGUILayout.EndHorizontal ();
+		}
+		
+		EditorGUI.indentLevel = 0;
+		EditorGUILayout.EndVertical ();
+		
+		EditorGUIUtility.LookLikeControls (170, 80);
+	}
+	void RefreshVars ()
+	{
+		// Looked up again each repaint after so.Update, so the properties point at the current
+		// serialized state; a field that does not exist yields null and its row is skipped.
+		properties[0] = so.FindProperty ("updateOrder");
+		properties[1] = so.FindProperty ("speed");
+		properties[2] = so.FindProperty ("ignoreTimeScale");
+	}
+
+	void Vector2Field (SerializedProperty sp)
+	{
+		EditorGUI.BeginProperty (GUILayoutUtility.GetLastRect (), new GUIContent (), sp);
+		EditorGUI.BeginChangeCheck ();
+		Vector2 value = EditorGUILayout.Vector2Field (sp.name, sp.vector2Value);
+		if (EditorGUI.EndChangeCheck ())
+			sp.vector2Value = value;
+		EditorGUI.EndProperty ();
+
+	}
+	void QuaternionField (SerializedProperty sp)
+	{
+		EditorGUI.BeginProperty (GUILayoutUtility.GetLastRect (), new GUIContent (), sp);
+		EditorGUI.BeginChangeCheck ();
+		
+		SerializedProperty x = sp.FindPropertyRelative ("x");
+		SerializedProperty y = sp.FindPropertyRelative ("y");
+		SerializedProperty z = sp.FindPropertyRelative ("z");
+		SerializedProperty w = sp.FindPropertyRelative ("w");
+		
+		Quaternion q = new Quaternion (x.floatValue, y.floatValue, z.floatValue, w.floatValue);
+		// Edits go through Euler angles, so a stored quaternion is shown as eulerAngles and
+		// rebuilt with Quaternion.Euler when changed.
+		Vector3 value = EditorGUILayout.Vector3Field (name, q.eulerAngles);
+		if (EditorGUI.EndChangeCheck ()) {
+			Quaternion newQuat = Quaternion.Euler (value);
+			x.floatValue = newQuat.x;
+			y.floatValue = newQuat.y;
+			z.floatValue = newQuat.z;
+			w.floatValue = newQuat.w;
+		}
+		EditorGUI.EndProperty ();
+
+	}
+
+	public override void OnInspectorGUI ()
+	{
+		so.Update ();
+		RefreshVars ();
+		EditorGUIUtility.LookLikeControls (135, 50);
+		//===================
+		SerializedProperty p = properties [0];
+		if (p != null) {
+			name = "updateOrder";
+			// Clamped before drawing, so a negative update order is corrected as soon as the
+			// inspector repaints, not only when edited.
+			p.intValue = Mathf.Max (0, p.intValue);
+			EditorGUILayout.PropertyField (p);
+		}
+		p = properties [1];
+		if (p != null) {
+			name = "speed";
+			PropertyField (p, name);
+		}
+		p = properties [2];
+		if (p != null) {
+			name = "ignoreTimeScale";
+			PropertyField (p, name);
+		}
+		
+		//===================
+		GUILayout.Space (5);
+		// Faded colour for the credit line; reset to opaque white afterwards so later inspectors
+		// are not tinted.
+		GUI.color = new Color (1, 1, 1, .4f);
+		GUILayout.BeginHorizontal ();
+		GUILayout.FlexibleSpace ();
+		GUILayout.Label ("Created by");
+		GUI.color = new Color (1, 1, 1, .7f);
+		if (GUILayout.Button ("Inspector++", GUILayout.Width (85), GUILayout.Height (15)))
+			Application.OpenURL ("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
+		GUILayout.EndHorizontal ();
+		GUI.color = new Color (1, 1, 1, 1);
+		// Writes all edits, including the clamp, back to the target objects; it must come after
+		// every field is drawn.
+		so.ApplyModifiedProperties ();
+
+	}
+
+}
