@@ -45,7 +45,7 @@ public class JsonData : MonoBehaviour {
 
     public void SaveData () {
         if (dataFileName == null || dataFileName == String.Empty) return;
-        SetData(skinned ? Model.LoadSkinnedJsonFile(dataFileName) : Model.LoadJsonFile(dataFileName));
+        Model.SaveJsonFile(dataFileName, data);
         UpdateData();
     }
 

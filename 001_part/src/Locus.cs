@@ -9,7 +9,11 @@ public class Locus : MonoBehaviour {
     public Texture locusTexture;
     static int objectLayer = 10;
     public static Locus CreateLocus (String id, Hashtable locusJson) {
-        return null;
+        GameObject obj = new GameObject(id);
+        obj.layer = objectLayer;
+        Locus locus = obj.AddComponent<Locus>();
+        locus.LoadFromJson("Locus", locusJson);
+        return locus;
     }
     public void Awake () {
     }

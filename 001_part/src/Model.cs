@@ -184,6 +184,15 @@ public class Model {
 	}
 	
 	public static bool SaveJsonFile( string fileName, object data ) {
+		string path = Path.Combine( Application.dataPath, "Resources/Config/" + fileName + ".json" );
+		try {
+			using ( StreamWriter fileWriter = new StreamWriter( path ) ) {
+				new JsonWriter( fileWriter ).Write( data );
+			}
+		} catch ( Exception e ) {
+			Debug.Log( "SaveJsonFile error " + e.Message + " : " + path );
+			return false;
+		}
 		return true;
 	}
 		
