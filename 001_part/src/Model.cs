@@ -123,10 +123,7 @@ public class Model {
 		foreach ( object obj in objs ) {
 			if ( obj == null ) { continue; }
 			if ( obj.GetType() == typeof(Hashtable) ) {
-				Hashtable h = (Hashtable) obj;
-				foreach ( string key in h.Keys ) {
-					SkinJson( h[ key ] );
-				}
+				SkinJson( obj );
 			} else if ( obj.GetType().IsArray ) {
 				object[] objs2 = (object[]) obj;
 				foreach ( object obj2 in objs2 ) {

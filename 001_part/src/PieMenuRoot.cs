@@ -119,6 +119,14 @@ public class PieMenuRoot : MonoBehaviour
     }
     
     void Awake() {
+        // GetRoot sets root only after AddComponent returns, and the menus built while loading
+        // call GetRoot, so the first root registers itself before it loads.
+        if (root == null) {
+            root = this;
+        }
+        if (root == this) {
+            LoadJSONProperties();
+        }
     }
 
     public Camera GetCamera() {

@@ -20,6 +20,8 @@ namespace UnityEngine
         public static KeyCode key = KeyCode.None;
         /// <summary>Indent of printed lines, in levels (EditorGUI.indentLevel).</summary>
         public static int indentLevel;
+        /// <summary>Lines printed in this pass (the made-up layout of GUILayoutUtility).</summary>
+        internal static int lines;
 
         /// <summary>
         /// Queues input for the control labelled label: a typed value, "true"/"false" for a toggle
@@ -31,10 +33,12 @@ namespace UnityEngine
             queued[label] = value;
         }
 
-        /// <summary>Starts a GUI pass: control counts start again and Event.current is new.</summary>
+        /// <summary>Starts a GUI pass: control counts, GUI.changed and the pending control name start again, and Event.current is new.</summary>
         public static void NewPass()
         {
             seen.Clear();
+            lines = 0;
+            GUIScreen.NewPass();
             Event.current = new Event { type = EventType.Repaint, keyCode = key };
         }
 
@@ -61,6 +65,7 @@ namespace UnityEngine
 
         public static void Print(string line)
         {
+            lines++;
             (screen ?? Console.Out).WriteLine(new string(' ', 2 * Math.Max(0, indentLevel)) + line);
         }
     }
