@@ -22,51 +22,40 @@ namespace UnityEditor
         {
             if (property == null) throw new ArgumentNullException("property");
             string text = label != null ? label.text : property.displayName;
+            string prefix;
+            GUIScreen.BeginControl(out prefix);
             string input;
+            bool taken = GUIScreen.Take(text, out input);
             if (IsFoldout(property))
             {
-                if (GUI.enabled && UserInput.Take(text, out input)) property.isExpanded = ParseBool(input, property.isExpanded);
                 bool open = property.isExpanded;
+                if (taken && GUIScreen.ParseBool(input, ref open)) property.isExpanded = open;
                 UserInput.Print((open ? "v " : "> ") + text);
                 return open && property.hasVisibleChildren;
             }
-            if (GUI.enabled && property.propertyPath != "m_Script" && UserInput.Take(text, out input)) SetText(property, input);
-            PrintValue(text, property.hasMultipleDifferentValues ? "—" : ValueText(property));
+            if (taken && property.propertyPath != "m_Script") SetText(property, input);
+            GUIScreen.Print(text, property.hasMultipleDifferentValues ? "—" : ValueText(property));
             return false;
         }
 
         public static void Slider(SerializedProperty property, float leftValue, float rightValue, params GUILayoutOption[] options)
         {
             string text = property.displayName;
+            string prefix;
+            GUIScreen.BeginControl(out prefix);
             string input;
-            float value;
-            if (GUI.enabled && UserInput.Take(text, out input) && float.TryParse(input, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            float value = property.floatValue;
+            if (GUIScreen.Take(text, out input) && GUIScreen.ParseFloat(input, ref value))
             {
                 property.floatValue = Mathf.Clamp(value, leftValue, rightValue);
             }
-            PrintValue(text, property.hasMultipleDifferentValues ? "—" : ValueText(property));
-        }
-
-        static void PrintValue(string label, string value)
-        {
-            UserInput.Print(string.IsNullOrEmpty(label) ? value : label + ": " + value);
+            GUIScreen.Print(text, property.hasMultipleDifferentValues ? "—" : ValueText(property));
         }
 
         // Arrays and nested classes or structs fold; vectors, colors and rects are one line.
         static bool IsFoldout(SerializedProperty p)
         {
             return p.propertyType == SerializedPropertyType.Generic;
-        }
-
-        static bool ParseBool(string text, bool fallback)
-        {
-            bool b;
-            return bool.TryParse(text, out b) ? b : fallback;
-        }
-
-        static string F(float f)
-        {
-            return f.ToString(CultureInfo.InvariantCulture);
         }
 
         static string ValueText(SerializedProperty p)
@@ -76,10 +65,10 @@ namespace UnityEditor
             switch (p.propertyType)
             {
                 case SerializedPropertyType.Float:
-                    return F(Convert.ToSingle(v, CultureInfo.InvariantCulture));
+                    return GUIScreen.Num(Convert.ToSingle(v, CultureInfo.InvariantCulture));
                 case SerializedPropertyType.ObjectReference:
                     Object o = v as Object;
-                    return o ? o.name + " (" + o.GetType().Name + ")" : "None (" + p.fieldType.Name + ")";
+                    return o ? o.name : "None";
                 case SerializedPropertyType.LayerMask:
                     return ((LayerMask)v).value.ToString(CultureInfo.InvariantCulture);
                 case SerializedPropertyType.AnimationCurve:
@@ -90,9 +79,9 @@ namespace UnityEditor
                 case SerializedPropertyType.Quaternion:
                 case SerializedPropertyType.Color:
                 case SerializedPropertyType.Rect:
-                    return "(" + string.Join(", ", Members(p).Select(m => F(p.FindPropertyRelative(m).floatValue))) + ")";
+                    return GUIScreen.Vec(Members(p).Select(m => p.FindPropertyRelative(m).floatValue).ToArray());
                 default:
-                    return Convert.ToString(v, CultureInfo.InvariantCulture);
+                    return GUIScreen.OneLine(Convert.ToString(v, CultureInfo.InvariantCulture));
             }
         }
 
