@@ -54,8 +54,7 @@ public static class Example
 
     public static Type FindType(string name)
     {
-        return AppDomain.CurrentDomain.GetAssemblies()
-            .SelectMany(a => a.GetTypes())
+        return typeof(PieMenuRoot).Assembly.GetTypes().Concat(typeof(Object).Assembly.GetTypes())
             .First(t => t.Name == name);
     }
 
@@ -69,10 +68,18 @@ public static class Example
         return PieMenuRoot.GetRoot();
     }
 
+    /// <summary>Calls the method if the target has it; an exception is logged, as Unity's windows do.</summary>
     static void Call(object target, string method)
     {
         MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-        if (m != null) m.Invoke(target, null);
+        try
+        {
+            if (m != null) m.Invoke(target, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+        }
     }
 
     /// <summary>One frame: Update, then OnGUI, on every live enabled behaviour.</summary>
@@ -207,12 +214,12 @@ public static class Example
         Editor editor = targets.Length == 1 ? Editor.CreateEditor(targets[0]) : Editor.CreateEditor(targets);
         Console.WriteLine("-- " + editor.GetType().Name + " --");
         UserInput.NewPass();
-        editor.OnInspectorGUI();
+        Call(editor, "OnInspectorGUI");
         Dictionary<string, string> before = Fields(targets);
         Queue(input);
         Console.WriteLine("-- " + editor.GetType().Name + " (with input) --");
         UserInput.NewPass();
-        editor.OnInspectorGUI();
+        Call(editor, "OnInspectorGUI");
         UserInput.Clear();
         foreach (KeyValuePair<string, string> field in Fields(targets))
         {
@@ -222,9 +229,10 @@ public static class Example
                 Console.WriteLine("changed " + field.Key + ": " + old + " -> " + field.Value);
             }
         }
-        if (editor.GetType().GetMethod("OnSceneGUI") != null)
+        if (editor.GetType().GetMethod("OnSceneGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
         {
             Console.WriteLine("-- scene --");
+            UserInput.NewPass();
             Call(editor, "OnSceneGUI");
         }
         Call(editor, "OnDisable");
@@ -237,21 +245,54 @@ public static class Example
         return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 
-    static Component BuildPlaySaveScene(Type type)
+    static List<Tuple<GameObject, Component, Dictionary<FieldInfo, object>>> sceneBackup;
+
+    /// <summary>
+    /// Unity backs the scene up when play starts and restores it when play stops: its objects keep
+    /// their identity (instance IDs) and get their edit-mode values back, components added while
+    /// playing go and removed ones come back.
+    /// </summary>
+    static void BackUpScene()
     {
-        NewScene();
-        GameObject go = new GameObject("PlaySave object");
-        go.AddComponent<PlaySaveComponent>();
-        Component component = go.AddComponent(type);
-        Selection.objects = new Object[] { go };
-        return component;
+        sceneBackup = new List<Tuple<GameObject, Component, Dictionary<FieldInfo, object>>>();
+        foreach (Component c in Object.FindObjectsOfType(typeof(Component)))
+        {
+            Dictionary<FieldInfo, object> values = new Dictionary<FieldInfo, object>();
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                object v = f.GetValue(c);
+                if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) values[f] = v is Array ? ((Array)v).Clone() : v;
+            }
+            sceneBackup.Add(Tuple.Create(c.gameObject, c, values));
+        }
+    }
+
+    static void RestoreScene()
+    {
+        foreach (Component c in Object.FindObjectsOfType(typeof(Component)))
+        {
+            if (!sceneBackup.Any(b => b.Item1 == c.gameObject)) Object.DestroyImmediate(c.gameObject);
+            else if (!sceneBackup.Any(b => b.Item2 == c)) Object.DestroyImmediate(c);
+        }
+        foreach (Tuple<GameObject, Component, Dictionary<FieldInfo, object>> b in sceneBackup)
+        {
+            Component c = b.Item2 ? b.Item2 : b.Item1.AddComponent(b.Item2.GetType());
+            foreach (KeyValuePair<FieldInfo, object> v in b.Item3) v.Key.SetValue(c, v.Value);
+        }
+    }
+
+    /// <summary>Unity rebuilds the inspector when play mode changes: the old editor is destroyed.</summary>
+    static Editor Reinspect(Editor old, GameObject go)
+    {
+        if (old != null) Object.DestroyImmediate(old);
+        return Editor.CreateEditor(go.GetComponent<PlaySaveComponent>());
     }
 
     static void DrawInspector(Editor editor)
     {
         Console.WriteLine("-- " + editor.GetType().Name + (EditorApplication.isPlaying ? " (playing) --" : " --"));
         UserInput.NewPass();
-        editor.OnInspectorGUI();
+        Call(editor, "OnInspectorGUI");
     }
 
     static void SetPlaying(bool playing)
@@ -262,36 +303,43 @@ public static class Example
 
     /// <summary>
     /// Plays with an object holding PlaySaveComponent and a component of the type, sets the field
-    /// while playing, draws the PlaySave inspector with the input, stops play (the scene is
-    /// rebuilt as Unity reloads it), draws again and returns the field's edit-mode value.
+    /// while playing and stops play (the scene comes back as Unity restores it), drawing the
+    /// PlaySave inspector before, while and after playing; the input goes to the first of these
+    /// passes that shows its control. Returns the field's edit-mode value.
     /// </summary>
     public static object PlaySaveRun(string typeName, string assignment, string[] input)
     {
         Type type = FindType(typeName);
         string fieldName = assignment.Substring(0, assignment.IndexOf('='));
         FieldInfo field = type.GetField(fieldName);
-        Component component = BuildPlaySaveScene(type);
-        Editor editor = Editor.CreateEditor(component.GetComponent<PlaySaveComponent>());
-        EditorApplication.update();
-
-        EditorApplication.isPlayingOrWillChangePlaymode = true;
-        SetPlaying(true);
-        EditorApplication.update();
-        field.SetValue(component, Parse(assignment.Substring(fieldName.Length + 1), field.FieldType));
+        NewScene();
+        GameObject go = new GameObject("PlaySave object");
+        go.AddComponent<PlaySaveComponent>();
+        go.AddComponent(type);
+        Selection.objects = new Object[] { go };
+        Editor editor = Reinspect(null, go);
         EditorApplication.update();
         Queue(input);
+        DrawInspector(editor);
+
+        BackUpScene();
+        EditorApplication.isPlayingOrWillChangePlaymode = true;
+        SetPlaying(true);
+        editor = Reinspect(editor, go);
+        EditorApplication.update();
+        field.SetValue(go.GetComponent(type), Parse(assignment.Substring(fieldName.Length + 1), field.FieldType));
+        EditorApplication.update();
         DrawInspector(editor);
 
         EditorApplication.isPlayingOrWillChangePlaymode = false;
         EditorApplication.update();
         SetPlaying(false);
-        component = BuildPlaySaveScene(type);
+        RestoreScene();
+        editor = Reinspect(editor, go);
         EditorApplication.update();
-        editor = Editor.CreateEditor(component.GetComponent<PlaySaveComponent>());
         DrawInspector(editor);
         UserInput.Clear();
-        EditorApplication.update();
-        object value = field.GetValue(component);
+        object value = field.GetValue(go.GetComponent(type));
         Console.WriteLine(typeName + "." + fieldName + " in edit mode: " + Show(value));
         return value;
     }

@@ -38,10 +38,10 @@ namespace UnityEditor
         Object[] editorTargets = new Object[0];
         SerializedObject serialized;
 
+        /// <summary>Null once the editor is destroyed (the inspector was rebuilt).</summary>
         public Object target
         {
-            get { return editorTargets.Length > 0 ? editorTargets[0] : null; }
-            internal set { editorTargets = new Object[] { value }; serialized = null; }
+            get { return this && editorTargets.Length > 0 ? editorTargets[0] : null; }
         }
 
         public Object[] targets

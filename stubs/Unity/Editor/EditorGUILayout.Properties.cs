@@ -1,7 +1,9 @@
 // Stand-in for the SerializedProperty controls of UnityEditor.EditorGUILayout (Unity editor):
 // PropertyField and Slider print the property as one screen line ("Use Mouse: True", "> Items"
 // for a closed foldout, "v Items" for an open one, "—" when the targets disagree) and write the
-// user's queued input for that label into the property.
+// user's queued input for that label into the property: a typed value, "true"/"false" for a bool
+// or a foldout, an enum option's name, "x,y" for a Vector2, "r,g,b,a" for a Color, an object's
+// name ("None" for none). A foldout returns whether it is open with visible children.
 using System;
 using System.Globalization;
 using System.Linq;

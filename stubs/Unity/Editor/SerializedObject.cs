@@ -39,11 +39,6 @@ namespace UnityEditor
             get { return targets[0]; }
         }
 
-        public Object[] targetObjects
-        {
-            get { return targets; }
-        }
-
         /// <summary>The property at that path (e.g. "items.Array.data[2].x"), or null when there is none.</summary>
         public SerializedProperty FindProperty(string propertyPath)
         {
@@ -205,6 +200,12 @@ namespace UnityEditor
             return t.Namespace == "UnityEngine" || t.Namespace == "UnityEditor";
         }
 
+        // Framework classes such as Hashtable are [Serializable] for .NET but not for Unity.
+        static bool IsFrameworkType(Type t)
+        {
+            return t.Namespace != null && (t.Namespace == "System" || t.Namespace.StartsWith("System."));
+        }
+
         /// <summary>The fields Unity serializes, base class fields first.</summary>
         static List<FieldInfo> SerializedFields(Type type)
         {
@@ -234,7 +235,7 @@ namespace UnityEditor
             if (LeafKind(t) != SerializedPropertyType.Generic || BuiltinMembers(t) != null) return true;
             Type element = ElementType(t);
             if (element != null) return collectionAllowed && IsSerializable(element, false);
-            if (t.IsGenericType || t.IsAbstract || t.IsInterface || IsEngineType(t) || typeof(Delegate).IsAssignableFrom(t)) return false;
+            if (t.IsGenericType || t.IsAbstract || t.IsInterface || IsEngineType(t) || IsFrameworkType(t) || typeof(Delegate).IsAssignableFrom(t)) return false;
             return (t.Attributes & TypeAttributes.Serializable) != 0;
         }
 

@@ -189,9 +189,15 @@ namespace UnityEditor
             return owner.FindProperty(path == "" ? relativePropertyPath : path + "." + relativePropertyPath);
         }
 
+        /// <summary>The element, or null (with Unity's error in the log) when the index is out of bounds.</summary>
         public SerializedProperty GetArrayElementAtIndex(int index)
         {
-            if (!isArray || index < 0 || index >= arraySize) return null;
+            if (!isArray) return null;
+            if (index < 0 || index >= arraySize)
+            {
+                Debug.LogError("Retrieving array element that was out of bounds");
+                return null;
+            }
             return new SerializedProperty(owner, path + ".Array.data[" + index + "]");
         }
 
