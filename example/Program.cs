@@ -301,17 +301,25 @@ public static class Example
         Application.isPlaying = playing;
     }
 
-    /// <summary>
-    /// Plays with an object holding PlaySaveComponent and a component of the type, sets the field
-    /// while playing and stops play (the scene comes back as Unity restores it), drawing the
-    /// PlaySave inspector before, while and after playing; the input goes to the first of these
-    /// passes that shows its control. Returns the field's edit-mode value.
-    /// </summary>
+    /// <summary>The playsave command: FIELD=VALUE is set while playing.</summary>
     public static object PlaySaveRun(string typeName, string assignment, string[] input)
     {
         Type type = FindType(typeName);
         string fieldName = assignment.Substring(0, assignment.IndexOf('='));
         FieldInfo field = type.GetField(fieldName);
+        object value = field.GetValue(PlaySaveRun(type, c => field.SetValue(c, Parse(assignment.Substring(fieldName.Length + 1), field.FieldType)), input));
+        Console.WriteLine(typeName + "." + fieldName + " in edit mode: " + Show(value));
+        return value;
+    }
+
+    /// <summary>
+    /// Plays with an object holding PlaySaveComponent and a component of the type, changes the
+    /// component while playing and stops play (the scene comes back as Unity restores it),
+    /// drawing the PlaySave inspector before, while and after playing; the input goes to the first
+    /// of these passes that shows its control. Returns the edit-mode component.
+    /// </summary>
+    public static Component PlaySaveRun(Type type, Action<Component> whilePlaying, string[] input)
+    {
         NewScene();
         GameObject go = new GameObject("PlaySave object");
         go.AddComponent<PlaySaveComponent>();
@@ -327,7 +335,7 @@ public static class Example
         SetPlaying(true);
         editor = Reinspect(editor, go);
         EditorApplication.update();
-        field.SetValue(go.GetComponent(type), Parse(assignment.Substring(fieldName.Length + 1), field.FieldType));
+        whilePlaying(go.GetComponent(type));
         EditorApplication.update();
         DrawInspector(editor);
 
@@ -339,8 +347,6 @@ public static class Example
         EditorApplication.update();
         DrawInspector(editor);
         UserInput.Clear();
-        object value = field.GetValue(go.GetComponent(type));
-        Console.WriteLine(typeName + "." + fieldName + " in edit mode: " + Show(value));
-        return value;
+        return go.GetComponent(type);
     }
 }

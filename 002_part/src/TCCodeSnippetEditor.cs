@@ -216,15 +216,15 @@ public class TCCodeSnippetEditor : Editor
 
                     GUILayout.BeginHorizontal();
                     GUILayout.BeginVertical(GUILayout.Width(145));
-                    AddButton("OnCollisionEnter", "Collision collision");
-                    AddButton("OnCollisionStay", "Collision collision");
-                    AddButton("OnCollisionExit", "Collision collision");
+                    AddButton("OnCollisionEnter", "collision", "Collision");
+                    AddButton("OnCollisionStay", "collision", "Collision");
+                    AddButton("OnCollisionExit", "collision", "Collision");
                     GUILayout.EndVertical();
 
                     GUILayout.BeginVertical(GUILayout.Width(145));
-                    AddButton("OnTriggerEnter", "Collider other");
-                    AddButton("OnTriggerStay", "Collider other");
-                    AddButton("OnTriggerExit", "Collider other");
+                    AddButton("OnTriggerEnter", "other", "Collider");
+                    AddButton("OnTriggerStay", "other", "Collider");
+                    AddButton("OnTriggerExit", "other", "Collider");
                     GUILayout.EndVertical();
                     GUILayout.EndHorizontal();
 

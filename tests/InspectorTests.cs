@@ -1,0 +1,72 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEditor;
+using UnityEngine;
+using Xunit;
+
+public class InspectorTests
+{
+    static int Count(string screen, string text)
+    {
+        return Regex.Matches(screen, Regex.Escape(text)).Count;
+    }
+
+    [Fact]
+    public void UICameraInspectorEditsAFieldOnEverySelectedObject()
+    {
+        Editor editor = Example.Inspect("UICamera", 2, new[] { "Use Mouse=false", "Tooltip Delay=2" });
+        Assert.IsType<UICameraInspectorPlus>(editor);
+        UICamera[] cameras = editor.targets.Cast<UICamera>().ToArray();
+        Assert.Equal(2, cameras.Length);
+        Assert.All(cameras, c => Assert.False(c.useMouse));
+        Assert.All(cameras, c => Assert.Equal(2f, c.tooltipDelay));
+
+        string screen = Screen.Draw(editor);
+        Assert.Equal(1, Count(screen, "Use Mouse: False"));
+        Assert.Equal(1, Count(screen, "Use Touch: True"));
+        Assert.Contains("(help) Whether the mouse input is used.", screen);
+    }
+
+    [Fact]
+    public void DifferingValuesShowAsMixedAndAreLeftAloneByAnotherEdit()
+    {
+        UICamera a = new GameObject("a").AddComponent<UICamera>();
+        UICamera b = new GameObject("b").AddComponent<UICamera>();
+        b.tooltipDelay = 3;
+        Editor editor = Editor.CreateEditor(new Object[] { a, b });
+        string screen = Screen.Draw(editor, "Sticky Tooltip=false");
+        Assert.Contains("Tooltip Delay: —", screen);
+        Assert.False(a.stickyTooltip || b.stickyTooltip);
+        Assert.Equal(1f, a.tooltipDelay);
+        Assert.Equal(3f, b.tooltipDelay);
+        Assert.Null(Editor.CreateEditor(new Object[] { new GameObject().AddComponent<PieMenuItem>(), new GameObject().AddComponent<PieMenuItem>() }));
+    }
+
+    [Fact]
+    public void LocalizationInspectorAddsDeletesAndMovesArrayElements()
+    {
+        Localization localization = new GameObject("localization").AddComponent<Localization>();
+        TextAsset[] assets = "abc".Select(c => new TextAsset(c.ToString()) { name = c.ToString() }).ToArray();
+        localization.languages = assets;
+        Editor editor = Editor.CreateEditor(localization);
+        Screen.Draw(editor, "Languages=true");
+        Screen.Draw(editor, "D=click");
+        Assert.Equal("bac", string.Concat(localization.languages.Select(l => l.name)));
+        Screen.Draw(editor, "U#3=click");
+        Assert.Equal("bca", string.Concat(localization.languages.Select(l => l.name)));
+        Screen.Draw(editor, "-#2=click");
+        Assert.Equal("ba", string.Concat(localization.languages.Select(l => l.name)));
+        string screen = Screen.Draw(editor, "+=click");
+        Assert.Equal("baa", string.Concat(localization.languages.Select(l => l.name)));
+        Assert.Contains("Element 2: a", screen);
+    }
+
+    [Fact]
+    public void JsonDataInspectorShowsNoFields()
+    {
+        Editor editor = Editor.CreateEditor(new GameObject("data").AddComponent<JsonData>());
+        Assert.IsType<JsonDataEditor>(editor);
+        Assert.Equal("", Screen.Draw(editor));
+        Assert.Equal("", Screen.Draw(Editor.CreateEditor(new GameObject("debug").AddComponent<NGUIDebug>())));
+    }
+}

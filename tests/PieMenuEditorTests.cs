@@ -1,0 +1,85 @@
+using System.IO;
+using System.Linq;
+using UnityEditor;
+using UnityEngine;
+using Xunit;
+
+public class PieMenuEditorTests
+{
+    static PieMenu Main()
+    {
+        return Example.NewScene().FindPieMenu("main");
+    }
+
+    [Fact]
+    public void ANewSliceCountCreatesSlicesAndTheSceneGUIDrawsTheRings()
+    {
+        PieMenu main = Main();
+        Editor editor = Editor.CreateEditor(main);
+        Screen.Draw(editor, "Slice Count=6");
+        Assert.Equal(6, main.CountSlices());
+        Assert.Equal(6, main.transform.childCount);
+        Screen.Draw(editor, "Slice Count=3");
+        Assert.Equal(3, main.CountSlices());
+        Assert.Equal(new[] { "move", "look", "use" }, Enumerable.Range(0, 3).Select(i => main.GetSlice(i).id));
+
+        StringWriter scene = new StringWriter();
+        UserInput.screen = scene;
+        ((PieMenuEditor)editor).OnSceneGUI();
+        UserInput.screen = null;
+        Assert.Contains("Wire disc at (0, 0, 0) radius 40", scene.ToString());
+        Assert.Contains("Label at (0, 0, 0): More", scene.ToString());
+    }
+
+    [Fact]
+    public void IndexPopupsMoveSlicesAndItems()
+    {
+        PieMenu main = Main();
+        Editor editor = Editor.CreateEditor(main);
+        Screen.Draw(editor, "4 Slices (Plus)=true");
+        Screen.Draw(editor, "Index#2=Index 0");
+        Assert.Equal(new[] { "look", "move", "use", "other" }, Enumerable.Range(0, 4).Select(i => main.GetSlice(i).id));
+
+        PieMenuSlice move = main.GetSlice(1);
+        Screen.Draw(Editor.CreateEditor(move.GetItem(0)), "Index=Index 2");
+        Assert.Equal(new[] { "fly", "run", "walk" }, Enumerable.Range(0, 3).Select(i => move.GetItem(i).id));
+
+        Editor sliceEditor = Editor.CreateEditor(move);
+        Screen.Draw(sliceEditor, "3 Items=true");
+        Screen.Draw(sliceEditor, "Index#3=Index 0");
+        Assert.Equal(new[] { "run", "fly", "walk" }, Enumerable.Range(0, 3).Select(i => move.GetItem(i).id));
+    }
+
+    [Fact]
+    public void TheSliceCountLabelNamesTheLayout()
+    {
+        PieMenu main = Main();
+        Editor editor = Editor.CreateEditor(main);
+        Assert.Contains("4 Slices (Plus)", Screen.Draw(editor));
+        main.initialAngle = 45;
+        Assert.Contains("4 Slices (Cross)", Screen.Draw(editor));
+        Assert.Contains("8 Slices (Compass)", Screen.Draw(editor, "Slice Count=8"));
+        main.initialAngle = 30;
+        Assert.Contains("8 Slices\n", Screen.Draw(editor));
+        Assert.Contains("12 Slices (Clock)", Screen.Draw(editor, "Slice Count=12"));
+        Assert.Contains("2 Slices (Switch)", Screen.Draw(editor, "Slice Count=2"));
+    }
+
+    [Fact]
+    public void TheBakeryListsTheMenusSortedAndAMissingOne()
+    {
+        PieMenuRoot root = Example.NewScene();
+        new GameObject("dup").transform.parent = root.transform;
+        GameObject dup = new GameObject("dup");
+        dup.AddComponent<PieMenu>();
+        dup.transform.parent = root.transform;
+        Assert.True(EditorApplication.ExecuteMenuItem("PieMenu/Bakery"));
+        StringWriter screen = new StringWriter();
+        UserInput.screen = screen;
+        UserInput.NewPass();
+        ((PieMenuBakery)EditorWindow.windows.Single(w => w is PieMenuBakery)).OnGUI();
+        UserInput.screen = null;
+        string[] lines = screen.ToString().Split('\n').Select(l => l.Trim()).Where(l => l != "").ToArray();
+        Assert.Equal(new[] { "v 3 Pie Menus", "dup: (missing)", "main: Main", "more: More" }, lines);
+    }
+}
