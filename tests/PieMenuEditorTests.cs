@@ -6,7 +6,7 @@ using Xunit;
 
 public class PieMenuEditorTests
 {
-    static PieMenu Main()
+    static PieMenu MainMenu()
     {
         return Example.NewScene().FindPieMenu("main");
     }
@@ -14,7 +14,7 @@ public class PieMenuEditorTests
     [Fact]
     public void ANewSliceCountCreatesSlicesAndTheSceneGUIDrawsTheRings()
     {
-        PieMenu main = Main();
+        PieMenu main = MainMenu();
         Editor editor = Editor.CreateEditor(main);
         Screen.Draw(editor, "Slice Count=6");
         Assert.Equal(6, main.CountSlices());
@@ -34,7 +34,7 @@ public class PieMenuEditorTests
     [Fact]
     public void IndexPopupsMoveSlicesAndItems()
     {
-        PieMenu main = Main();
+        PieMenu main = MainMenu();
         Editor editor = Editor.CreateEditor(main);
         Screen.Draw(editor, "4 Slices (Plus)=true");
         Screen.Draw(editor, "Index#2=Index 0");
@@ -53,7 +53,7 @@ public class PieMenuEditorTests
     [Fact]
     public void TheSliceCountLabelNamesTheLayout()
     {
-        PieMenu main = Main();
+        PieMenu main = MainMenu();
         Editor editor = Editor.CreateEditor(main);
         Assert.Contains("4 Slices (Plus)", Screen.Draw(editor));
         main.initialAngle = 45;

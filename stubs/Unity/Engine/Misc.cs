@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's small services: Debug (prints to the console), Application,
-// Time, KeyCode, and the attributes that the scripts put on their classes and fields.
+// KeyCode, and the attributes that the scripts put on their classes and fields.
 using System;
 
 namespace UnityEngine
@@ -39,13 +39,6 @@ namespace UnityEngine
         }
     }
 
-    public static class Time
-    {
-        /// <summary>Advanced by the host each frame.</summary>
-        public static float time;
-        public static float deltaTime = 1f / 60f;
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
@@ -70,28 +63,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type requiredComponent)
-        {
-            m_Type0 = requiredComponent;
-        }
-
-        public Type m_Type0;
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName)
-        {
-            componentMenu = menuName;
-        }
-
-        public readonly string componentMenu;
     }
 
     public enum KeyCode

@@ -101,11 +101,6 @@ namespace UnityEngine
             return live.FirstOrDefault(o => type.IsInstanceOfType(o));
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
         internal static object Invoke(object target, string method, object value, bool withValue)
         {
             for (Type t = target.GetType(); t != null && t != typeof(Object); t = t.BaseType)
@@ -221,22 +216,6 @@ namespace UnityEngine
             return components.Where(c => c && c is T).Cast<T>().ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            List<T> all = new List<T>(GetComponents<T>());
-            foreach (Transform child in transform)
-            {
-                all.AddRange(child.gameObject.GetComponentsInChildren<T>());
-            }
-            return all.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -325,16 +304,6 @@ namespace UnityEngine
             return owner.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>();
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             owner.SendMessage(methodName, value, options);
@@ -359,10 +328,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class ScriptableObject : Object

@@ -47,11 +47,6 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         /// <summary>The child of that name, or a path of names such as "a/b".</summary>
         public Transform Find(string path)
         {
