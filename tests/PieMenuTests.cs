@@ -122,10 +122,22 @@ public class PieMenuTests : IDisposable
         Assert.Equal("run", PopAndMove(main, 320, 500).currentItem.id);
     }
 
+    class Tracker : PieMenuTracker
+    {
+        public int draws;
+
+        public override void Draw(bool drawGUI)
+        {
+            draws++;
+        }
+    }
+
     [Fact]
-    public void ASecondPopupCancelsTheFirst()
+    public void ASecondPopupCancelsTheFirstWhichNoLongerDraws()
     {
         PieMenuRoot root = Example.NewScene();
+        Tracker mainTracker = root.FindPieMenu("main").gameObject.AddComponent<Tracker>();
+        Tracker moreTracker = root.FindPieMenu("more").gameObject.AddComponent<Tracker>();
         GameObject subject = new GameObject("subject");
         Example.Subject receiver = subject.AddComponent<Example.Subject>();
         Mouse(320, 200, true);
@@ -133,6 +145,10 @@ public class PieMenuTests : IDisposable
         root.FindPieMenu("more").Popup(0, false, subject);
         Assert.Equal("more", root.trackingPieMenu.name);
         Mouse(320, 250, true);
+        Assert.Equal(0, mainTracker.draws);
+        Assert.Equal(1, moreTracker.draws);
+        Assert.Contains(": Game", screen.ToString());
+        Assert.DoesNotContain(": Pick an action", screen.ToString());
         Mouse(320, 250, false);
         Assert.Equal("save", receiver.selected.id);
     }
