@@ -138,6 +138,8 @@ public static class Example
         Frame();
         UserInput.screen = screen;
         Console.WriteLine(subject.selected == null ? "Selected nothing." : "Selected " + subject.selected.id);
+        PieMenu tracking = PieMenuRoot.GetRoot().trackingPieMenu;
+        if (tracking != null) Console.WriteLine("Menu " + tracking.name + " pops up.");
         return subject;
     }
 

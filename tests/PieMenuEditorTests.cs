@@ -51,6 +51,33 @@ public class PieMenuEditorTests
     }
 
     [Fact]
+    public void CommandsReadTheGameObjectsBackAndLayThemOut()
+    {
+        PieMenu main = MainMenu();
+        Transform move = main.GetSlice(0).transform, look = main.GetSlice(1).transform;
+        Vector3 up = move.localPosition;
+        move.localPosition = look.localPosition;
+        look.localPosition = up;
+        GameObject center = new GameObject("center");
+        center.AddComponent<PieMenuCenter>();
+        center.transform.parent = main.transform;
+        Editor editor = Editor.CreateEditor(main);
+        Screen.Draw(editor, "Command=Update pie menu from game objects.");
+        Assert.Equal(new[] { "look", "move", "use", "other" }, Enumerable.Range(0, 4).Select(i => main.GetSlice(i).id));
+        Assert.Same(center.GetComponent<PieMenuCenter>(), main.center);
+
+        look.localPosition = Vector3.zero;
+        Screen.Draw(editor, "Command=Layout pie menu game objects.");
+        Assert.Equal(up, look.localPosition);
+
+        StringWriter scene = new StringWriter();
+        UserInput.screen = scene;
+        ((PieMenuCenterEditor)Editor.CreateEditor(main.center)).OnSceneGUI();
+        UserInput.screen = null;
+        Assert.Contains("Solid disc at (0, 0, 0) radius 20", scene.ToString());
+    }
+
+    [Fact]
     public void TheSliceCountLabelNamesTheLayout()
     {
         PieMenu main = MainMenu();
