@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEditor;
-using System;
-using System.Collections.Generic;
 
 /// <summary>
 /// Inspector for PieMenuRoot: the root's menus by key and title, and its default properties;
@@ -10,35 +8,17 @@ using System.Collections.Generic;
 [CustomEditor(typeof(PieMenuRoot))]
 public class PieMenuRootEditor : Editor
 {
-    bool    pieMenusOpened = true;
     bool    defaultPropertiesOpened;
+    PieMenuBakery bakery;
 
     public override void OnInspectorGUI()
     {
-        PieMenuRoot root = (PieMenuRoot)target;
-
-        EditorGUI.indentLevel = 1;
-
-        List<string> keys = root.GetPieMenuKeys();
-        int count = keys.Count;
-        string label = (count == 1) ? "1 Pie Menu" : (count + " Pie Menus");
-
-        pieMenusOpened = EditorGUILayout.Foldout(pieMenusOpened, label);
-        if (pieMenusOpened)
+        // The root's menus are listed as the Bakery window lists them.
+        if (bakery == null)
         {
-            keys.Sort();
-
-            EditorGUI.indentLevel = 3;
-
-            foreach (string key in keys)
-            {
-                PieMenu pieMenu = root.FindPieMenu(key);
-                string pieLabel = (pieMenu == null) ? "(missing)" : pieMenu.title;
-                EditorGUILayout.LabelField(key, pieLabel);
-            }
-
-            EditorGUI.indentLevel = 1;
+            bakery = CreateInstance<PieMenuBakery>();
         }
+        bakery.OnGUI();
 
         defaultPropertiesOpened = EditorGUILayout.Foldout(defaultPropertiesOpened, "Default Properties");
         if (defaultPropertiesOpened)
