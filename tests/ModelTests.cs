@@ -80,7 +80,7 @@ public class ModelTests
         Assert.Equal(1, Model.ConvertToInt32(true));
         Assert.Throws<InvalidCastException>(() => Model.ConvertToInt32(5L));
         Assert.Equal(0f, Model.ConvertToSingle("nope"));
-        Assert.Equal(16777216d, Model.ConvertToDouble(16777217));
+        Assert.Equal(16777217d, Model.ConvertToDouble(16777217));
         Assert.True(Model.ConvertToBool("Yes"));
         Assert.False(Model.ConvertToBool("on"));
         Assert.False(Model.ConvertToBool(new object()));
@@ -163,7 +163,7 @@ public class ModelTests
         Assert.IsType<double>(h["d"]);
         Assert.IsType<long>(h["big"]);
         Assert.Equal(new object[] { true, null }, (object[])h["list"]);
-        Assert.Throws<NullReferenceException>(() => Model.LoadJsonFile("NoSuchFile"));
+        Assert.Null(Model.LoadJsonFile("NoSuchFile"));
     }
 
     [Fact]

@@ -159,15 +159,14 @@ public class Model {
 	}
 	
 	/// <summary>
-	/// The name is relative to Resources/Config without an extension. If the asset is missing,
-	/// textAsset is null and reading its text throws before the null check below.
+	/// The name is relative to Resources/Config without an extension.
 	/// </summary>
 	public static object LoadJsonFile( string fileName ) {
 		Debug.Log( "LoadJsonFile " + fileName );
 		TextReader fileReader = null;
 		TextAsset textAsset = (TextAsset) Resources.Load("Config/" + fileName, typeof(TextAsset));
 		Debug.Log( "LoadJsonFile textAsset " + textAsset );
-		fileReader = new StringReader(textAsset.text);
+		if ( textAsset != null ) { fileReader = new StringReader(textAsset.text); }
 
 		object data = null;
 		if ( fileReader == null ) {
@@ -266,8 +265,7 @@ public class Model {
 		if ( obj == null ) { return 0; }
 		if ( obj is double ) { return (double) obj; }
 		if ( obj is float )  { return (float) obj; }
-		// The int passes through float, so values above 2^24 are rounded: 16777217 gives 16777216.
-		if ( obj is Int32 )   { return (float) (Int32) obj; }
+		if ( obj is Int32 )   { return (double) (Int32) obj; }
 		if ( obj is bool )   { return (((bool) obj) ? 1d : 0d); }
 		string s = (string) obj;
 		if ( s == null ) { return 0; }
