@@ -17,7 +17,7 @@ public static class Example
     {
         if (args.Length == 0)
         {
-            Console.WriteLine("usage: play MENU X0 Y0 X1 Y1 [X Y ...] | menu PATH | window TYPE | inspect TYPE [--select N] [LABEL=VALUE ...] | playsave TYPE FIELD=VALUE [LABEL=VALUE ...]");
+            Console.WriteLine("usage: play MENU X0 Y0 X1 Y1 [X Y ...] | menu PATH | window TYPE | inspect TYPE [--select N] [--parent NAME] [LABEL=VALUE ...] | playsave TYPE FIELD=VALUE [LABEL=VALUE ...]");
             return 2;
         }
         string[] rest = args.Skip(1).ToArray();
@@ -40,7 +40,13 @@ public static class Example
                     select = int.Parse(rest[2]);
                     rest = rest.Where((a, i) => i != 1 && i != 2).ToArray();
                 }
-                Inspect(rest[0], select, rest.Skip(1).ToArray());
+                string parent = null;
+                if (rest.Length > 2 && rest[1] == "--parent")
+                {
+                    parent = rest[2];
+                    rest = rest.Where((a, i) => i != 1 && i != 2).ToArray();
+                }
+                Inspect(rest[0], select, rest.Skip(1).ToArray(), parent);
                 break;
             case "playsave":
                 PlaySaveRun(rest[0], rest[1], rest.Skip(2).ToArray());
@@ -200,10 +206,10 @@ public static class Example
 
     /// <summary>
     /// Opens the custom editor for the first object holding a component of the type, or for that
-    /// many new objects given one each; draws it, gives the input, draws again, prints the changed
-    /// fields and the scene GUI, and closes the editor.
+    /// many new objects given one each (children of the object named parent, if given); draws it,
+    /// gives the input, draws again, prints the changed fields and the scene GUI, and closes the editor.
     /// </summary>
-    public static Editor Inspect(string typeName, int select, string[] input)
+    public static Editor Inspect(string typeName, int select, string[] input, string parent = null)
     {
         NewScene();
         Type type = FindType(typeName);
@@ -211,6 +217,7 @@ public static class Example
         if (targets.Length == 0)
         {
             targets = Enumerable.Range(1, Math.Max(1, select)).Select(i => (Object)new GameObject(typeName + " " + i).AddComponent(type)).ToArray();
+            if (parent != null) foreach (Object t in targets) ((Component)t).transform.parent = GameObject.Find(parent).transform;
         }
         Selection.objects = targets.Select(t => (Object)((Component)t).gameObject).ToArray();
         Editor editor = targets.Length == 1 ? Editor.CreateEditor(targets[0]) : Editor.CreateEditor(targets);
