@@ -1,3 +1,6 @@
+using Exception = System.Exception;
+using Type = System.Type;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEditor;
@@ -59,6 +62,32 @@ public class InspectorTests
         string screen = Screen.Draw(editor, "+=click");
         Assert.Equal("baa", string.Concat(localization.languages.Select(l => l.name)));
         Assert.Contains("Element 2: a", screen);
+    }
+
+    [Fact]
+    public void EveryInspectorDrawsEmptyArraysAndEndsItsLayoutGroups()
+    {
+        List<string> faults = new List<string>();
+        foreach (Type editorType in typeof(UICameraInspectorPlus).Assembly.GetTypes().Where(t => t.Name.EndsWith("InspectorPlus")))
+        {
+            Component component = new GameObject("inspected").AddComponent(Example.FindType(editorType.Name.Replace("InspectorPlus", "")));
+            List<string> openArrays = new List<string>();
+            SerializedProperty p = new SerializedObject(component).GetIterator();
+            for (bool enter = true; p.NextVisible(enter); enter = false)
+            {
+                if (p.isArray && p.propertyType != SerializedPropertyType.String) openArrays.Add(p.displayName + "=true");
+            }
+            try
+            {
+                Screen.Draw(Editor.CreateEditor(component), openArrays.ToArray());
+                if (UserInput.openGroups != 0) faults.Add(editorType.Name + ": " + UserInput.openGroups + " layout groups left open");
+            }
+            catch (Exception e)
+            {
+                faults.Add(editorType.Name + ": " + e.GetType().Name);
+            }
+        }
+        Assert.True(faults.Count == 0, string.Join("\n", faults));
     }
 
     [Fact]

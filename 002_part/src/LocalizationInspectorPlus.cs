@@ -133,7 +133,7 @@ public class LocalizationInspectorPlus : Editor
 			if (GUILayout.Button("+", GUILayout.Width(24)))
 			{ size.arraySize += 1; }
 			GUI.enabled = false;
-			EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize - 1), new GUIContent("" + size.arraySize));
+			if (size.arraySize > 0) EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize - 1), new GUIContent("" + size.arraySize));
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}
@@ -274,6 +274,7 @@ public class LocalizationInspectorPlus : Editor
 		GUI.color = new Color(1, 1, 1, 0.7f);
 		if (GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15)))
 		{ Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors"); }
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1, 1, 1, 1);
 		
 		so.ApplyModifiedProperties();

@@ -217,6 +217,7 @@ public class LookAtTargetInspectorPlus : Editor
 		GUI.color = new Color(1, 1, 1, 0.7f);
 		if (GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15)))
 		{ Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors"); }
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1, 1, 1, 1);
 		
 		so.ApplyModifiedProperties();

@@ -259,6 +259,7 @@ public class TweenVolumeInspectorPlus : Editor {
         if (GUILayout.Button("Inspector++", GUILayout.Width(85f), GUILayout.Height(15f))) {
             Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
         }
+        GUILayout.EndHorizontal();
         GUI.color = new Color(1f, 1f, 1f, 1f);
         // Edits made above are lost if this is skipped or an exception skips it.
         so.ApplyModifiedProperties();

@@ -193,6 +193,7 @@ public class TypewriterEffectInspectorPlus : Editor {
         if (GUILayout.Button("Inspector++", GUILayout.Width(85f), GUILayout.Height(15f))) {
             Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
         }
+        GUILayout.EndHorizontal();
         GUI.color = new Color(1f, 1f, 1f, 1f);
         // Commits the slider edit to every selected target.
         so.ApplyModifiedProperties();

@@ -343,6 +343,7 @@ public class UIButtonInspectorPlus : Editor
 		GUILayout.Label("Created by");
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.7f);
 		if(GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15))) {Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");}
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		
 				

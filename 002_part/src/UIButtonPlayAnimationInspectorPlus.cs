@@ -509,6 +509,7 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 		{
 			Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
 		}
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1f, 1f, 1f, 1f);
 		// Commits edits to every selected object as one undoable change.
 		this.so.ApplyModifiedProperties();

@@ -329,6 +329,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -360,6 +361,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -391,6 +393,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -422,6 +425,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -453,6 +457,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -486,6 +491,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -517,6 +523,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -548,6 +555,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -579,6 +587,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -610,6 +619,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -641,6 +651,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -672,6 +683,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -703,6 +715,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		GUILayout.BeginHorizontal();
@@ -734,6 +747,7 @@ public class UICameraInspectorPlus : Editor
 					tooltipRect.height *= 2;
 				}
 			}
+			else GUILayout.EndHorizontal();
 		}
 
 		// The second submit key and both cancel keys share the single tooltip row above and have

@@ -232,6 +232,7 @@ public class UICheckboxControlledComponentInspectorPlus : Editor
         GUI.color = new Color(1f, 1f, 1f, 0.7f);
         if (GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15)))
             Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
+        GUILayout.EndHorizontal();
         GUI.color = new Color(1f, 1f, 1f, 1f);
         // Writes edits back to all selected objects at once and records them for undo. Without it,
         // changes made in the fields would be lost.

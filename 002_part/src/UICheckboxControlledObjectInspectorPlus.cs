@@ -133,7 +133,7 @@ public class UICheckboxControlledObjectInspectorPlus : Editor
             GUI.enabled = false;
             // The read-only last element is labelled with the array size. With 4 elements it shows
             // "4".
-            EditorGUILayout.PropertyField(ArraySizeProp.GetArrayElementAtIndex(ArraySizeProp.arraySize - 1), new GUIContent("" + ArraySizeProp.arraySize));
+            if (ArraySizeProp.arraySize > 0) EditorGUILayout.PropertyField(ArraySizeProp.GetArrayElementAtIndex(ArraySizeProp.arraySize - 1), new GUIContent("" + ArraySizeProp.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -223,6 +223,7 @@ public class UICheckboxControlledObjectInspectorPlus : Editor
         GUI.color = new Color(1f, 1f, 1f, 0.7f);
         if (GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15)))
             Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
+        GUILayout.EndHorizontal();
         GUI.color = new Color(1f, 1f, 1f, 1f);
         // Commits the edits to every selected target with undo support. It must come after all
         // fields are drawn.

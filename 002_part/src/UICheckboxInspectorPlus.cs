@@ -133,7 +133,7 @@ public class UICheckboxInspectorPlus : Editor
             if (GUILayout.Button("+", GUILayout.Width(24))) ArraySizeProp.arraySize++;
             GUI.enabled = false;
             // Greyed preview of the final element, labelled with the element count.
-            EditorGUILayout.PropertyField(ArraySizeProp.GetArrayElementAtIndex(ArraySizeProp.arraySize - 1), new GUIContent("" + ArraySizeProp.arraySize));
+            if (ArraySizeProp.arraySize > 0) EditorGUILayout.PropertyField(ArraySizeProp.GetArrayElementAtIndex(ArraySizeProp.arraySize - 1), new GUIContent("" + ArraySizeProp.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -271,6 +271,7 @@ public class UICheckboxInspectorPlus : Editor
         GUI.color = new Color(1f, 1f, 1f, 0.7f);
         if (GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15)))
             Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
+        GUILayout.EndHorizontal();
         GUI.color = new Color(1f, 1f, 1f, 1f);
         // Applies the edits to every selected toggle in one undoable step.
         so.ApplyModifiedProperties();

@@ -206,6 +206,7 @@ public class UICursorInspectorPlus : Editor
 		GUILayout.Label( "Created by" );
 		GUI.color = new Color(1,1,1,0.7f);
 		if (GUILayout.Button("Inspector++", GUILayout.Width(85),GUILayout.Height(15))) Application.OpenURL("http://forum.example/threads/inspector-plus");
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1,1,1,1);
 		
 		so.ApplyModifiedProperties();

@@ -230,6 +230,7 @@ public class UIDragCameraInspectorPlus : Editor
 		GUI.color = new Color(1,1,1,0.7f);
 		// Opens the tool's forum page in the system browser.
 		if (GUILayout.Button("Inspector++", GUILayout.Width(85),GUILayout.Height(15))) Application.OpenURL("http://forum.example/threads/inspector-plus");
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1,1,1,1);
 		
 		so.ApplyModifiedProperties();

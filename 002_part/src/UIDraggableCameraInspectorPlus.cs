@@ -406,6 +406,7 @@ public class UIDraggableCameraInspectorPlus : Editor
 		{
 			Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
 		}
+		GUILayout.EndHorizontal();
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		
 		// Edits made through the serialized properties are written back to the targets only here,

@@ -131,7 +131,7 @@ public class UIInputInspectorPlus : Editor
 	            GUI.enabled = false;
 	            // Labelled with the array size and disabled, so this row shows the newest element
 	            // for reference only.
-	            EditorGUILayout.PropertyField(arr.GetArrayElementAtIndex(arr.arraySize-1),
+	            if(arr.arraySize > 0) EditorGUILayout.PropertyField(arr.GetArrayElementAtIndex(arr.arraySize-1),
 	                                          new GUIContent("" + arr.arraySize));
 	            GUI.enabled = true;
 	        EditorGUILayout.EndHorizontal();
@@ -243,6 +243,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style2 = new GUIStyle();
@@ -270,6 +271,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style3 = new GUIStyle();
@@ -294,6 +296,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style4 = new GUIStyle();
@@ -318,6 +321,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style5 = new GUIStyle();
@@ -342,6 +346,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style6 = new GUIStyle();
@@ -366,6 +371,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style7 = new GUIStyle();
@@ -390,6 +396,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style8 = new GUIStyle();
@@ -414,6 +421,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		GUIStyle style9 = new GUIStyle();
@@ -438,6 +446,7 @@ public class UIInputInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		// GUI.tooltip is only filled while the mouse is over one of the invisible labels, so the
 		// box is drawn once after every row to sit on top of them. Repaint keeps it following the
@@ -462,6 +471,7 @@ public class UIInputInspectorPlus : Editor
         if(GUILayout.Button("Inspector++", GUILayout.Width(85), GUILayout.Height(15))) {
 			Application.OpenURL("http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors");
         }
+        GUILayout.EndHorizontal();
         GUI.color = new Color(1,1,1, 1);
         
 		so.ApplyModifiedProperties();

@@ -145,7 +145,7 @@ public class UIInputSavedInspectorPlus : UnityEditor.Editor
             UnityEngine.GUI.enabled = false;
             // Shows the last element read-only with its 1-based count as the label, e.g. "3" for a
             // size of 3, so the user can see what "+" will copy.
-            UnityEditor.EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize-1), new UnityEngine.GUIContent(""+size.arraySize),null); 
+            if(size.arraySize > 0) UnityEditor.EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize-1), new UnityEngine.GUIContent(""+size.arraySize),null); 
            UnityEngine.GUI.enabled = true;
                 
             UnityEditor.EditorGUILayout.EndHorizontal();

@@ -147,7 +147,7 @@ public class UITextListInspectorPlus : Editor
 				GUI.enabled = false; // DISABLE ALL
 				// Shows the last element read-only, labelled with the size: with 3 elements it
 				// shows element 2 as "3". This needs at least one element to index.
-				EditorGUILayout.PropertyField (arrayProperty.GetArrayElementAtIndex (arrayProperty.arraySize - 1), new GUIContent(""+arrayProperty.arraySize));
+				if(arrayProperty.arraySize > 0) EditorGUILayout.PropertyField (arrayProperty.GetArrayElementAtIndex (arrayProperty.arraySize - 1), new GUIContent(""+arrayProperty.arraySize));
 				GUI.enabled = true;
 				
 				EditorGUILayout.EndHorizontal();

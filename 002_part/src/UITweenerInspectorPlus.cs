@@ -144,7 +144,7 @@ public class UITweenerInspectorPlus : Editor
 				serializedProperty.arraySize++;
 			}
 			GUI.enabled = false;
-			EditorGUILayout.PropertyField( 
+			if ( serializedProperty.arraySize > 0 ) EditorGUILayout.PropertyField( 
 				serializedProperty.GetArrayElementAtIndex( serializedProperty.arraySize - 1 ), 
 				new GUIContent( "" + serializedProperty.arraySize ) );
 			GUI.enabled = true;
@@ -267,6 +267,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 
 		GUILayout.BeginHorizontal();
 		helpBoxStyle = new GUIStyle();
@@ -304,6 +305,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 
 		GUILayout.BeginHorizontal();
 		helpBoxStyle = new GUIStyle();
@@ -341,6 +343,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		helpBoxStyle = new GUIStyle();
@@ -378,6 +381,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		helpBoxStyle = new GUIStyle();
@@ -415,6 +419,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		helpBoxStyle = new GUIStyle();
@@ -452,6 +457,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
 		helpBoxStyle = new GUIStyle();
@@ -489,6 +495,7 @@ public class UITweenerInspectorPlus : Editor
 				tooltipRect.height *= 2;
 			}
 		}
+		else GUILayout.EndHorizontal();
 		
 		// The whole bit needed to create a tooltip.
 		if( !string.IsNullOrEmpty( GUI.tooltip ) )
@@ -514,6 +521,7 @@ public class UITweenerInspectorPlus : Editor
 		{
 			Application.OpenURL( "http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors" );
 		}
+		GUILayout.EndHorizontal();
 		GUI.color = new Color( 1, 1, 1, 1 );
 		so.ApplyModifiedProperties();
 	}

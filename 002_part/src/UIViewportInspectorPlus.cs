@@ -234,6 +234,7 @@ public class UIViewportInspectorPlus : Editor
 		{
 			Application.OpenURL( "http://forum.unity3d.com/threads/136727-Inspector-Meh-to-WOW-inspectors" );
 		}
+		GUILayout.EndHorizontal();
 		GUI.color = new Color( 1, 1, 1, 1 );
 		so.ApplyModifiedProperties();
 	}

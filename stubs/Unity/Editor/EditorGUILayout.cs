@@ -12,11 +12,11 @@ namespace UnityEditor
 {
     public static partial class EditorGUILayout
     {
-        public static Rect BeginHorizontal(params GUILayoutOption[] options) { return GUILayoutUtility.GetRect(400, 0); }
-        public static void EndHorizontal() { }
-        public static Rect BeginVertical(params GUILayoutOption[] options) { return GUILayoutUtility.GetRect(400, 0); }
-        public static Rect BeginVertical(GUIStyle style, params GUILayoutOption[] options) { return GUILayoutUtility.GetRect(400, 0); }
-        public static void EndVertical() { }
+        public static Rect BeginHorizontal(params GUILayoutOption[] options) { GUILayout.BeginHorizontal(); return GUILayoutUtility.GetRect(400, 0); }
+        public static void EndHorizontal() { GUILayout.EndHorizontal(); }
+        public static Rect BeginVertical(params GUILayoutOption[] options) { GUILayout.BeginVertical(); return GUILayoutUtility.GetRect(400, 0); }
+        public static Rect BeginVertical(GUIStyle style, params GUILayoutOption[] options) { GUILayout.BeginVertical(); return GUILayoutUtility.GetRect(400, 0); }
+        public static void EndVertical() { GUILayout.EndVertical(); }
         public static void Space() { }
 
         public static void PrefixLabel(string label)

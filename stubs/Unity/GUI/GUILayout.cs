@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.GUILayout, GUILayoutOption and GUILayoutUtility (Unity engine): the
 // automatically laid out controls print their line of the text screen ("[Text]" for a button,
-// the text for a label); layout groups and spaces print nothing, and the rects are made up: a
-// 400 x 18 row every 20 pixels down, one per printed line of the pass.
+// the text for a label); layout groups and spaces print nothing (groups are only counted, see
+// UserInput.openGroups), and the rects are made up: a 400 x 18 row every 20 pixels down, one per
+// printed line of the pass.
 namespace UnityEngine
 {
     public sealed class GUILayoutOption
@@ -50,11 +51,11 @@ namespace UnityEngine
 
         public static void Space(float pixels) { }
         public static void FlexibleSpace() { }
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
+        public static void BeginHorizontal(params GUILayoutOption[] options) { UserInput.openGroups++; }
+        public static void EndHorizontal() { UserInput.openGroups--; }
+        public static void BeginVertical(params GUILayoutOption[] options) { UserInput.openGroups++; }
+        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { UserInput.openGroups++; }
+        public static void EndVertical() { UserInput.openGroups--; }
     }
 
     public static class GUILayoutUtility

@@ -22,6 +22,8 @@ namespace UnityEngine
         public static int indentLevel;
         /// <summary>Lines printed in this pass (the made-up layout of GUILayoutUtility).</summary>
         internal static int lines;
+        /// <summary>Layout groups begun and not yet ended in this pass (GUILayout.Begin/End*).</summary>
+        public static int openGroups;
 
         /// <summary>
         /// Queues input for the control labelled label: a typed value, "true"/"false" for a toggle
@@ -33,9 +35,12 @@ namespace UnityEngine
             queued[label] = value;
         }
 
-        /// <summary>Starts a GUI pass: control counts, GUI.changed and the pending control name start again, and Event.current is new.</summary>
+        /// <summary>Starts a GUI pass: control counts, layout groups, GUI.changed and the pending control name start again, and Event.current is new.</summary>
         public static void NewPass()
         {
+            // Unity reports a pass that ended with its layout groups unbalanced.
+            if (openGroups != 0) Debug.LogError("GUI Error: Invalid GUILayout state. Verify that all layout Begin/End calls match");
+            openGroups = 0;
             seen.Clear();
             lines = 0;
             GUIScreen.NewPass();
