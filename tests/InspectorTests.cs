@@ -43,6 +43,13 @@ public class InspectorTests
         Assert.Equal(1f, a.tooltipDelay);
         Assert.Equal(3f, b.tooltipDelay);
         Assert.Null(Editor.CreateEditor(new Object[] { new GameObject().AddComponent<PieMenuItem>(), new GameObject().AddComponent<PieMenuItem>() }));
+
+        LagPosition first = new GameObject("first").AddComponent<LagPosition>();
+        LagPosition second = new GameObject("second").AddComponent<LagPosition>();
+        first.updateOrder = 1;
+        second.updateOrder = 2;
+        Screen.Draw(Editor.CreateEditor(new Object[] { first, second }));
+        Assert.Equal(new[] { 1, 2 }, new[] { first.updateOrder, second.updateOrder });
     }
 
     [Fact]

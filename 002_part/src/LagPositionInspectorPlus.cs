@@ -194,7 +194,7 @@ public class LagPositionInspectorPlus : Editor
 			name = "updateOrder";
 			// Clamped before drawing, so a negative update order is corrected as soon as the
 			// inspector repaints, not only when edited.
-			p.intValue = Mathf.Max (0, p.intValue);
+			if (!p.hasMultipleDifferentValues) p.intValue = Mathf.Max (0, p.intValue);
 			EditorGUILayout.PropertyField (p);
 		}
 		p = properties [1];

@@ -187,7 +187,7 @@ public class LagRotationInspectorPlus : Editor
 			name = "updateOrder";
 			// Clamped before drawing, so a negative update order is corrected on the next repaint
 			// without an edit.
-			p.intValue = Mathf.Max (0, p.intValue);
+			if (!p.hasMultipleDifferentValues) p.intValue = Mathf.Max (0, p.intValue);
 			EditorGUILayout.PropertyField (p);
 		}
 		p = properties [1];

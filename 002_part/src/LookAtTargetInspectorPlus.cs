@@ -191,7 +191,7 @@ public class LookAtTargetInspectorPlus : Editor
 		{
 			name = "level";
 			// Negative levels are forced to 0 before drawing, so a stored -2 is saved back as 0.
-			p.intValue = Mathf.Max(0, p.intValue);
+			if (!p.hasMultipleDifferentValues) p.intValue = Mathf.Max(0, p.intValue);
 			EditorGUILayout.PropertyField(p);
 		}
 		p = properties[1];

@@ -284,7 +284,7 @@ public class TweenColorInspectorPlus : Editor
            name = "tweenGroup";
             // A negative group number is raised to 0 before the field is drawn, so -3 is stored as
             // 0 on the next apply.
-            sp.intValue = Mathf.Max(0, sp.intValue);
+            if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max(0, sp.intValue);
             EditorGUILayout.PropertyField(sp);
         }
         sp = properties[7];

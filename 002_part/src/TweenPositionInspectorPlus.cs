@@ -185,7 +185,7 @@ public class TweenPositionInspectorPlus : Editor {
 		if (sp != null) { name = "tweenGroup";
 			// Clamps negative groups to 0 on every repaint, so a negative value typed in is
 			// replaced on the next redraw.
-			sp.intValue = Mathf.Max(0, sp.intValue);
+			if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max(0, sp.intValue);
 			EditorGUILayout.PropertyField(sp);
 		}
 		sp = properties[7];

@@ -173,7 +173,7 @@ public class TweenRotationInspectorPlus : Editor {
 		sp = properties[6];
 		if (sp != null) { name = "tweenGroup";
 			// Keeps the group at 0 or above on every repaint.
-			sp.intValue = Mathf.Max(0, sp.intValue);
+			if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max(0, sp.intValue);
 			EditorGUILayout.PropertyField(sp);
 		}
 		sp = properties[7];

@@ -203,7 +203,7 @@ public class TweenScaleInspectorPlus : Editor
 		p = properties[6]; if (p != null) { name = "steeperCurves"; { PropertyField(p, name); } }
 		// Keeps the group number at zero or above; a negative value already stored is replaced the
 		// next time the inspector is drawn.
-		p = properties[7]; if (p != null) { name = "tweenGroup"; { p.intValue = Mathf.Max(0, p.intValue); EditorGUILayout.PropertyField(p); } }
+		p = properties[7]; if (p != null) { name = "tweenGroup"; { if (!p.hasMultipleDifferentValues) p.intValue = Mathf.Max(0, p.intValue); EditorGUILayout.PropertyField(p); } }
 		p = properties[8]; if (p != null) { name = "eventReceiver"; { PropertyField(p, name); } }
 		p = properties[9]; if (p != null) { name = "callWhenFinished"; { PropertyField(p, name); } }
 		

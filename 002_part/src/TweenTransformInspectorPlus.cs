@@ -197,7 +197,7 @@ public class TweenTransformInspectorPlus : Editor
 		p = properties[5]; if (p != null) { name = "steeperCurves"; { PropertyField(p, name); } }
 		// Writing the clamped value marks the property modified, so a negative group stored
 		// earlier becomes 0 on the next draw.
-		p = properties[6]; if (p != null) { name = "tweenGroup"; { p.intValue = Mathf.Max(0, p.intValue); EditorGUILayout.PropertyField(p); } }
+		p = properties[6]; if (p != null) { name = "tweenGroup"; { if (!p.hasMultipleDifferentValues) p.intValue = Mathf.Max(0, p.intValue); EditorGUILayout.PropertyField(p); } }
 		p = properties[7]; if (p != null) { name = "eventReceiver"; { PropertyField(p, name); } }
 		p = properties[8]; if (p != null) { name = "callWhenFinished"; { PropertyField(p, name); } }
 		

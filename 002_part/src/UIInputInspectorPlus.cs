@@ -256,7 +256,7 @@ public class UIInputInspectorPlus : Editor
 			
 			// Negative lengths are clamped to zero before the field is drawn, so the inspector
 			// never shows or stores a value below 0.
-			sp.intValue = Mathf.Max(0, sp.intValue);
+			if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max(0, sp.intValue);
 			EditorGUILayout.PropertyField(sp);
 			GUILayout.EndHorizontal();
 			var lastRect = GUILayoutUtility.GetLastRect();

@@ -229,7 +229,7 @@ public class UIInputSavedInspectorPlus : UnityEditor.Editor
 		property = properties[2] as UnityEditor.SerializedProperty; // 2 
 		// Clamps the limit to 0 before drawing, so a negative value is rewritten as 0 on the next
 		// draw and saved by ApplyModifiedProperties.
-		if(property != null) { name = "maxChars"; property.intValue = UnityEngine.Mathf.Max(0, property.intValue);  UnityEditor.EditorGUILayout.PropertyField(property); }
+		if(property != null) { name = "maxChars"; if (!property.hasMultipleDifferentValues) property.intValue = UnityEngine.Mathf.Max(0, property.intValue);  UnityEditor.EditorGUILayout.PropertyField(property); }
 		property = properties[3] as UnityEditor.SerializedProperty; // 3 
 		if(property != null) { name = "caratChar"; PropertyField(property, name); }
 		property = properties[4] as UnityEditor.SerializedProperty; // 4 

@@ -236,7 +236,7 @@ public class UIItemStorageInspectorPlus : Editor
             name = "maxItemCount";
             // Clamped before drawing so negative counts are corrected as soon as the inspector
             // shows, even without an edit.
-            serializedProperty.intValue = Mathf.Max(0, serializedProperty.intValue);
+            if (!serializedProperty.hasMultipleDifferentValues) serializedProperty.intValue = Mathf.Max(0, serializedProperty.intValue);
             EditorGUILayout.PropertyField(serializedProperty);
             GUILayout.EndHorizontal();
             // The rect of the row just closed; an empty-text label over it carries the hover help
@@ -267,7 +267,7 @@ public class UIItemStorageInspectorPlus : Editor
         if ((object)serializedProperty != null) {
             name = "maxRows";
             // Zero rows or columns would leave no grid cell, so both are kept at 1 or more.
-            serializedProperty.intValue = Mathf.Max(1, serializedProperty.intValue);
+            if (!serializedProperty.hasMultipleDifferentValues) serializedProperty.intValue = Mathf.Max(1, serializedProperty.intValue);
             EditorGUILayout.PropertyField(serializedProperty);
             GUILayout.EndHorizontal();
             Rect rect2 = GUILayoutUtility.GetLastRect();
@@ -290,7 +290,7 @@ public class UIItemStorageInspectorPlus : Editor
         serializedProperty = properties[2];
         if ((object)serializedProperty != null) {
             name = "maxColumns";
-            serializedProperty.intValue = Mathf.Max(1, serializedProperty.intValue);
+            if (!serializedProperty.hasMultipleDifferentValues) serializedProperty.intValue = Mathf.Max(1, serializedProperty.intValue);
             EditorGUILayout.PropertyField(serializedProperty);
             GUILayout.EndHorizontal();
             Rect rect3 = GUILayoutUtility.GetLastRect();

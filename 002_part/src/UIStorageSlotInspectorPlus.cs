@@ -265,7 +265,7 @@ public class UIStorageSlotInspectorPlus : Editor {
             name = "slot";
             // Clamps slot to at least 0 before drawing, so a negative value (-3) is written back
             // as 0 on apply.
-            sp.intValue = Mathf.Max( 0, sp.intValue ); // Min
+            if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max( 0, sp.intValue ); // Min
             EditorGUILayout.PropertyField( sp );
         }
  

@@ -242,7 +242,7 @@ public class UITableInspectorPlus : Editor {
         if( sp != null ){
             name = "columns";
             // columns is clamped to at least 0 before drawing, so -2 is stored as 0.
-            sp.intValue = Mathf.Max( 0, sp.intValue ); // Min
+            if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max( 0, sp.intValue ); // Min
             EditorGUILayout.PropertyField( sp );
         }
  

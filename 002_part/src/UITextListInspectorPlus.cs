@@ -248,7 +248,7 @@ public class UITextListInspectorPlus : Editor
 			name = "maxWidth";
 			// Negative sizes are clamped to zero before the field is drawn, so a stored negative
 			// value is overwritten on the next inspector pass.
-			properties[2].floatValue = Mathf.Max(0f, properties[2].floatValue);
+			if (!properties[2].hasMultipleDifferentValues) properties[2].floatValue = Mathf.Max(0f, properties[2].floatValue);
 			EditorGUILayout.PropertyField(properties[2]);	
 		}
 		
@@ -256,7 +256,7 @@ public class UITextListInspectorPlus : Editor
 		if(properties[3] != null)
 		{
 			name = "maxHeight";
-			properties[3].floatValue = Mathf.Max(0f, properties[3].floatValue);
+			if (!properties[3].hasMultipleDifferentValues) properties[3].floatValue = Mathf.Max(0f, properties[3].floatValue);
 			EditorGUILayout.PropertyField(properties[3]);	
 		}
 		
@@ -265,7 +265,7 @@ public class UITextListInspectorPlus : Editor
 		{
 			name = "maxEntries";
 			// A negative entry count is clamped to zero the same way.
-			properties[4].intValue = Mathf.Max(0, properties[4].intValue);
+			if (!properties[4].hasMultipleDifferentValues) properties[4].intValue = Mathf.Max(0, properties[4].intValue);
 			EditorGUILayout.PropertyField(properties[4]);	
 		}
 		

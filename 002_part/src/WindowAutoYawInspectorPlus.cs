@@ -235,7 +235,7 @@ public class WindowAutoYawInspectorPlus : Editor
             this.name = "updateOrder";
             // Clamps on every repaint, so a negative value entered or loaded becomes 0; for
             // example -3 is saved as 0.
-            sp.intValue = Mathf.Max(0, sp.intValue);
+            if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max(0, sp.intValue);
             EditorGUILayout.PropertyField(sp, new GUILayoutOption[0]);
         }
         sp = this.properties[1];

@@ -218,7 +218,7 @@ public class WindowDragTiltInspectorPlus : Editor
         {
             this.name = "updateOrder";
             // Clamped on each repaint, so updateOrder is saved as 0 or more.
-            sp.intValue = Mathf.Max(0, sp.intValue);
+            if (!sp.hasMultipleDifferentValues) sp.intValue = Mathf.Max(0, sp.intValue);
             EditorGUILayout.PropertyField(sp, new GUILayoutOption[0]);
         }
         sp = this.properties[1];
