@@ -98,6 +98,30 @@ public class InspectorTests
     }
 
     [Fact]
+    public void SceneHandlesWriteOnlyWhenMovedAsAnUndoStepAndKeepOffsetsRelative()
+    {
+        UIButtonOffset button = new GameObject("button").AddComponent<UIButtonOffset>();
+        button.transform.position = new Vector3(1, 0, 0);
+        button.hover = new Vector3(0, 2, 0);
+        Editor editor = Editor.CreateEditor(button);
+        Screen.Scene(editor);
+        Assert.Equal(new Vector3(0, 2, 0), button.hover);
+
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        try { Screen.Scene(editor, "PositionHandle=1,3,0"); }
+        finally { System.Console.SetOut(console); }
+        Assert.Equal(new Vector3(0, 3, 0), button.hover);
+        Assert.Contains("Undo recorded: Change hover", log.ToString());
+
+        TweenRotation tween = new GameObject("tween").AddComponent<TweenRotation>();
+        tween.from = new Vector3(0, 0, -90);
+        Screen.Scene(Editor.CreateEditor(tween));
+        Assert.Equal(new Vector3(0, 0, -90), tween.from);
+    }
+
+    [Fact]
     public void JsonDataInspectorShowsNoFields()
     {
         Editor editor = Editor.CreateEditor(new GameObject("data").AddComponent<JsonData>());

@@ -303,7 +303,10 @@ public class SpringPositionInspectorPlus : Editor
 
     void SetTargetField(string name, System.Object value)
     {
+        if (!GUI.changed) return;
+        Undo.RegisterUndo(target, "Change " + name);
         target.GetType().GetField(name).SetValue(target, value);
+        EditorUtility.SetDirty(target);
     }
 
     void QuaternionScene(Transform t, Vector3 offset)
@@ -339,8 +342,8 @@ public class SpringPositionInspectorPlus : Editor
         // handle sits at (6,0,0) and moving it to (7,0,0) stores (2,0,0).
         Vector3 offset = (Handles.PositionHandle(newPosition, Quaternion.identity) - (localPos ? t.position : Vector3.zero));
         System.Object posUpdated = (Vector3)offset;
-        // The field is written straight to the component without going through SerializedObject,
-        // so this change is not recorded for Undo.
+        // The field is written straight to the component without going through SerializedObject;
+        // SetTargetField records the Undo step itself.
         SetTargetField(name, posUpdated);
 
     }

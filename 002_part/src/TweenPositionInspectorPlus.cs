@@ -219,7 +219,10 @@ public class TweenPositionInspectorPlus : Editor {
 	}
 	
 	void SetTargetField(string name, object value) {
+		if (!GUI.changed) return;
+		Undo.RegisterUndo(target, "Change " + name);
 		target.GetType().GetField(name).SetValue(target, value);
+		EditorUtility.SetDirty(target);
 	}
 	
 	void QuaternionScene(Transform t, Vector3 offset) {

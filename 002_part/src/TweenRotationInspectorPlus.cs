@@ -203,7 +203,10 @@ public class TweenRotationInspectorPlus : Editor {
 	}
 	
 	void SetTargetField(string name, object value) {
+		if (!GUI.changed) return;
+		Undo.RegisterUndo(target, "Change " + name);
 		target.GetType().GetField(name).SetValue(target, value);
+		EditorUtility.SetDirty(target);
 	}
 	
 	void QuaternionScene(Transform t, Vector3 offset) {
@@ -224,17 +227,17 @@ public class TweenRotationInspectorPlus : Editor {
 		v2 = (g==false) ? (Vector3)GetTargetField(name) : (Vector3)GetTargetField(name)+t.localEulerAngles;
 		v3 = new Vector3(-1, 1, 0);
 		Quaternion q = Handles.RotationHandle(Quaternion.Euler(v2), t.position+v3);
-		// eulerAngles comes back normalised to 0 to 360, so a stored -90 is written back as 270
-		// even when the handle is not dragged.
+		// eulerAngles comes back normalised to 0 to 360, so the angles are written back only when
+		// the handle was turned; a stored -90 stays -90 otherwise.
 		v = q.eulerAngles-((g==false) ? Vector3.zero : t.rotation.eulerAngles);
-		// Written by reflection on every scene repaint, outside SerializedObject.
-		SetTargetField(name, v);
+		// Written by reflection, outside SerializedObject.
+		if (q != Quaternion.Euler(v2)) SetTargetField(name, v);
 		name = "to";
 		v = Vector3.zero; v2 = Vector3.zero; v3 = Vector3.zero; g = false;
 		v2 = (g==false) ? (Vector3)GetTargetField(name) : (Vector3)GetTargetField(name)+t.localEulerAngles;
 		v3 = new Vector3(1, 1, 0);
 		q = Handles.RotationHandle(Quaternion.Euler(v2), t.position+v3);
 		v = q.eulerAngles-((g==false) ? Vector3.zero : t.rotation.eulerAngles);
-		SetTargetField(name, v);
+		if (q != Quaternion.Euler(v2)) SetTargetField(name, v);
 	}
 }

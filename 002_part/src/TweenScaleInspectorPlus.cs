@@ -231,7 +231,10 @@ public class TweenScaleInspectorPlus : Editor
 	}
 	void SetTargetField(string name, object value)
 	{
+		if (!GUI.changed) return;
+		Undo.RegisterUndo(target, "Change " + name);
 		target.GetType().GetField(name).SetValue(target, value);
+		EditorUtility.SetDirty(target);
 	}
 	void QuaternionScene(Transform t, Vector3 offset)
 	{
@@ -258,9 +261,8 @@ public class TweenScaleInspectorPlus : Editor
 		Vector3 offset0 = new Vector3(-1f, 0f, 0f);
 		outValue0 = (Handles.ScaleHandle(offsetValue0, t.position + offset0, t.rotation, HandleUtility.GetHandleSize(t.position + offset0))) - ((!local0)? Vector3.zero : t.localScale);
 		object valueForTargetField0 = (object)outValue0;
-		// The value is written back by reflection on every scene GUI pass, bypassing
-		// SerializedObject, so the change does not pass through the undo and dirty handling that
-		// ApplyModifiedProperties gives.
+		// The value is written back by reflection when the handle was dragged, bypassing
+		// SerializedObject; SetTargetField records the undo step and marks the object dirty.
 		SetTargetField(name, valueForTargetField0);
 		
 		name = "to"; Vector3 oldValue1 = (Vector3)GetTargetField(name);

@@ -218,11 +218,14 @@ public class UIAnchorInspectorPlus : Editor {
     }
 
     /// <summary>
-    /// Writes straight to the field and skips SerializedObject, so there is no undo record and no
-    /// dirty flag, and other selected objects are not changed.
+    /// Writes straight to the field and skips SerializedObject, so other selected objects are not
+    /// changed; only a moved handle writes, with an undo record and a dirty flag.
     /// </summary>
     void SetTargetField(string name, object value) {
+        if (!GUI.changed) return;
+        Undo.RegisterUndo(target, "Change " + name);
         target.GetType().GetField(name).SetValue(target, value);
+        EditorUtility.SetDirty(target);
     }
 
     /// <summary>
@@ -251,8 +254,7 @@ public class UIAnchorInspectorPlus : Editor {
         testPos = useSpace ? (t.position + v) : v;
         pos = (Vector3)Handles.PositionHandle(testPos, Quaternion.identity) - (useSpace ? t.position : Vector3.zero);
 
-        // Written every scene GUI pass, even when the handle was not moved; the z the handle
-        // returns is dropped.
+        // Written only when the handle was moved; the z the handle returns is dropped.
         SetTargetField(name, (Vector2)pos);
     }
 }

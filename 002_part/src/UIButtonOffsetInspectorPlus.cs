@@ -269,7 +269,10 @@ public class UIButtonOffsetInspectorPlus : Editor
     /// </summary>
     private void SetTargetField(string name, object value)
     {
+        if (!GUI.changed) return;
+        Undo.RegisterUndo(target, "Change " + name);
         target.GetType().GetField(name).SetValue(target, value);
+        EditorUtility.SetDirty(target);
     }
 
     private void QuaternionScene(Transform t, Vector3 offset)
@@ -301,11 +304,11 @@ public class UIButtonOffsetInspectorPlus : Editor
             // the stored vector. For example, a transform at (1,0,0) with a stored (0,2,0) puts
             // the handle at (1,2,0).
             pos = useGameObject ? t.position + position : position;
-            // With useGameObject true, nothing is subtracted and the handle's position is used as
-            // is.
-            offset = (Handles.PositionHandle(pos, Quaternion.identity)) - (useGameObject ? Vector3.zero : t.position);
+            // With useGameObject true, the transform position is subtracted again, so the stored
+            // vector stays relative to the button.
+            offset = (Handles.PositionHandle(pos, Quaternion.identity)) - (useGameObject ? t.position : Vector3.zero);
             object setvalue = offset;
-            // Written back every scene repaint, even when the handle did not move.
+            // Written back only when the handle was moved.
             SetTargetField(name, setvalue);
             
 
@@ -323,7 +326,7 @@ public class UIButtonOffsetInspectorPlus : Editor
 			
             bool useGameObject = true;
             pos = useGameObject ? t.position + position : position;
-            offset = (Handles.PositionHandle(pos, Quaternion.identity)) - (useGameObject ? Vector3.zero : t.position);
+            offset = (Handles.PositionHandle(pos, Quaternion.identity)) - (useGameObject ? t.position : Vector3.zero);
             object setvalue = offset;
             SetTargetField(name, setvalue);
             

@@ -220,7 +220,10 @@ public class UIButtonRotationInspectorPlus : Editor
 	}
 	void SetTargetField(string name, object value)
 	{
+		if (!GUI.changed) return;
+		Undo.RegisterUndo(target, "Change " + name);
 		target.GetType().GetField(name).SetValue(target,value);
+		EditorUtility.SetDirty(target);
 	}
 	void QuaternionScene(Transform t, Vector3 offset)
 	{
@@ -248,12 +251,12 @@ public class UIButtonRotationInspectorPlus : Editor
 		Vector3 posOffset = new Vector3(-1,-1,0);
 		Quaternion q = Handles.RotationHandle(Quaternion.Euler(pos),t.position+posOffset);
 		// Euler angles read back from a quaternion fall in 0 to 360, so a stored value of -90
-		// comes back as 270 after the handle is drawn.
+		// would come back as 270; they are written only when the handle was turned.
 		vRot = q.eulerAngles - ((world)? t.rotation.eulerAngles  : Vector3.zero);
 		object value = vRot;
-		// This write bypasses the SerializedObject, so it is applied to the single target only and
-		// records no undo step.
-		SetTargetField(name,value);
+		// This write bypasses the SerializedObject, so it is applied to the single target only;
+		// SetTargetField records the undo step.
+		if (q != Quaternion.Euler(pos)) SetTargetField(name,value);
 
 		name = "pressed";
 		vec = (Vector3)GetTargetField(name);
@@ -264,6 +267,6 @@ public class UIButtonRotationInspectorPlus : Editor
 		q = Handles.RotationHandle(Quaternion.Euler(pos),t.position+posOffset);
 		vRot = q.eulerAngles - ((world)? t.rotation.eulerAngles  : Vector3.zero);
 		value = vRot;
-		SetTargetField(name,value);
+		if (q != Quaternion.Euler(pos)) SetTargetField(name,value);
 	}
 }

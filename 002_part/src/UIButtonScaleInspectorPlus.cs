@@ -232,7 +232,10 @@ public class UIButtonScaleInspectorPlus : Editor
 	}
 	void SetTargetField(string name, object value)
 	{
+		if (!GUI.changed) return;
+		Undo.RegisterUndo(target, "Change " + name);
 		target.GetType().GetField(name).SetValue(target,value);
+		EditorUtility.SetDirty(target);
 	}
 	void QuaternionScene(Transform t, Vector3 offset)
 	{
@@ -264,7 +267,7 @@ public class UIButtonScaleInspectorPlus : Editor
 				- ((local)? t.localScale  : Vector3.zero);
 		object value = vScale;
 		// Set by reflection on the one target only, so with several objects selected the others
-		// keep their values and no undo step is made.
+		// keep their values.
 		SetTargetField(name,value);
 		
 		name = "pressed";

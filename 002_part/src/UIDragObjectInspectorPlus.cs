@@ -496,7 +496,10 @@ public class UIDragObjectInspectorPlus : Editor {
     }
 
     void SetTargetField(string name, object value) {
+        if (!GUI.changed) return;
+        Undo.RegisterUndo(target, "Change " + name);
         target.GetType().GetField(name).SetValue(target, value);
+        EditorUtility.SetDirty(target);
     }
 
     void QuaternionScene(Transform t, Vector3 offset) {
@@ -524,7 +527,7 @@ public class UIDragObjectInspectorPlus : Editor {
         offset = Handles.ScaleHandle(v3i, t.position + tempoffset, t.rotation, HandleUtility.GetHandleSize(t.position + tempoffset)) - (!local ? Vector3.zero : t.localScale);
         object newValue = offset;
         // The write goes through reflection, so it bypasses SerializedObject. It covers only the
-        // first selected object and records no undo.
+        // first selected object.
         SetTargetField(name, newValue);
     }
 }

@@ -422,7 +422,10 @@ public class UIDraggableCameraInspectorPlus : Editor
 	
 	private void SetTargetField(string name, object value)
 	{
+		if (!GUI.changed) return;
+		Undo.RegisterUndo(target, "Change " + name);
 		target.GetType().GetField(name).SetValue(target, value);
+		EditorUtility.SetDirty(target);
 	}
 	
 	private void QuaternionScene(Transform t, Vector3 offset)
