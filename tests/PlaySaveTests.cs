@@ -26,11 +26,48 @@ public class PlaySaveTests : IDisposable
         return (float)Example.PlaySaveRun("PieMenuSlice", "distancePerItem=5", input);
     }
 
+    static int Callbacks()
+    {
+        return EditorApplication.update == null ? 0 : EditorApplication.update.GetInvocationList().Length;
+    }
+
     [Fact]
     public void AChangeMarkedToSaveSurvivesStoppingPlay()
     {
+        int callbacks = Callbacks();
         Assert.Equal(5f, Run("PieMenuSlice=true"));
         Assert.Contains("[x] PieMenuSlice", log.ToString());
+        // The run rebuilds the inspector twice; only the last one's update is left.
+        Assert.Equal(callbacks + 1, Callbacks());
+    }
+
+    [Fact]
+    public void SaveAllMarksTheChangesOfTheInspectedObjectOnly()
+    {
+        Example.NewScene();
+        Editor[] editors = new[] { "a", "b" }.Select(name =>
+        {
+            GameObject go = new GameObject(name);
+            go.AddComponent<PieMenuSlice>();
+            go.AddComponent<Holder>();
+            return Editor.CreateEditor(go.AddComponent<PlaySaveComponent>());
+        }).ToArray();
+        EditorApplication.update();
+        EditorApplication.isPlayingOrWillChangePlaymode = EditorApplication.isPlaying = Application.isPlaying = true;
+        EditorApplication.update();
+        foreach (PieMenuSlice slice in UnityEngine.Object.FindObjectsOfType(typeof(PieMenuSlice))) slice.distancePerItem = 5;
+        foreach (Holder holder in UnityEngine.Object.FindObjectsOfType(typeof(Holder))) holder.textures = new Texture[0];
+        EditorApplication.update();
+
+        Screen.Draw(editors[0], "Save all=click");
+        Assert.Contains("[Don't save]", Screen.Draw(editors[0]));
+        Assert.Contains("[ ] PieMenuSlice", Screen.Draw(editors[1]));
+
+        EditorApplication.isPlayingOrWillChangePlaymode = false;
+        EditorApplication.update();
+        EditorApplication.isPlaying = Application.isPlaying = false;
+        EditorApplication.update();
+        foreach (Editor editor in editors) UnityEngine.Object.DestroyImmediate(editor);
     }
 
     [Fact]
@@ -71,12 +108,21 @@ public class PlaySaveTests : IDisposable
     public class Holder : MonoBehaviour
     {
         Texture[] held = { new Texture(), new Texture() };
+        int[] counts = { 1, 2 };
 
         public Texture[] textures
         {
             get { return (Texture[])held.Clone(); }
             set { held = value; }
         }
+
+        public int[] numbers
+        {
+            get { return (int[])counts.Clone(); }
+            set { counts = value; }
+        }
+
+        public string[] names { get; set; }
     }
 
     [Fact]
@@ -85,6 +131,9 @@ public class PlaySaveTests : IDisposable
         Example.PlaySaveRun(typeof(Holder), c => { }, new string[0]);
         Assert.DoesNotContain("Holder", log.ToString());
         Example.PlaySaveRun(typeof(Holder), c => ((Holder)c).textures = new[] { new Texture() }, new[] { "Discard=click" });
+        Assert.Contains("[ ] Holder", log.ToString());
+        log.GetStringBuilder().Clear();
+        Example.PlaySaveRun(typeof(Holder), c => ((Holder)c).names = new[] { "first" }, new[] { "Discard=click" });
         Assert.Contains("[ ] Holder", log.ToString());
     }
 }

@@ -61,7 +61,7 @@ internal class CompObj {
 			{
 				changed = true;
 
-				if(m_Values[property_info] is System.Array)
+				if(m_Values[property_info] is System.Array && prev != null)
 				{
 					changed = false;
 					ArrayList initial_array = new ArrayList((System.Array)prev);
@@ -75,7 +75,7 @@ internal class CompObj {
 					{
 						for(int i = 0; i < initial_array.Count; i++)
 						{
-							if(initial_array[i] != new_array[i])
+							if(!object.Equals(initial_array[i], new_array[i]))
 							{
 								changed = true;
 							}
@@ -84,7 +84,7 @@ internal class CompObj {
 				}
 
 
-				if(m_Values[property_info] is ArrayList)
+				if(m_Values[property_info] is ArrayList && prev != null)
 				{
 					changed = false;
 					ArrayList initial_array = (ArrayList)prev;
@@ -98,7 +98,7 @@ internal class CompObj {
 					{
 						for(int i = 0; i < initial_array.Count; i++)
 						{
-							if(initial_array[i] != new_array[i])
+							if(!object.Equals(initial_array[i], new_array[i]))
 							{
 								changed = true;
 							}

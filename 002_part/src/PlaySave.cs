@@ -25,6 +25,10 @@ internal class PlaySave : Editor {
 		EditorApplication.update += update_func;
 	}
 
+	public void OnDestroy(){
+		EditorApplication.update -= Update;
+	}
+
 	public void Update(){
 		_target = target as PlaySaveComponent;
 
@@ -120,7 +124,7 @@ internal class PlaySave : Editor {
 				continue;
 			if(components[i].changed)
 				changed++;
-			if(components[i].save)
+			if(components[i].changed && components[i].save)
 				save++;
 		}
 
@@ -146,14 +150,14 @@ internal class PlaySave : Editor {
 			if(changed > 1){
 
 				//If all are saved show don't save, else show save all
-				if(save == components.Count){
+				if(save == changed){
 					if(GUILayout.Button("Don't save"))
 						for(int i=0;i<components.Count;i++)
-							components[i].save=false;
+							if(components[i].go == _target.gameObject) components[i].save=false;
 				}else{
 					if(GUILayout.Button("Save all"))
 						for(int i=0;i<components.Count;i++)
-							components[i].save=true;
+							if(components[i].go == _target.gameObject) components[i].save=true;
 				}
 			}
 
@@ -202,6 +206,7 @@ internal class PlaySave : Editor {
 					c.save=true;
 					c.RestoreValues();
 					components.Remove(c);
+					i--;
 				}
 				EditorGUILayout.Space();
 				if(GUILayout.Button("Discard")){

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component,
 // Behaviour, MonoBehaviour, ScriptableObject): live objects, components added by type or type name
-// (Awake called as Unity does), destroyed objects that compare equal to null, SendMessage by
-// reflection. Not an engine: nothing runs by itself; the host calls Update/OnGUI.
+// (Awake called as Unity does), destroyed objects that compare equal to null (a destroyed
+// ScriptableObject gets its OnDisable and OnDestroy), SendMessage by reflection. Not an engine:
+// nothing runs by itself; the host calls Update/OnGUI.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -343,6 +344,12 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             return (T)CreateInstance(typeof(T));
+        }
+
+        internal override void OnDestroyed()
+        {
+            Invoke(this, "OnDisable", null, false);
+            Invoke(this, "OnDestroy", null, false);
         }
     }
 }
