@@ -21,7 +21,7 @@ public class JsonDataTests
     public void LoadsOnAwakeNotifiesWithRisingSerialAndSavesToItsFile()
     {
         JsonData data = new GameObject("data").AddComponent<SkinsData>();
-        Assert.Equal(2, data.serial);
+        Assert.Equal(1, data.serial);
         Assert.True(((Hashtable)data.GetData()).Contains("fancy"));
 
         List<int> serials = new List<int>();
@@ -29,7 +29,7 @@ public class JsonDataTests
         Hashtable table = new Hashtable { { "saved", 7 } };
         data.SetData(table);
         data.UpdateData();
-        Assert.Equal(new[] { 3, 4 }, serials);
+        Assert.Equal(new[] { 2, 3 }, serials);
 
         string path = Path.Combine(Application.dataPath, "Resources/Config/JsonDataTestSave.json");
         try
@@ -54,8 +54,8 @@ public class JsonDataTests
 
         JsonData empty = new GameObject("empty").AddComponent<JsonData>();
         Assert.Null(empty.GetData());
-        Assert.Equal(2, empty.serial);
+        Assert.Equal(1, empty.serial);
         empty.SaveData();
-        Assert.Equal(2, empty.serial);
+        Assert.Equal(1, empty.serial);
     }
 }

@@ -87,6 +87,7 @@ public class ModelTests
         Assert.Equal(new Color(1, 0, 0, 1), Model.ConvertToColor("1,0,0"));
         Assert.Equal(new Color(0, 1, 0, 1), Model.ConvertToColor("0,1,0,x"));
         Assert.Equal(Color.black, Model.ConvertToColor("1,0"));
+        Assert.Equal(new Color(1, 0.5f, 0, 0.25f), Model.ConvertToColor(Model.ConvertColorToString(new Color(1, 0.5f, 0, 0.25f))));
         Assert.Equal(new[] { 1, 0, 3 }, Model.ConvertToInt32Array("1,x,3"));
         Assert.Equal(new[] { 0.5f, 0f, 2f }, Model.ConvertToSingleArray("0.5,,2"));
         Assert.Equal(new[] { "a", "b" }, Model.ConvertToStringArray(new object[] { "a", "b" }));

@@ -48,6 +48,12 @@ public class PieMenuEditorTests
         Screen.Draw(sliceEditor, "3 Items=true");
         Screen.Draw(sliceEditor, "Index#3=Index 0");
         Assert.Equal(new[] { "run", "fly", "walk" }, Enumerable.Range(0, 3).Select(i => move.GetItem(i).id));
+
+        PieMenuItem loose = new GameObject("loose").AddComponent<PieMenuItem>();
+        Editor looseEditor = Editor.CreateEditor(loose);
+        Assert.DoesNotContain("Index", Screen.Draw(looseEditor, "Title=Loose"));
+        Assert.Equal("Loose", loose.title);
+        Assert.Equal("", Screen.Scene(looseEditor));
     }
 
     [Fact]

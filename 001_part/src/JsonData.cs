@@ -40,7 +40,6 @@ public class JsonData : MonoBehaviour {
     public void LoadData () {
         // A null or empty file name sets data to null, and listeners are still notified.
         SetData((dataFileName == null || dataFileName == String.Empty) ? null : skinned ? Model.LoadSkinnedJsonFile(dataFileName) : Model.LoadJsonFile(dataFileName));
-        UpdateData();
     }
 
     public void SaveData () {

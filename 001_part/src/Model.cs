@@ -314,7 +314,7 @@ public class Model {
 		string[] a = new string[ OBJ.Length ];
 		for ( int i = 0; i < a.Length; i++ ) {
 			string s = (string) OBJ[i];
-			if ( s == null ) { s = obj.ToString(); }
+			if ( s == null ) { s = string.Empty; }
 			a[i] = s;
 		}
 		return a;
@@ -482,7 +482,7 @@ public class Model {
 	}
 	
 	public static string ConvertColorToString( Color color ) {
-		return color.r + " " + color.g + " " + color.b + " " + color.a;
+		return color.r + "," + color.g + "," + color.b + "," + color.a;
 	}
 	
 	/// <summary>

@@ -50,6 +50,7 @@ public class ChatInputInspectorPlus : Editor
 				// property is left.
 				if (!sp.NextVisible(wasExpanded)) break;
 			}
+			EditorGUI.indentLevel = 0;
 		}    
 		else
 		{       

@@ -14,8 +14,8 @@ public class PieMenuBakery : EditorWindow
     [MenuItem("PieMenu/Bakery")]
     static void Init()
     {
-        // Height 0 lets the window size itself to its contents; width stays fixed at 400.
-        EditorWindow window = EditorWindow.GetWindowWithRect(typeof(PieMenuBakery), new Rect(100, 100, 400, 0));
+        // A window made with a rect keeps that size, fixed at 400 by 300.
+        EditorWindow window = EditorWindow.GetWindowWithRect(typeof(PieMenuBakery), new Rect(100, 100, 400, 300));
         window.Show();
     }
 

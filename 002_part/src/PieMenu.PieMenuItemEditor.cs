@@ -22,14 +22,15 @@ public class PieMenuItemEditor : Editor
         }
 
         PieMenuSlice slice = item.GetSlice();
-        PieMenu pieMenu = slice.GetPieMenu();
+        PieMenu pieMenu = (slice != null) ? slice.GetPieMenu() : null;
         // Lays the menu out first so item.index and hidden state match the current slice contents.
-        pieMenu.Layout();
+        if (pieMenu != null)
+            pieMenu.Layout();
 
         EditorGUI.indentLevel = indentLevel;
 
-        int oldChildCount = slice.CountItems();
-        int visibleChildCount = slice.CountVisibleItems();
+        int oldChildCount = (slice != null) ? slice.CountItems() : 0;
+        int visibleChildCount = (slice != null) ? slice.CountVisibleItems() : 0;
         
         string label = "" + item.index;
         if (item.hidden)
@@ -106,6 +107,8 @@ public class PieMenuItemEditor : Editor
     {
         PieMenuItem item = (PieMenuItem)target;
         PieMenuSlice slice = item.GetSlice();
+        if (slice == null)
+            return;
         PieMenu pieMenu = slice.GetPieMenu();
         PieMenuRoot root = pieMenu.GetRoot();
 

@@ -45,6 +45,7 @@ public class UITooltipInspectorPlus : Editor
 				bool expand = EditorGUILayout.PropertyField(sp);
 				if (!sp.NextVisible(expand)) break;
 			}
+			EditorGUI.indentLevel = 0;
 		}
 		else
 		{
