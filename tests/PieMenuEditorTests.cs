@@ -23,12 +23,9 @@ public class PieMenuEditorTests
         Assert.Equal(3, main.CountSlices());
         Assert.Equal(new[] { "move", "look", "use" }, Enumerable.Range(0, 3).Select(i => main.GetSlice(i).id));
 
-        StringWriter scene = new StringWriter();
-        UserInput.screen = scene;
-        ((PieMenuEditor)editor).OnSceneGUI();
-        UserInput.screen = null;
-        Assert.Contains("Wire disc at (0, 0, 0) radius 40", scene.ToString());
-        Assert.Contains("Label at (0, 0, 0): More", scene.ToString());
+        string scene = Screen.Scene(editor);
+        Assert.Contains("Wire disc at (0, 0, 0) radius 40", scene);
+        Assert.Contains("Label at (0, 0, 0): More", scene);
     }
 
     [Fact]
@@ -76,11 +73,7 @@ public class PieMenuEditorTests
         Screen.Draw(editor, "Command=Layout pie menu game objects.");
         Assert.Equal(up, look.localPosition);
 
-        StringWriter scene = new StringWriter();
-        UserInput.screen = scene;
-        ((PieMenuCenterEditor)Editor.CreateEditor(main.center)).OnSceneGUI();
-        UserInput.screen = null;
-        Assert.Contains("Solid disc at (0, 0, 0) radius 20", scene.ToString());
+        Assert.Contains("Solid disc at (0, 0, 0) radius 20", Screen.Scene(Editor.CreateEditor(main.center)));
     }
 
     [Fact]
