@@ -147,15 +147,12 @@ public class Model {
 		} catch ( Exception e ) {
 			Debug.Log( "WEIRD ERROR: " + e.Message + " : " + jsonString );
 		}
-		Hashtable h = (Hashtable) json;
-		return h;
+		return (Hashtable) json;
 	}
 	
 	public static object[] JsonToArray( string jsonString ) {
 		JsonReader reader = new JsonReader( jsonString );
-		object json = reader.Deserialize();
-		object[] a = (object[]) json;
-		return a;
+		return (object[]) reader.Deserialize();
 	}
 	
 	/// <summary>
@@ -265,7 +262,7 @@ public class Model {
 		if ( obj == null ) { return 0; }
 		if ( obj is double ) { return (double) obj; }
 		if ( obj is float )  { return (float) obj; }
-		if ( obj is Int32 )   { return (double) (Int32) obj; }
+		if ( obj is Int32 )   { return (Int32) obj; }
 		if ( obj is bool )   { return (((bool) obj) ? 1d : 0d); }
 		string s = (string) obj;
 		if ( s == null ) { return 0; }
@@ -300,8 +297,7 @@ public class Model {
 	/// </summary>
 	public static EnumType ConvertToEnum<EnumType>(object obj) {
 		string s = (string) obj;
-		EnumType e = (EnumType) Enum.Parse( typeof(EnumType), s );
-		return e;
+		return (EnumType) Enum.Parse( typeof(EnumType), s );
 	}
 
 	/// <summary>
@@ -309,11 +305,11 @@ public class Model {
 	/// </summary>
 	public static string[] ConvertToStringArray( object obj ) {
 		if ( obj == null ) { return new string[0]; }
-		object[] OBJ = (object[]) obj;
-		if ( OBJ == null || OBJ.Length == 0 ) { return new string[0]; }
-		string[] a = new string[ OBJ.Length ];
+		object[] objs = (object[]) obj;
+		if ( objs == null || objs.Length == 0 ) { return new string[0]; }
+		string[] a = new string[ objs.Length ];
 		for ( int i = 0; i < a.Length; i++ ) {
-			string s = (string) OBJ[i];
+			string s = (string) objs[i];
 			if ( s == null ) { s = string.Empty; }
 			a[i] = s;
 		}
@@ -322,13 +318,12 @@ public class Model {
 	
 	public static Texture[] ConvertToTextureArray( object obj ) {
 		if ( obj == null ) { return new Texture[0]; }
-		object[] OBJ = (object[]) obj;
-		if ( OBJ == null || OBJ.Length == 0 ) { return new Texture[0]; }
-		string[] s = ConvertToStringArray( OBJ );
-		Texture[] a = new Texture[ OBJ.Length ];
+		object[] objs = (object[]) obj;
+		if ( objs == null || objs.Length == 0 ) { return new Texture[0]; }
+		string[] names = ConvertToStringArray( objs );
+		Texture[] a = new Texture[ objs.Length ];
 		for ( int i = 0; i < a.Length; i++ ) {
-			string x = s[i];
-			a[i] = ConvertToTexture( x );
+			a[i] = ConvertToTexture( names[i] );
 		}
 		return a;
 	}
@@ -346,13 +341,12 @@ public class Model {
 	
 	public static GameObject[] ConvertToGameObjectArray( object obj ) {
 		if ( obj == null ) { return new GameObject[0]; }
-		object[] OBJ = (object[]) obj;
-		if ( OBJ == null || OBJ.Length == 0 ) { return new GameObject[0]; }
-		string[] x = ConvertToStringArray( OBJ );
-		GameObject[] a = new GameObject[ OBJ.Length ];
+		object[] objs = (object[]) obj;
+		if ( objs == null || objs.Length == 0 ) { return new GameObject[0]; }
+		string[] names = ConvertToStringArray( objs );
+		GameObject[] a = new GameObject[ objs.Length ];
 		for ( int i = 0; i < a.Length; i++ ) {
-			string s = x[i];
-			a[i] = ConvertToGameObject( s );
+			a[i] = ConvertToGameObject( names[i] );
 		}
 		return a;
 	}
@@ -361,30 +355,28 @@ public class Model {
 		if ( obj == null ) { return null; }
 		GameObject go = ConvertToGameObject( obj );
 		if ( go == null ) { return null; }
-		ComponentClass component = go.GetComponent<ComponentClass>();
-		return component;
+		return go.GetComponent<ComponentClass>();
 	}
 	
 	public static ComponentClass[] ConvertToComponentArray<ComponentClass>( object obj ) where ComponentClass : Component {
 		if ( obj == null ) { return new ComponentClass[0]; }
-		object[] OBJ = (object[]) obj;
-		if ( OBJ == null || OBJ.Length == 0 ) { return new ComponentClass[0]; }
-		string[] x = ConvertToStringArray( OBJ );
-		ComponentClass[] a = new ComponentClass[ OBJ.Length ];
+		object[] objs = (object[]) obj;
+		if ( objs == null || objs.Length == 0 ) { return new ComponentClass[0]; }
+		string[] names = ConvertToStringArray( objs );
+		ComponentClass[] a = new ComponentClass[ objs.Length ];
 		for ( int i = 0; i < a.Length; i++ ) {
-			string s = x[i];
-			a[i] = ConvertToComponent<ComponentClass>( s );
+			a[i] = ConvertToComponent<ComponentClass>( names[i] );
 		}
 		return a;
 	}
 	
 	public static Hashtable[] ConvertToHashtableArray( object obj ) {
 		if ( obj == null ) { return new Hashtable[0]; }
-		object[] OBJ = (object[]) obj;
-		if ( OBJ == null || OBJ.Length == 0 ) { return new Hashtable[0]; }
-		Hashtable[] a = new Hashtable[ OBJ.Length ];
+		object[] objs = (object[]) obj;
+		if ( objs == null || objs.Length == 0 ) { return new Hashtable[0]; }
+		Hashtable[] a = new Hashtable[ objs.Length ];
 		for ( int i = 0; i < a.Length; i++ ) {
-			Hashtable h = (Hashtable) OBJ[i];
+			Hashtable h = (Hashtable) objs[i];
 			if ( h == null ) { h = new Hashtable(); }
 			a[i] = h;
 		}
@@ -509,8 +501,7 @@ public class Model {
 		} else {
 			Debug.Log( "ConvertToColor got wrong color format: " + s );
 		}
-		Color c = new Color( r, g, b, a );
-		return c;
+		return new Color( r, g, b, a );
 	}
 	
 	public static Texture ConvertToTexture( object obj ) {
@@ -581,8 +572,7 @@ public class Model {
 				f = (float) value;
 				break;
 			case "Double":
-				double d = (double) value;
-				f = (float) d;
+				f = (float) (double) value;
 				break;
 			default:
 				Debug.Log( "Model LoadKey obj " + obj + " key " + key + " value " + value + " type " + valueTypeName + " field " + field + " fieldTypeName " + fieldTypeName + " bad conversion" );

@@ -489,7 +489,7 @@ public class PieMenuRoot : MonoBehaviour
     public void Update() {
         // Fetched before the tracking check so the overlay camera and screenScale exist even while
         // no menu is tracking.
-        Camera camera = GetCamera();
+        GetCamera();
         
         if (trackingPieMenu == null) {
             return;

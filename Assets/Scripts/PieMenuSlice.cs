@@ -256,8 +256,7 @@ public class PieMenuSlice : MonoBehaviour
         PieMenu pieMenu = GetPieMenu();
         
         foreach (PieMenuItem item in visibleItems) {
-            // The current item is skipped here, presumably so that it can be drawn separately on
-            // top.
+            // The current item is skipped here, because PieMenu.OnGUI draws it last, on top.
             if (item == pieMenu.currentItem || item == pieMenu.currentDisabledItem) {
                 continue;
             }
