@@ -124,7 +124,7 @@ internal class CompObj {
 
 	}
 	
-	private bool Exception(string comp_find, string prop_name_find)
+	private bool IsCurrentProperty(string comp_find, string prop_name_find)
 	{
 		if(comp.GetType().Name == comp_find && cur_prop.Name == prop_name_find)
 		{
@@ -136,10 +136,10 @@ internal class CompObj {
 	
 	private Vector3 VectorRound(Vector3 ls)
 	{
-		float epsilon = 1e09f;
-		ls.x = (Mathf.Floor(ls.x * epsilon))/epsilon;
-		ls.y = (Mathf.Floor(ls.y * epsilon))/epsilon;
-		ls.z = (Mathf.Floor(ls.z * epsilon))/epsilon;
+		float precision = 1e09f;
+		ls.x = (Mathf.Floor(ls.x * precision))/precision;
+		ls.y = (Mathf.Floor(ls.y * precision))/precision;
+		ls.z = (Mathf.Floor(ls.z * precision))/precision;
 		
 		return ls;
 	}
@@ -164,14 +164,12 @@ internal class CompObj {
 			}
 
 			
-			if(Exception("Transform", "localScale"))
+			if(IsCurrentProperty("Transform", "localScale"))
 			{
-
-				Vector3 tmp = VectorRound((Vector3)m_Values[property_info]);
-				m_Values[property_info] = tmp;
+				m_Values[property_info] = VectorRound((Vector3)m_Values[property_info]);
 			}
 			
-			if(Exception("Transform", "eulerAngles"))
+			if(IsCurrentProperty("Transform", "eulerAngles"))
 			{
 				Vector3 ls = (Vector3)m_Values[property_info];
 				
@@ -192,8 +190,7 @@ internal class CompObj {
 		foreach(var field_info in field_infos)
 		{
 			if(field_info.IsPrivate){continue;}
-			object var = m_Values_fields[field_info];
-			field_info.SetValue(comp, var);
+			field_info.SetValue(comp, m_Values_fields[field_info]);
 		}
 
 		#if UNITY_EDITOR
@@ -204,9 +201,9 @@ internal class CompObj {
 
 
 
-	private void Except(string var)
+	private void Except(string property_name)
 	{
-		ignored_properties.Add(var);
+		ignored_properties.Add(property_name);
 	}
 	
 

@@ -139,7 +139,7 @@ internal class PlaySave : Editor {
 			if(_target.added_runtime){
 				GUIStyle wordwrap = new GUIStyle();
 				wordwrap.wordWrap = true;
-				EditorGUIUtility.LookLikeControls((float)Screen.width,(float)Screen.width);
+				EditorGUIUtility.LookLikeControls(Screen.width,Screen.width);
 				EditorGUILayout.TextArea("Cannot save because when PlaySave is added while playing. For more information see the readme",wordwrap);
 				EditorGUIUtility.LookLikeControls();
 				EditorGUILayout.EndVertical();
@@ -242,9 +242,7 @@ internal class PlaySave : Editor {
 	static bool quit = false;
 
 	public void OnApplicationQuit(){
-		var g = FindObjectsOfType(typeof(PlaySaveComponent));
-
-		PlaySaveComponent[] o = (PlaySaveComponent[])g;
+		PlaySaveComponent[] psc = (PlaySaveComponent[])FindObjectsOfType(typeof(PlaySaveComponent));
 		bool should_save = false;
 
 		//For every component changed
@@ -261,13 +259,13 @@ internal class PlaySave : Editor {
 		if(should_save){
 
 			//For every object with playsave
-			for(int i=0;i<o.Length;i++){
+			for(int i=0;i<psc.Length;i++){
 
 				//Get the components of the gameobject
-				Component[] c = o[i].GetComponents<Component>();
+				Component[] comps = psc[i].GetComponents<Component>();
 
 				//Register the undo
-				foreach(var co in c)
+				foreach(var co in comps)
 					Undo.RegisterUndo(co,"PlaySave");
 			}
 		}
@@ -275,17 +273,17 @@ internal class PlaySave : Editor {
 		_target = target as PlaySaveComponent;
 		
 		for(int i=0;i<components.Count;i++){
-			bool b = false;
+			bool found = false;
 
 			//If it is changed
 			if(components[i].changed){
 
 				//Iterate the objs with PlaySaveComponent attached
-				foreach(PlaySaveComponent obj in o)
+				foreach(PlaySaveComponent obj in psc)
 					//If the same number then the same gameobject
 					if(obj.num_comp == components[i].num_comp){
 
-						b=true;
+						found=true;
 
 						//Same gameobject
 						Component comp = obj.GetComponent(components[i].comp.GetType());
@@ -306,7 +304,7 @@ internal class PlaySave : Editor {
 					}
 
 				//If not found the gameobject
-				if(!b){
+				if(!found){
 					//Remove the ones that are not located in the same posiiont
 					components.RemoveAt(i);i--;
 				}
