@@ -13,9 +13,6 @@ public class PieMenuCenterEditor : Editor
 
     public override void OnInspectorGUI()
     {
-        bool        changed = false;
-        PieMenuCenter       center = (PieMenuCenter)target;
-
         EditorGUI.indentLevel = 1;
 
         defaultPropertiesOpened = EditorGUILayout.Foldout(defaultPropertiesOpened, "Default Properties");

@@ -62,7 +62,7 @@ public class PieMenuEditor : Editor
             {
                 for (int childIndex = oldChildCount; childIndex < newChildCount; childIndex++)
                 {
-                    PieMenuSlice newSlice = pieMenu.CreateSlice(null);
+                    pieMenu.CreateSlice(null);
                 }
             }
             else
@@ -85,7 +85,7 @@ public class PieMenuEditor : Editor
         float initialAngle = pieMenu.initialAngle * Mathf.Deg2Rad;
         // Normalized angle rounded to whole degrees, e.g. 45.4 becomes 45, used to name layouts: 4
         // slices at a multiple of 90 is "Plus", at 45 "Cross".
-        int side = (int)Mathf.Floor(0.5f + (Mathf.Rad2Deg * PieMenu.NormalizeAngle(initialAngle)));
+        int initialDegrees = (int)Mathf.Floor(0.5f + (Mathf.Rad2Deg * PieMenu.NormalizeAngle(initialAngle)));
         switch (oldChildCount)
         {
             case 2:
@@ -93,19 +93,19 @@ public class PieMenuEditor : Editor
                 break;
 
             case 4:
-                if ((side % 90) == 0)
+                if ((initialDegrees % 90) == 0)
                     label += " (Plus)";
-                else if ((side % 45) == 0)
+                else if ((initialDegrees % 45) == 0)
                     label += " (Cross)";
                 break;
 
             case 8:
-                if ((side % 45) == 0)
+                if ((initialDegrees % 45) == 0)
                     label += " (Compass)";
                 break;
 
             case 12:
-                if ((side % 30) == 0)
+                if ((initialDegrees % 30) == 0)
                     label += " (Clock)";
                 break;
         }
@@ -114,13 +114,6 @@ public class PieMenuEditor : Editor
         if (slicesOpened)
         {
             EditorGUI.indentLevel = 3;
-
-            float side0 = pieMenu.initialAngle * Mathf.Deg2Rad;
-            // Angle per slice in radians, e.g. 4 slices gives pi/2; negated for clockwise. Zero
-            // slices avoids division by zero.
-            float sideStep = (oldChildCount != 0) ? (2 * Mathf.PI / oldChildCount) : 0;
-            if (pieMenu.clockwise)
-                sideStep = -sideStep;
 
             if (oldChildCount == 0)
             {
@@ -138,7 +131,7 @@ public class PieMenuEditor : Editor
                 else if (itemsOpened.Length != oldChildCount)
                 {
                     bool[] newItemsOpened = new bool[oldChildCount];
-                    for (int newItemOpenedIndex = Mathf.Min(itemsOpened.Length, newItemsOpened.Length), itemOpenedIndex = 0; itemOpenedIndex < newItemOpenedIndex; itemOpenedIndex++)
+                    for (int copyCount = Mathf.Min(itemsOpened.Length, newItemsOpened.Length), itemOpenedIndex = 0; itemOpenedIndex < copyCount; itemOpenedIndex++)
                         newItemsOpened[itemOpenedIndex] = itemsOpened[itemOpenedIndex];
                     itemsOpened = newItemsOpened;
                 }

@@ -29,22 +29,21 @@ public class PieMenuItemEditor : Editor
 
         EditorGUI.indentLevel = indentLevel;
 
-        int oldChildCount = (slice != null) ? slice.CountItems() : 0;
-        int visibleChildCount = (slice != null) ? slice.CountVisibleItems() : 0;
+        int itemCount = (slice != null) ? slice.CountItems() : 0;
         
         string label = "" + item.index;
         if (item.hidden)
             label += " (Hidden)";
         EditorGUILayout.LabelField("Item", label);
 
-        string[] indexOptions = new string[oldChildCount];
-        for (int index = 0; index < oldChildCount; index++)
+        string[] indexOptions = new string[itemCount];
+        for (int index = 0; index < itemCount; index++)
         {
             indexOptions[index] = "Index " + index;
         }
 
         // The index popup is offered only when there is something to swap with.
-        if (oldChildCount > 1)
+        if (itemCount > 1)
         {
             int newIndexNumber = EditorGUILayout.Popup("Index", item.index, indexOptions);
             if (newIndexNumber != item.index)
