@@ -66,7 +66,7 @@ public class LagPositionInspectorPlus : Editor
 		SerializedProperty spArray = sp.Copy ();
 		SerializedProperty arraySize = null;
 		
-		bool flag = true;
+		bool first = true;
 		while (true) {
 			// Same subtree guard as PropertyField: only paths equal to name or starting with name
 			// plus a dot are drawn.
@@ -76,9 +76,9 @@ public class LagPositionInspectorPlus : Editor
 			EditorGUI.indentLevel = sp.depth;
 			bool enterChildren;
 			
-			// The first depth-1 child of an array is its size field; flag marks that it has been
+			// The first depth-1 child of an array is its size field; first marks that it has been
 			// passed, so later depth-1 children are elements.
-			if (sp.depth == 1 && !flag) {
+			if (sp.depth == 1 && !first) {
 				//ELement
 				EditorGUILayout.BeginHorizontal ();
 				if (GUILayout.Button ("-", GUILayout.Width (24)))
@@ -94,7 +94,7 @@ public class LagPositionInspectorPlus : Editor
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 			} else if (sp.depth == 1) {
-				flag = false;
+				first = false;
 				//ArraySize
 				arraySize = sp.Copy ();
 				

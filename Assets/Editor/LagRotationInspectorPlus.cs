@@ -64,7 +64,7 @@ public class LagRotationInspectorPlus : Editor
 		SerializedProperty spArray = sp.Copy ();
 		SerializedProperty arraySize = null;
 		
-		bool flag = true;
+		bool first = true;
 		while (true) {
 			if (sp.propertyPath != name && !sp.propertyPath.StartsWith (name + "."))
 				break;
@@ -72,9 +72,9 @@ public class LagRotationInspectorPlus : Editor
 			EditorGUI.indentLevel = sp.depth;
 			bool enterChildren;
 			
-			// The first depth-1 child is the array size; flag marks it seen so that later depth-1
+			// The first depth-1 child is the array size; first marks it seen so that later depth-1
 			// children count as elements.
-			if (sp.depth == 1 && !flag) {
+			if (sp.depth == 1 && !first) {
 				//ELement
 				EditorGUILayout.BeginHorizontal ();
 				if (GUILayout.Button ("-", GUILayout.Width (24)))
@@ -90,7 +90,7 @@ public class LagRotationInspectorPlus : Editor
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 			} else if (sp.depth == 1) {
-				flag = false;
+				first = false;
 				//ArraySize
 				arraySize = sp.Copy ();
 				

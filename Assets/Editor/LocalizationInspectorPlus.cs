@@ -70,7 +70,7 @@ public class LocalizationInspectorPlus : Editor
 		EditorGUILayout.BeginVertical("box");
 		
 		int index = 0, removeIndex = -1;
-		SerializedProperty size = sp.Copy();
+		SerializedProperty array = sp.Copy();
 		SerializedProperty sizeCpy = null;
 		bool first = true;
 		
@@ -91,11 +91,11 @@ public class LocalizationInspectorPlus : Editor
 				expanded = EditorGUILayout.PropertyField(sp);
 				GUI.enabled = (index > 0);
 				if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-				{ size.MoveArrayElement(index - 1, index); }
+				{ array.MoveArrayElement(index - 1, index); }
 				// Disables "D" on the last element so index+1 stays inside the array.
-				GUI.enabled = (index < size.arraySize - 1);
+				GUI.enabled = (index < array.arraySize - 1);
 				if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-				{ size.MoveArrayElement(index + 1, index); }
+				{ array.MoveArrayElement(index + 1, index); }
 				++index;
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
@@ -107,7 +107,7 @@ public class LocalizationInspectorPlus : Editor
 				EditorGUILayout.BeginHorizontal();
 				// Resizing is offered only when all selected objects share the same array size.
 				if (!sizeCpy.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
-				{ size.arraySize += 1; }
+				{ array.arraySize += 1; }
 				expanded = EditorGUILayout.PropertyField(sp);
 				EditorGUILayout.EndHorizontal();
 			}
@@ -123,17 +123,17 @@ public class LocalizationInspectorPlus : Editor
 		sp.Reset();
 		
 		if (removeIndex != -1)
-		{ size.DeleteArrayElementAtIndex(removeIndex); }
+		{ array.DeleteArrayElementAtIndex(removeIndex); }
 		
 		// Repeats the add button under the list, showing the last element read-only; with a size
 		// of 3 it is labelled "3".
-		if (size.isExpanded && !sizeCpy.hasMultipleDifferentValues)
+		if (array.isExpanded && !sizeCpy.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 			if (GUILayout.Button("+", GUILayout.Width(24)))
-			{ size.arraySize += 1; }
+			{ array.arraySize += 1; }
 			GUI.enabled = false;
-			if (size.arraySize > 0) EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize - 1), new GUIContent("" + size.arraySize));
+			if (array.arraySize > 0) EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

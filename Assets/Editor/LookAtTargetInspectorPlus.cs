@@ -64,7 +64,7 @@ public class LookAtTargetInspectorPlus : Editor
 		EditorGUILayout.BeginVertical("box");
 		
 		int index = 0, removeIndex = -1;
-		SerializedProperty size = sp.Copy();
+		SerializedProperty array = sp.Copy();
 		SerializedProperty sizeCpy = null;
 		bool first = true;
 		
@@ -83,10 +83,10 @@ public class LookAtTargetInspectorPlus : Editor
 				expanded = EditorGUILayout.PropertyField(sp);
 				GUI.enabled = (index > 0);
 				if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-				{ size.MoveArrayElement(index - 1, index); }
-				GUI.enabled = (index < size.arraySize - 1);
+				{ array.MoveArrayElement(index - 1, index); }
+				GUI.enabled = (index < array.arraySize - 1);
 				if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-				{ size.MoveArrayElement(index + 1, index); }
+				{ array.MoveArrayElement(index + 1, index); }
 				++index;
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
@@ -97,7 +97,7 @@ public class LookAtTargetInspectorPlus : Editor
 				sizeCpy = sp.Copy();
 				EditorGUILayout.BeginHorizontal();
 				if (!sizeCpy.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
-				{ size.arraySize += 1; }
+				{ array.arraySize += 1; }
 				expanded = EditorGUILayout.PropertyField(sp);
 				EditorGUILayout.EndHorizontal();
 			}
@@ -112,16 +112,16 @@ public class LookAtTargetInspectorPlus : Editor
 		
 		// Deleted after drawing so the loop sees a stable array.
 		if (removeIndex != -1)
-		{ size.DeleteArrayElementAtIndex(removeIndex); }
+		{ array.DeleteArrayElementAtIndex(removeIndex); }
 		
 		// Trailing add row is hidden when selected objects differ in array size.
-		if (size.isExpanded && !sizeCpy.hasMultipleDifferentValues)
+		if (array.isExpanded && !sizeCpy.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 			if (GUILayout.Button("+", GUILayout.Width(24)))
-			{ size.arraySize += 1; }
+			{ array.arraySize += 1; }
 			GUI.enabled = false;
-			EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize - 1), new GUIContent("" + size.arraySize));
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

@@ -62,7 +62,7 @@ public class PanWithMouseInspectorPlus : Editor
 		EditorGUILayout.BeginVertical("box");
 		
 		int index = 0, removeIndex = -1;
-		SerializedProperty size = sp.Copy();
+		SerializedProperty array = sp.Copy();
 		SerializedProperty sizeCpy = null;
 		bool first = true;
 		
@@ -82,10 +82,10 @@ public class PanWithMouseInspectorPlus : Editor
 				GUI.enabled = (index > 0);
 				// Up is disabled on the first element, so index-1 is never negative.
 				if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-				{ size.MoveArrayElement(index - 1, index); }
-				GUI.enabled = (index < size.arraySize - 1);
+				{ array.MoveArrayElement(index - 1, index); }
+				GUI.enabled = (index < array.arraySize - 1);
 				if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-				{ size.MoveArrayElement(index + 1, index); }
+				{ array.MoveArrayElement(index + 1, index); }
 				++index;
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
@@ -96,7 +96,7 @@ public class PanWithMouseInspectorPlus : Editor
 				sizeCpy = sp.Copy();
 				EditorGUILayout.BeginHorizontal();
 				if (!sizeCpy.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
-				{ size.arraySize += 1; }
+				{ array.arraySize += 1; }
 				expanded = EditorGUILayout.PropertyField(sp);
 				EditorGUILayout.EndHorizontal();
 			}
@@ -111,16 +111,16 @@ public class PanWithMouseInspectorPlus : Editor
 		
 		// Removal waits until drawing ends so indices stay valid in the loop.
 		if (removeIndex != -1)
-		{ size.DeleteArrayElementAtIndex(removeIndex); }
+		{ array.DeleteArrayElementAtIndex(removeIndex); }
 		
 		// Add row appears only when all targets share one array size.
-		if (size.isExpanded && !sizeCpy.hasMultipleDifferentValues)
+		if (array.isExpanded && !sizeCpy.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 			if (GUILayout.Button("+", GUILayout.Width(24)))
-			{ size.arraySize += 1; }
+			{ array.arraySize += 1; }
 			GUI.enabled = false;
-			EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize - 1), new GUIContent("" + size.arraySize));
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

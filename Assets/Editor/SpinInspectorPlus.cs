@@ -77,9 +77,9 @@ public class SpinInspectorPlus : Editor
 		int deleteAt = -1;
 		SerializedProperty copy = sp.Copy();
 		SerializedProperty size = null;
-		// Per stays true until the first depth-1 entry, which is the array's size field; every
+		// first stays true until the first depth-1 entry, which is the array's size field; every
 		// later depth-1 entry is an element row.
-		bool Per = true;
+		bool first = true;
 		bool expanded;
 		
 		
@@ -94,7 +94,7 @@ public class SpinInspectorPlus : Editor
 			
 			// Element rows get delete, up and down buttons; i counts element rows only, so it
 			// matches the array index.
-			if( sp.depth == 1 && !Per)
+			if( sp.depth == 1 && !first)
 			{
 				EditorGUILayout.BeginHorizontal();
 					//-- delete
@@ -123,7 +123,7 @@ public class SpinInspectorPlus : Editor
 				// get size prop
 				if( sp.depth == 1 )
 				{
-					Per = false;
+					first = false;
 					size = sp.Copy();
 					
 					// size

@@ -74,9 +74,9 @@ public class SpinWithMouseInspectorPlus : Editor
 		int deleteAt = -1;
 		SerializedProperty copy = sp.Copy();
 		SerializedProperty size = null;
-		// The first depth-1 entry is the size field and clears Per; every later depth-1 entry is
+		// The first depth-1 entry is the size field and clears first; every later depth-1 entry is
 		// an element row with its own buttons.
-		bool Per = true;
+		bool first = true;
 		bool expanded;
 		
 		
@@ -90,7 +90,7 @@ public class SpinWithMouseInspectorPlus : Editor
 			
 			
 			// i only counts element rows, so it is the index used by delete and move.
-			if( sp.depth == 1 && !Per)
+			if( sp.depth == 1 && !first)
 			{
 				EditorGUILayout.BeginHorizontal();
 					//-- delete
@@ -119,7 +119,7 @@ public class SpinWithMouseInspectorPlus : Editor
 				// get size prop
 				if( sp.depth == 1 )
 				{
-					Per = false;
+					first = false;
 					size = sp.Copy();
 					
 					// size

@@ -74,9 +74,9 @@ public class SpringPanelInspectorPlus : Editor
 		int deleteAt = -1;
 		SerializedProperty copy = sp.Copy();
 		SerializedProperty size = null;
-		// The size field is the first depth-1 entry; after it clears Per, every depth-1 entry is
+		// The size field is the first depth-1 entry; after it clears first, every depth-1 entry is
 		// an element row.
-		bool Per = true;
+		bool first = true;
 		bool expanded;
 		
 		
@@ -90,7 +90,7 @@ public class SpringPanelInspectorPlus : Editor
 			
 			
 			// i advances only on element rows, so delete and move act on the row's own index.
-			if( sp.depth == 1 && !Per)
+			if( sp.depth == 1 && !first)
 			{
 				EditorGUILayout.BeginHorizontal();
 					//-- delete
@@ -119,7 +119,7 @@ public class SpringPanelInspectorPlus : Editor
 				// get size prop
 				if( sp.depth == 1 )
 				{
-					Per = false;
+					first = false;
 					size = sp.Copy();
 					
 					// size

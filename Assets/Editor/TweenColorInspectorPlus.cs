@@ -69,12 +69,12 @@ public class TweenColorInspectorPlus : Editor
 
         GUILayout.Space(4);
         EditorGUILayout.BeginVertical("box");
-        int x = 0;
+        int index = 0;
         // A removal is only recorded during the loop and applied after it, so the iterator never
         // walks an array that has shrunk under it.
         int index2Delete = -1;
-        SerializedProperty so2 = sp.Copy();
-        SerializedProperty sp1 = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         bool first = true;
         bool enterChildren;
         while (true)
@@ -88,40 +88,40 @@ public class TweenColorInspectorPlus : Editor
                     EditorGUILayout.BeginHorizontal();
                     if (GUILayout.Button("-", GUILayout.Width(24)))
                     {
-                        index2Delete = x;
+                        index2Delete = index;
                     }
 
                     enterChildren = EditorGUILayout.PropertyField(sp);
                     // "U" is disabled on the first row and "D" on the last, which keeps the move
                     // indices inside 0..arraySize-1.
-                    GUI.enabled = x > 0;
+                    GUI.enabled = index > 0;
                     if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
                     {
                         // move item up
-                        so2.MoveArrayElement(x - 1, x);
+                        array.MoveArrayElement(index - 1, index);
                     }
-                    GUI.enabled = x < so2.arraySize - 1;
+                    GUI.enabled = index < array.arraySize - 1;
                     if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
                     {
                         // move item down
-                        so2.MoveArrayElement(x + 1, x);
+                        array.MoveArrayElement(index + 1, index);
                     }
-                    ++x;
+                    ++index;
                     GUI.enabled = true;
                     EditorGUILayout.EndHorizontal();
                 }
                 else if (sp.depth == 1)
                 {
                     first = false;
-                    sp1 = sp.Copy();
+                    size = sp.Copy();
                     EditorGUILayout.BeginHorizontal();
                     // With a multi-object selection whose values differ, no "+" is offered, so
                     // arrays that differ are not resized together.
-                    if (!sp1.hasMultipleDifferentValues)
+                    if (!size.hasMultipleDifferentValues)
                     {
                         if (GUILayout.Button("+", GUILayout.Width(24)))
                         {
-                            so2.arraySize += 1;
+                            array.arraySize += 1;
                         }
                     }
                     enterChildren = EditorGUILayout.PropertyField(sp);
@@ -147,22 +147,22 @@ public class TweenColorInspectorPlus : Editor
         if (index2Delete != -1)
         {
             // delete array element, this method is as close to the original idea of creating a "delete" button that only deletes the selected item.
-            so2.DeleteArrayElementAtIndex(index2Delete);
+            array.DeleteArrayElementAtIndex(index2Delete);
         }
 
-        // sp1 is set only when a depth-one entry was drawn, so this line relies on the loop having
+        // size is set only when a depth-one entry was drawn, so this line relies on the loop having
         // reached one.
-        if (so2.isExpanded && !sp1.hasMultipleDifferentValues)
+        if (array.isExpanded && !size.hasMultipleDifferentValues)
         {
             // Show a dummy element so it's like a expanded list box always is, and the user can click the '+' to add a new element.
             // 'Frames' element #1 (basically surfaces a real element when the user hits '+', which they need to do).
             EditorGUILayout.BeginHorizontal();
             if (GUILayout.Button("+", GUILayout.Width(24)))
             {
-                so2.arraySize += 1;
+                array.arraySize += 1;
             }
             GUI.enabled = false;
-            EditorGUILayout.PropertyField(so2.GetArrayElementAtIndex(so2.arraySize - 1), new GUIContent("" + so2.arraySize), new GUILayoutOption[] { });
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize), new GUILayoutOption[] { });
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -195,10 +195,10 @@ public class TweenColorInspectorPlus : Editor
 
         EditorGUI.BeginChangeCheck();
 
-        Vector2 t = EditorGUILayout.Vector2Field(sp.name, sp.vector2Value);
+        Vector2 value = EditorGUILayout.Vector2Field(sp.name, sp.vector2Value);
         if (EditorGUI.EndChangeCheck())
         {
-            sp.vector2Value = t;
+            sp.vector2Value = value;
         }
         EditorGUI.EndProperty();
     }
@@ -217,8 +217,8 @@ public class TweenColorInspectorPlus : Editor
         SerializedProperty y = sp.FindPropertyRelative("y");
         SerializedProperty z = sp.FindPropertyRelative("z");
         SerializedProperty w = sp.FindPropertyRelative("w");
-        Quaternion t = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
-        Vector3 eulerAngles = EditorGUILayout.Vector3Field(name, t.eulerAngles);
+        Quaternion rotation = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
+        Vector3 eulerAngles = EditorGUILayout.Vector3Field(name, rotation.eulerAngles);
         if (EditorGUI.EndChangeCheck())
         {
             Quaternion q = Quaternion.Euler(eulerAngles);

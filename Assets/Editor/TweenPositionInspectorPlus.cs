@@ -49,33 +49,33 @@ public class TweenPositionInspectorPlus : Editor {
 	    EditorGUIUtility.LookLikeControls(120, 40);
 	    GUILayout.Space(4);
 		EditorGUILayout.BeginVertical("box");
-		// i counts element rows drawn so far; t holds the index whose "-" was pressed, with -1
+		// i counts element rows drawn so far; deleteIndex holds the index whose "-" was pressed, with -1
 		// meaning none.
-		int i = 0, t = -1;
-		SerializedProperty sp2 = sp.Copy();
-		SerializedProperty nextButton = null;
-       	// b stays true until the first depth-1 row, which is the array size row and gets the "+"
+		int i = 0, deleteIndex = -1;
+		SerializedProperty array = sp.Copy();
+		SerializedProperty size = null;
+       	// first stays true until the first depth-1 row, which is the array size row and gets the "+"
        	// button instead of row controls.
-       	bool b = true;
+       	bool first = true;
         while (sp.propertyPath == name || sp.propertyPath.StartsWith(name+".")) {
            EditorGUI.indentLevel = sp.depth;
            bool expanded;
-        	if (sp.depth == 1 && !b) {
+        	if (sp.depth == 1 && !first) {
            		EditorGUILayout.BeginHorizontal();
-           		if (GUILayout.Button("-",GUILayout.Width(24))) t = i;
+           		if (GUILayout.Button("-",GUILayout.Width(24))) deleteIndex = i;
         		expanded = EditorGUILayout.PropertyField(sp);
         		GUI.enabled = i>0;
-        		if (GUILayout.Button("U",GUILayout.Width(24),GUILayout.Height(18))) sp2.MoveArrayElement(i-1,i);
-        		GUI.enabled = i<sp2.arraySize-1;
-        		if (GUILayout.Button("D",GUILayout.Width(24),GUILayout.Height(18))) sp2.MoveArrayElement(i+1,i);
+        		if (GUILayout.Button("U",GUILayout.Width(24),GUILayout.Height(18))) array.MoveArrayElement(i-1,i);
+        		GUI.enabled = i<array.arraySize-1;
+        		if (GUILayout.Button("D",GUILayout.Width(24),GUILayout.Height(18))) array.MoveArrayElement(i+1,i);
         		i++;
         		GUI.enabled = true;
            		EditorGUILayout.EndHorizontal();
         	} else if (sp.depth == 1) {
-        		b = false;
-        		nextButton = sp.Copy();
+        		first = false;
+        		size = sp.Copy();
 	   	   	   	EditorGUILayout.BeginHorizontal();
-	   	   	   	if (!nextButton.hasMultipleDifferentValues && GUILayout.Button("+",GUILayout.Width(24))) sp2.arraySize++;
+	   	   	   	if (!size.hasMultipleDifferentValues && GUILayout.Button("+",GUILayout.Width(24))) array.arraySize++;
 				expanded = EditorGUILayout.PropertyField(sp);
 	   	   	   	EditorGUILayout.EndHorizontal();
            	} else {
@@ -85,16 +85,16 @@ public class TweenPositionInspectorPlus : Editor {
  		}
  		sp.Reset();
  		// Deleting after the loop keeps i in step with the rows still being drawn this frame.
- 		if (t!=-1) sp2.DeleteArrayElementAtIndex(t);
- 		// nextButton is only set once a depth-1 row has been visited, so this assumes the array
+ 		if (deleteIndex!=-1) array.DeleteArrayElementAtIndex(deleteIndex);
+ 		// size is only set once a depth-1 row has been visited, so this assumes the array
  		// path always yields one.
- 		if (sp2.isExpanded && !nextButton.hasMultipleDifferentValues) {
+ 		if (array.isExpanded && !size.hasMultipleDifferentValues) {
 			EditorGUILayout.BeginHorizontal();
-        	if (GUILayout.Button("+",GUILayout.Width(24))) sp2.arraySize++;
+        	if (GUILayout.Button("+",GUILayout.Width(24))) array.arraySize++;
         	GUI.enabled = false;
         	// Shows the last element disabled, labelled with the array size, for example "3" for
         	// three elements.
-        	EditorGUILayout.PropertyField(sp2.GetArrayElementAtIndex(sp2.arraySize-1), new GUIContent(""+sp2.arraySize));
+        	EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize-1), new GUIContent(""+array.arraySize));
         	GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}
@@ -133,18 +133,18 @@ public class TweenPositionInspectorPlus : Editor {
 	void QuaternionField (SerializedProperty sp) {
 	    EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
 	    EditorGUI.BeginChangeCheck();
-	    SerializedProperty euler_x = sp.FindPropertyRelative("x");
-	    SerializedProperty euler_y = sp.FindPropertyRelative("y");
-	    SerializedProperty euler_z = sp.FindPropertyRelative("z");
-	    SerializedProperty euler_w = sp.FindPropertyRelative("w");
-	    Quaternion quaternion = new Quaternion(euler_x.floatValue, euler_y.floatValue, euler_z.floatValue, euler_w.floatValue);
+	    SerializedProperty x = sp.FindPropertyRelative("x");
+	    SerializedProperty y = sp.FindPropertyRelative("y");
+	    SerializedProperty z = sp.FindPropertyRelative("z");
+	    SerializedProperty w = sp.FindPropertyRelative("w");
+	    Quaternion quaternion = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
 	    Vector3 euler = EditorGUILayout.Vector3Field(name, quaternion.eulerAngles);
 	    if (EditorGUI.EndChangeCheck()) {
 	        Quaternion q = Quaternion.Euler(euler);
-	        euler_x.floatValue = q.x;
-	        euler_y.floatValue = q.y;
-	        euler_z.floatValue = q.z;
-	        euler_w.floatValue = q.w;
+	        x.floatValue = q.x;
+	        y.floatValue = q.y;
+	        z.floatValue = q.z;
+	        w.floatValue = q.w;
 		}
 	    EditorGUI.EndProperty();
 	}

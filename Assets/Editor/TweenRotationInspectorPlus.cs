@@ -45,30 +45,30 @@ public class TweenRotationInspectorPlus : Editor {
 	    EditorGUIUtility.LookLikeControls(120, 40);
 	    GUILayout.Space(4);
 		EditorGUILayout.BeginVertical("box");
-		// i is the element row index; t marks the element to delete after drawing, -1 for none.
-		int i = 0, t = -1;
-		SerializedProperty sp2 = sp.Copy();
-		SerializedProperty nextButton = null;
-       	bool b = true;
+		// i is the element row index; deleteIndex marks the element to delete after drawing, -1 for none.
+		int i = 0, deleteIndex = -1;
+		SerializedProperty array = sp.Copy();
+		SerializedProperty size = null;
+       	bool first = true;
         while (sp.propertyPath == name || sp.propertyPath.StartsWith(name+".")) {
            EditorGUI.indentLevel = sp.depth;
            bool expanded;
-        	if (sp.depth == 1 && !b) {
+        	if (sp.depth == 1 && !first) {
            		EditorGUILayout.BeginHorizontal();
-           		if (GUILayout.Button("-",GUILayout.Width(24))) t = i;
+           		if (GUILayout.Button("-",GUILayout.Width(24))) deleteIndex = i;
         		expanded = EditorGUILayout.PropertyField(sp);
         		GUI.enabled = i>0;
-        		if (GUILayout.Button("U",GUILayout.Width(24),GUILayout.Height(18))) sp2.MoveArrayElement(i-1,i);
-        		GUI.enabled = i<sp2.arraySize-1;
-        		if (GUILayout.Button("D",GUILayout.Width(24),GUILayout.Height(18))) sp2.MoveArrayElement(i+1,i);
+        		if (GUILayout.Button("U",GUILayout.Width(24),GUILayout.Height(18))) array.MoveArrayElement(i-1,i);
+        		GUI.enabled = i<array.arraySize-1;
+        		if (GUILayout.Button("D",GUILayout.Width(24),GUILayout.Height(18))) array.MoveArrayElement(i+1,i);
         		i++;
         		GUI.enabled = true;
            		EditorGUILayout.EndHorizontal();
         	} else if (sp.depth == 1) {
-        		b = false;
-        		nextButton = sp.Copy();
+        		first = false;
+        		size = sp.Copy();
 	   	   	   	EditorGUILayout.BeginHorizontal();
-	   	   	   	if (!nextButton.hasMultipleDifferentValues && GUILayout.Button("+",GUILayout.Width(24))) sp2.arraySize++;
+	   	   	   	if (!size.hasMultipleDifferentValues && GUILayout.Button("+",GUILayout.Width(24))) array.arraySize++;
 				expanded = EditorGUILayout.PropertyField(sp);
 	   	   	   	EditorGUILayout.EndHorizontal();
            	} else {
@@ -78,12 +78,12 @@ public class TweenRotationInspectorPlus : Editor {
  		}
  		sp.Reset();
  		// Deletion waits until all rows are drawn so indices stay valid during the loop.
- 		if (t!=-1) sp2.DeleteArrayElementAtIndex(t);
- 		if (sp2.isExpanded && !nextButton.hasMultipleDifferentValues) {
+ 		if (deleteIndex!=-1) array.DeleteArrayElementAtIndex(deleteIndex);
+ 		if (array.isExpanded && !size.hasMultipleDifferentValues) {
 			EditorGUILayout.BeginHorizontal();
-        	if (GUILayout.Button("+",GUILayout.Width(24))) sp2.arraySize++;
+        	if (GUILayout.Button("+",GUILayout.Width(24))) array.arraySize++;
         	GUI.enabled = false;
-        	EditorGUILayout.PropertyField(sp2.GetArrayElementAtIndex(sp2.arraySize-1), new GUIContent(""+sp2.arraySize));
+        	EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize-1), new GUIContent(""+array.arraySize));
         	GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}
@@ -121,11 +121,11 @@ public class TweenRotationInspectorPlus : Editor {
 	void QuaternionField (SerializedProperty sp) {
 	    EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
 	    EditorGUI.BeginChangeCheck();
-	    SerializedProperty euler_x = sp.FindPropertyRelative("x");
-	    SerializedProperty euler_y = sp.FindPropertyRelative("y");
-	    SerializedProperty euler_z = sp.FindPropertyRelative("z");
-	    SerializedProperty euler_w = sp.FindPropertyRelative("w");
-	    Quaternion quaternion = new Quaternion(euler_x.floatValue, euler_y.floatValue, euler_z.floatValue, euler_w.floatValue);
+	    SerializedProperty x = sp.FindPropertyRelative("x");
+	    SerializedProperty y = sp.FindPropertyRelative("y");
+	    SerializedProperty z = sp.FindPropertyRelative("z");
+	    SerializedProperty w = sp.FindPropertyRelative("w");
+	    Quaternion quaternion = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
 	    // The label uses the shared name field, not sp.name, so it shows whatever the last caller
 	    // set.
 	    Vector3 euler = EditorGUILayout.Vector3Field(name, quaternion.eulerAngles);
@@ -133,10 +133,10 @@ public class TweenRotationInspectorPlus : Editor {
 	        // Euler to quaternion and back does not round-trip exactly; typing 370 on one axis
 	        // comes back as 10.
 	        Quaternion q = Quaternion.Euler(euler);
-	        euler_x.floatValue = q.x;
-	        euler_y.floatValue = q.y;
-	        euler_z.floatValue = q.z;
-	        euler_w.floatValue = q.w;
+	        x.floatValue = q.x;
+	        y.floatValue = q.y;
+	        z.floatValue = q.z;
+	        w.floatValue = q.w;
 		}
 	    EditorGUI.EndProperty();
 	}

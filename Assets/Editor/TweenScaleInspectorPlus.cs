@@ -58,7 +58,7 @@ public class TweenScaleInspectorPlus : Editor
 		GUILayout.Space(4);
 		EditorGUILayout.BeginVertical("box");
 		int i = 0, del = -1;
-		SerializedProperty sp2 = sp.Copy(), spArraySize = null;
+		SerializedProperty array = sp.Copy(), spArraySize = null;
 		bool firstRun = true;
 		
 		// The first depth-1 entry is the array size field; later depth-1 entries are elements,
@@ -76,10 +76,10 @@ public class TweenScaleInspectorPlus : Editor
 				next = EditorGUILayout.PropertyField(sp);
 				GUI.enabled = (i > 0);
 				if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-					sp2.MoveArrayElement(i - 1, i);
-				GUI.enabled = (i < sp2.arraySize - 1);
+					array.MoveArrayElement(i - 1, i);
+				GUI.enabled = (i < array.arraySize - 1);
 				if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-					sp2.MoveArrayElement(i + 1, i);
+					array.MoveArrayElement(i + 1, i);
 				i++;
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
@@ -91,7 +91,7 @@ public class TweenScaleInspectorPlus : Editor
 				
 				EditorGUILayout.BeginHorizontal();
 				if (!spArraySize.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
-					sp2.arraySize += 1;
+					array.arraySize += 1;
 				next = EditorGUILayout.PropertyField(sp);
 				EditorGUILayout.EndHorizontal();
 			}
@@ -105,19 +105,19 @@ public class TweenScaleInspectorPlus : Editor
 		sp.Reset();
 		
 		if (del != -1)
-			sp2.DeleteArrayElementAtIndex(del);
+			array.DeleteArrayElementAtIndex(del);
 		
 		// spArraySize stays null if no depth-1 entry was reached, so this line needs the array to
 		// have been walked at least once.
-		if (sp2.isExpanded && !spArraySize.hasMultipleDifferentValues)
+		if (array.isExpanded && !spArraySize.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 			if (GUILayout.Button("+", GUILayout.Width(24)))
-				sp2.arraySize += 1;
+				array.arraySize += 1;
 			GUI.enabled = false;
 			// Shows the last element with a label equal to the array size; this throws when the
 			// array is empty because the index is -1.
-			EditorGUILayout.PropertyField(sp2.GetArrayElementAtIndex(sp2.arraySize - 1), new GUIContent("" + sp2.arraySize));
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

@@ -56,7 +56,7 @@ public class TweenTransformInspectorPlus : Editor
 		GUILayout.Space(4);
 		EditorGUILayout.BeginVertical("box");
 		int i = 0, del = -1;
-		SerializedProperty sp2 = sp.Copy(), spArraySize = null;
+		SerializedProperty array = sp.Copy(), spArraySize = null;
 		bool firstRun = true;
 		
 		// The first depth-1 entry is the size field; later depth-1 entries are the elements,
@@ -74,10 +74,10 @@ public class TweenTransformInspectorPlus : Editor
 				next = EditorGUILayout.PropertyField(sp);
 				GUI.enabled = (i > 0);
 				if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-					sp2.MoveArrayElement(i - 1, i);
-				GUI.enabled = (i < sp2.arraySize - 1);
+					array.MoveArrayElement(i - 1, i);
+				GUI.enabled = (i < array.arraySize - 1);
 				if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-					sp2.MoveArrayElement(i + 1, i);
+					array.MoveArrayElement(i + 1, i);
 				i++;
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
@@ -89,7 +89,7 @@ public class TweenTransformInspectorPlus : Editor
 				
 				EditorGUILayout.BeginHorizontal();
 				if (!spArraySize.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
-					sp2.arraySize += 1;
+					array.arraySize += 1;
 				next = EditorGUILayout.PropertyField(sp);
 				EditorGUILayout.EndHorizontal();
 			}
@@ -104,17 +104,17 @@ public class TweenTransformInspectorPlus : Editor
 		
 		// Deleting after the loop keeps element indices stable while the rows are being drawn.
 		if (del != -1)
-			sp2.DeleteArrayElementAtIndex(del);
+			array.DeleteArrayElementAtIndex(del);
 		
 		// spArraySize is null when the loop never reached depth 1, and the last-element row needs
 		// at least one element.
-		if (sp2.isExpanded && !spArraySize.hasMultipleDifferentValues)
+		if (array.isExpanded && !spArraySize.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 			if (GUILayout.Button("+", GUILayout.Width(24)))
-				sp2.arraySize += 1;
+				array.arraySize += 1;
 			GUI.enabled = false;
-			EditorGUILayout.PropertyField(sp2.GetArrayElementAtIndex(sp2.arraySize - 1), new GUIContent("" + sp2.arraySize));
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

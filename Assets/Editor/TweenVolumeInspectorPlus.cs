@@ -45,10 +45,10 @@ public class TweenVolumeInspectorPlus : Editor {
                     break;
                 }
                 EditorGUI.indentLevel = sp.depth;
-                var changed = EditorGUILayout.PropertyField(sp);
+                var expanded = EditorGUILayout.PropertyField(sp);
                 // Descends into children only when the field just drawn reported a change,
                 // otherwise steps to the next sibling.
-                if (!sp.NextVisible(changed))
+                if (!sp.NextVisible(expanded))
                     break;
             }
         } else {
@@ -66,62 +66,62 @@ public class TweenVolumeInspectorPlus : Editor {
         EditorGUILayout.BeginVertical("box");
         int pos = 0;
         int deleteID = -1;
-        SerializedProperty sa = sp.Copy();
-        SerializedProperty lastArray = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         bool firstRun = true;
         while(true) {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) {
                 break;
             }
             EditorGUI.indentLevel = sp.depth;
-            bool changed;
+            bool expanded;
             if (sp.depth == 1 && !firstRun) {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24f))) {
                     deleteID = pos;
                 }
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 GUI.enabled = pos > 0;
                 if (GUILayout.Button("U", GUILayout.Width(24f), GUILayout.Height(18f))) {
-                    sa.MoveArrayElement(pos - 1, pos);
+                    array.MoveArrayElement(pos - 1, pos);
                 }
-                GUI.enabled = pos < sa.arraySize - 1;
+                GUI.enabled = pos < array.arraySize - 1;
                 if (GUILayout.Button("D", GUILayout.Width(24f), GUILayout.Height(18f))) {
-                    sa.MoveArrayElement(pos + 1, pos);
+                    array.MoveArrayElement(pos + 1, pos);
                 }
                 pos++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             } else if (sp.depth == 1) {
                 firstRun = false;
-                lastArray = sp.Copy();
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
-                if (!lastArray.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f))) {
-                    sa.arraySize++;
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f))) {
+                    array.arraySize++;
                 }
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             } else {
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(changed))
+            if (!sp.NextVisible(expanded))
                 break;
         }
         // The delete is held back until the walk ends, so indices used by later rows in the same
         // pass stay valid.
         sp.Reset();
         if (deleteID != -1) {
-            sa.DeleteArrayElementAtIndex(deleteID);
+            array.DeleteArrayElementAtIndex(deleteID);
         }
-        // lastArray is only set once a depth-1 entry was reached; if the walk stops earlier this
+        // size is only set once a depth-1 entry was reached; if the walk stops earlier this
         // dereferences null.
-        if (sa.isExpanded && !lastArray.hasMultipleDifferentValues) {
+        if (array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
             if (GUILayout.Button("+", GUILayout.Width(24f))) {
-                sa.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
-            EditorGUILayout.PropertyField(sa.GetArrayElementAtIndex(sa.arraySize - 1), new GUIContent(string.Empty + sa.arraySize));
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }

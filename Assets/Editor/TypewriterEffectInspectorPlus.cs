@@ -38,8 +38,8 @@ public class TypewriterEffectInspectorPlus : Editor {
                     break;
                 }
                 EditorGUI.indentLevel = sp.depth;
-                var changed = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(changed))
+                var expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded))
                     break;
             }
         } else {
@@ -56,59 +56,59 @@ public class TypewriterEffectInspectorPlus : Editor {
         EditorGUILayout.BeginVertical("box");
         int pos = 0;
         int deleteID = -1;
-        SerializedProperty sa = sp.Copy();
-        SerializedProperty lastArray = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         bool firstRun = true;
         while(true) {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) {
                 break;
             }
             EditorGUI.indentLevel = sp.depth;
-            bool changed;
+            bool expanded;
             if (sp.depth == 1 && !firstRun) {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24f))) {
                     deleteID = pos;
                 }
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 GUI.enabled = pos > 0;
                 if (GUILayout.Button("U", GUILayout.Width(24f), GUILayout.Height(18f))) {
-                    sa.MoveArrayElement(pos - 1, pos);
+                    array.MoveArrayElement(pos - 1, pos);
                 }
-                GUI.enabled = pos < sa.arraySize - 1;
+                GUI.enabled = pos < array.arraySize - 1;
                 if (GUILayout.Button("D", GUILayout.Width(24f), GUILayout.Height(18f))) {
-                    sa.MoveArrayElement(pos + 1, pos);
+                    array.MoveArrayElement(pos + 1, pos);
                 }
                 pos++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             } else if (sp.depth == 1) {
                 firstRun = false;
-                lastArray = sp.Copy();
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
-                if (!lastArray.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f))) {
-                    sa.arraySize++;
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f))) {
+                    array.arraySize++;
                 }
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             } else {
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(changed))
+            if (!sp.NextVisible(expanded))
                 break;
         }
         sp.Reset();
         if (deleteID != -1) {
-            sa.DeleteArrayElementAtIndex(deleteID);
+            array.DeleteArrayElementAtIndex(deleteID);
         }
-        // Needs lastArray set by an earlier depth-1 entry, or it throws on null.
-        if (sa.isExpanded && !lastArray.hasMultipleDifferentValues) {
+        // Needs size set by an earlier depth-1 entry, or it throws on null.
+        if (array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
             if (GUILayout.Button("+", GUILayout.Width(24f))) {
-                sa.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
-            EditorGUILayout.PropertyField(sa.GetArrayElementAtIndex(sa.arraySize - 1), new GUIContent(string.Empty + sa.arraySize));
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }

@@ -35,8 +35,8 @@ public class UIAnchorInspectorPlus : Editor {
                     break;
                 }
                 EditorGUI.indentLevel = sp.depth;
-                var changed = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(changed))
+                var expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded))
                     break;
             }
         } else {
@@ -50,60 +50,60 @@ public class UIAnchorInspectorPlus : Editor {
         EditorGUILayout.BeginVertical("box");
         int pos = 0;
         int deleteID = -1;
-        SerializedProperty sa = sp.Copy();
-        SerializedProperty lastArray = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         bool firstRun = true;
         while(true) {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) {
                 break;
             }
             EditorGUI.indentLevel = sp.depth;
-            bool changed;
+            bool expanded;
             if (sp.depth == 1 && !firstRun) {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24f))) {
                     deleteID = pos;
                 }
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 GUI.enabled = pos > 0;
                 if (GUILayout.Button("U", GUILayout.Width(24f), GUILayout.Height(18f))) {
-                    sa.MoveArrayElement(pos - 1, pos);
+                    array.MoveArrayElement(pos - 1, pos);
                 }
-                GUI.enabled = pos < sa.arraySize - 1;
+                GUI.enabled = pos < array.arraySize - 1;
                 if (GUILayout.Button("D", GUILayout.Width(24f), GUILayout.Height(18f))) {
-                    sa.MoveArrayElement(pos + 1, pos);
+                    array.MoveArrayElement(pos + 1, pos);
                 }
                 pos++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             } else if (sp.depth == 1) {
                 firstRun = false;
-                lastArray = sp.Copy();
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
-                if (!lastArray.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f))) {
-                    sa.arraySize++;
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f))) {
+                    array.arraySize++;
                 }
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 // Row for the size entry; "+" is hidden when selected targets disagree on the
                 // size.
                 EditorGUILayout.EndHorizontal();
             } else {
-                changed = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(changed))
+            if (!sp.NextVisible(expanded))
                 break;
         }
         sp.Reset();
         if (deleteID != -1) {
-            sa.DeleteArrayElementAtIndex(deleteID);
+            array.DeleteArrayElementAtIndex(deleteID);
         }
-        if (sa.isExpanded && !lastArray.hasMultipleDifferentValues) {
+        if (array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
             if (GUILayout.Button("+", GUILayout.Width(24f))) {
-                sa.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
-            EditorGUILayout.PropertyField(sa.GetArrayElementAtIndex(sa.arraySize - 1), new GUIContent(string.Empty + sa.arraySize));
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -232,8 +232,8 @@ public class UIAnchorInspectorPlus : Editor {
     /// Uses the name field as the field to rotate, so callers must set it first.
     /// </summary>
     void QuaternionScene(Transform t, Vector3 offset) {
-        var o = (Quaternion)GetTargetField(name);
-        SetTargetField(name, Handles.RotationHandle(o, t.position + offset));
+        var rotation = (Quaternion)GetTargetField(name);
+        SetTargetField(name, Handles.RotationHandle(rotation, t.position + offset));
     }
 
     public void OnSceneGUI() {
@@ -242,17 +242,17 @@ public class UIAnchorInspectorPlus : Editor {
         name = "relativeOffset";
         // Casting to Vector2 and then to Vector3 adds z = 0, so the handle stays on the
         // transform's z plane.
-        var v = (Vector3)(Vector2)GetTargetField(name);
+        var storedOffset = (Vector3)(Vector2)GetTargetField(name);
 
         var pos = Vector3.zero;
-        var testPos = Vector3.zero;
+        var handlePos = Vector3.zero;
         // Always true, so the handle sits at the object's position plus the offset, and the
         // position is converted back to an offset by subtracting the position. Example: position
         // (2,1,0), offset (0.5,0.5) puts the handle at (2.5,1.5,0).
         var useSpace = true;
 
-        testPos = useSpace ? (t.position + v) : v;
-        pos = (Vector3)Handles.PositionHandle(testPos, Quaternion.identity) - (useSpace ? t.position : Vector3.zero);
+        handlePos = useSpace ? (t.position + storedOffset) : storedOffset;
+        pos = (Vector3)Handles.PositionHandle(handlePos, Quaternion.identity) - (useSpace ? t.position : Vector3.zero);
 
         // Written only when the handle was moved; the z the handle returns is dropped.
         SetTargetField(name, (Vector2)pos);

@@ -103,11 +103,11 @@ public class UIButtonColorInspectorPlus : Editor
 
         // sp itself is advanced by NextVisible below, so this copy keeps a fixed handle on the
         // array root for size changes and moves.
-        SerializedProperty arraySize = sp.Copy();
-        SerializedProperty nextElement = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         // Starts true so the first depth-1 property, the size field, goes to the size branch;
         // after that every depth-1 property is treated as an element row.
-        bool arraySizeFound = true;
+        bool first = true;
 
 
         // loop over every entry in array
@@ -117,7 +117,7 @@ public class UIButtonColorInspectorPlus : Editor
             bool enterChildren;
 
             // left align property
-            if ((sp.depth == 1) && (!arraySizeFound))
+            if ((sp.depth == 1) && (!first))
             {
                 EditorGUILayout.BeginHorizontal();
 
@@ -134,15 +134,15 @@ public class UIButtonColorInspectorPlus : Editor
 
                 // move element up button
                 if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-                    arraySize.MoveArrayElement(arrayIndex - 1, arrayIndex);
+                    array.MoveArrayElement(arrayIndex - 1, arrayIndex);
 
                 // Down is disabled on the last element; with 3 elements only indices 0 and 1 can
                 // move down.
-                GUI.enabled = arrayIndex < arraySize.arraySize - 1;
+                GUI.enabled = arrayIndex < array.arraySize - 1;
 
                 // move element down button
                 if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-                    arraySize.MoveArrayElement(arrayIndex + 1, arrayIndex);
+                    array.MoveArrayElement(arrayIndex + 1, arrayIndex);
 
 
                 arrayIndex++;
@@ -153,15 +153,15 @@ public class UIButtonColorInspectorPlus : Editor
             // find size of array
             else if (sp.depth == 1)
             {
-                arraySizeFound = false;
-                nextElement = sp.Copy();
+                first = false;
+                size = sp.Copy();
 
                 EditorGUILayout.BeginHorizontal();
 
                 // array - add entry button
-                if (!nextElement.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
                 {
-                    arraySize.arraySize += 1;
+                    array.arraySize += 1;
                 }
 				
                 // display size of array next to add entry
@@ -187,17 +187,17 @@ public class UIButtonColorInspectorPlus : Editor
 
         // finalize remove element
         if (deleteIndex != -1)
-            arraySize.DeleteArrayElementAtIndex(deleteIndex);
+            array.DeleteArrayElementAtIndex(deleteIndex);
 
         // leaving gui: if array is expanded and has element as well as add entry button
-		if (arraySize.isExpanded && !nextElement.hasMultipleDifferentValues)
+		if (array.isExpanded && !size.hasMultipleDifferentValues)
         {
             EditorGUILayout.BeginHorizontal();
 
             // array - add entry button
             if (GUILayout.Button("+", GUILayout.Width(24)))
             {
-                arraySize.arraySize += 1;
+                array.arraySize += 1;
             }
 			
             // The last element is drawn read-only, labelled with the current count, e.g. "3" for
@@ -206,9 +206,9 @@ public class UIButtonColorInspectorPlus : Editor
         	
             // display size of array
             EditorGUILayout.PropertyField(
-                arraySize.GetArrayElementAtIndex(
-                    arraySize.arraySize -1),
-                new GUIContent (string.Empty + arraySize.arraySize), new GUILayoutOption[0]);
+                array.GetArrayElementAtIndex(
+                    array.arraySize -1),
+                new GUIContent (string.Empty + array.arraySize), new GUILayoutOption[0]);
 
             GUI.enabled = true;
 			

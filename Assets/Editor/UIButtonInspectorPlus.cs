@@ -94,11 +94,11 @@ public class UIButtonInspectorPlus : Editor
         int deleteIndex = -1;
 
         // A fixed copy of the array root, because sp is moved along by NextVisible.
-        SerializedProperty arraySize = sp.Copy();
-        SerializedProperty nextElement = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         // The first depth-1 property is the size row; later depth-1 properties are drawn as
         // elements with remove and move buttons.
-        bool arraySizeFound = true;
+        bool first = true;
 
 
         // loop over every entry in array
@@ -108,7 +108,7 @@ public class UIButtonInspectorPlus : Editor
             bool enterChildren;
 
             // left align property
-            if ((sp.depth == 1) && (!arraySizeFound))
+            if ((sp.depth == 1) && (!first))
             {
                 EditorGUILayout.BeginHorizontal();
 
@@ -124,14 +124,14 @@ public class UIButtonInspectorPlus : Editor
 
                 // move element up button
                 if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
-                    arraySize.MoveArrayElement(arrayIndex - 1, arrayIndex);
+                    array.MoveArrayElement(arrayIndex - 1, arrayIndex);
 
                 // Prevents moving the last element down past the end of the array.
-                GUI.enabled = arrayIndex < arraySize.arraySize - 1;
+                GUI.enabled = arrayIndex < array.arraySize - 1;
 
                 // move element down button
                 if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
-                    arraySize.MoveArrayElement(arrayIndex + 1, arrayIndex);
+                    array.MoveArrayElement(arrayIndex + 1, arrayIndex);
 
 
                 arrayIndex++;
@@ -142,15 +142,15 @@ public class UIButtonInspectorPlus : Editor
             // find size of array
             else if (sp.depth == 1)
             {
-                arraySizeFound = false;
-                nextElement = sp.Copy();
+                first = false;
+                size = sp.Copy();
 
                 EditorGUILayout.BeginHorizontal();
 
                 // array - add entry button
-                if (!nextElement.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
                 {
-                    arraySize.arraySize += 1;
+                    array.arraySize += 1;
                 }
 				
                 // display size of array next to add entry
@@ -174,26 +174,26 @@ public class UIButtonInspectorPlus : Editor
 
         // finalize remove element
         if (deleteIndex != -1)
-            arraySize.DeleteArrayElementAtIndex(deleteIndex);
+            array.DeleteArrayElementAtIndex(deleteIndex);
 
         // leaving gui: if array is expanded and has element as well as add entry button
-		if (arraySize.isExpanded && !nextElement.hasMultipleDifferentValues)
+		if (array.isExpanded && !size.hasMultipleDifferentValues)
         {
             EditorGUILayout.BeginHorizontal();
 
             // array - add entry button
             if (GUILayout.Button("+", GUILayout.Width(24)))
             {
-                arraySize.arraySize += 1;
+                array.arraySize += 1;
             }
 			
             GUI.enabled = false;
         	
             // display size of array
             EditorGUILayout.PropertyField(
-                arraySize.GetArrayElementAtIndex(
-                    arraySize.arraySize -1),
-                new GUIContent (string.Empty + arraySize.arraySize), new GUILayoutOption[0]);
+                array.GetArrayElementAtIndex(
+                    array.arraySize -1),
+                new GUIContent (string.Empty + array.arraySize), new GUILayoutOption[0]);
 
             GUI.enabled = true;
 			

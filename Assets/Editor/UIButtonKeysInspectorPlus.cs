@@ -49,8 +49,8 @@ public class UIButtonKeysInspectorPlus : Editor
                 EditorGUI.indentLevel = sp.depth;
                 // PropertyField returns whether the property is expanded; passing that to
                 // NextVisible enters the children only when they are shown.
-                bool visible = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(visible)) break;
+                bool expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded)) break;
             }
         }
         else
@@ -71,18 +71,18 @@ public class UIButtonKeysInspectorPlus : Editor
       
         
 
-        int deleted = 0;
+        int index = 0;
         int deleteSelection = -1;
         SerializedProperty arrayProperty = sp.Copy();
-        SerializedProperty plusButtonProperty=null;
+        SerializedProperty size=null;
         bool isFirst = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) break;
 
             EditorGUI.indentLevel = sp.depth;
-            bool visible;
-            // The size field has already been drawn, so this entry is an element, and deleted
+            bool expanded;
+            // The size field has already been drawn, so this entry is an element, and index
             // holds its index.
             if (sp.depth == 1 && !isFirst)
             {
@@ -91,22 +91,22 @@ public class UIButtonKeysInspectorPlus : Editor
                 {
                     // Deletion is only recorded here and done after the loop, so that sp is not
                     // walking an array that changes under it.
-                    deleteSelection = deleted;
+                    deleteSelection = index;
                 }
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 // The up button is disabled on the first element and the down button on the last,
                 // so a move never goes out of range.
-                GUI.enabled = deleted > 0;
+                GUI.enabled = index > 0;
                 if (GUILayout.Button("U", GUILayout.Width(24f),GUILayout.Height(18f)))
                 {
-                    arrayProperty.MoveArrayElement(deleted - 1, deleted);
+                    arrayProperty.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = deleted < (arrayProperty.arraySize - 1);
+                GUI.enabled = index < (arrayProperty.arraySize - 1);
                 if (GUILayout.Button("D", GUILayout.Width(24f),GUILayout.Height(18f)))
                 {
-                    arrayProperty.MoveArrayElement(deleted + 1, deleted);
+                    arrayProperty.MoveArrayElement(index + 1, index);
                 }
-                deleted++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
 
@@ -115,22 +115,22 @@ public class UIButtonKeysInspectorPlus : Editor
             {
                 isFirst = false;
                 // The size field's multi-object state decides whether the "+" buttons are offered.
-                plusButtonProperty = sp.Copy();
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 // Growing the array is hidden when the selected objects have different array
                 // sizes.
-                if (!plusButtonProperty.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
                 {
                     arrayProperty.arraySize++;
                 }
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             }
             else
             {
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(visible)) break;
+            if (!sp.NextVisible(expanded)) break;
         }
         // Resets the iterator after the walk, because sp has been moved past the array.
         sp.Reset();
@@ -140,7 +140,7 @@ public class UIButtonKeysInspectorPlus : Editor
         }
         if (arrayProperty.isExpanded)
         {
-            if (!plusButtonProperty.hasMultipleDifferentValues)
+            if (!size.hasMultipleDifferentValues)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("+", GUILayout.Width(24f)))

@@ -45,9 +45,9 @@ public class UIButtonMessageInspectorPlus : Editor
             {
                 if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) break;
                 EditorGUI.indentLevel = sp.depth;
-                bool visible = EditorGUILayout.PropertyField(sp);
+                bool expanded = EditorGUILayout.PropertyField(sp);
                 // Steps into children only when the property was drawn expanded.
-                if (!sp.NextVisible(visible)) break;
+                if (!sp.NextVisible(expanded)) break;
             }
         }
         else
@@ -68,17 +68,17 @@ public class UIButtonMessageInspectorPlus : Editor
       
         
 
-        int deleted = 0;
+        int index = 0;
         int deleteSelection = -1;
         SerializedProperty arrayProperty = sp.Copy();
-        SerializedProperty plusButtonProperty=null;
+        SerializedProperty size=null;
         bool isFirst = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) break;
 
             EditorGUI.indentLevel = sp.depth;
-            bool visible;
+            bool expanded;
             if (sp.depth == 1 && !isFirst)
             {
                 EditorGUILayout.BeginHorizontal();
@@ -86,21 +86,21 @@ public class UIButtonMessageInspectorPlus : Editor
                 {
                     // Index is recorded for removal after the loop so the iterator is not
                     // invalidated mid-walk.
-                    deleteSelection = deleted;
+                    deleteSelection = index;
                 }
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 // Up is disabled at index 0 and down at the last index.
-                GUI.enabled = deleted > 0;
+                GUI.enabled = index > 0;
                 if (GUILayout.Button("U", GUILayout.Width(24f),GUILayout.Height(18f)))
                 {
-                    arrayProperty.MoveArrayElement(deleted - 1, deleted);
+                    arrayProperty.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = deleted < (arrayProperty.arraySize - 1);
+                GUI.enabled = index < (arrayProperty.arraySize - 1);
                 if (GUILayout.Button("D", GUILayout.Width(24f),GUILayout.Height(18f)))
                 {
-                    arrayProperty.MoveArrayElement(deleted + 1, deleted);
+                    arrayProperty.MoveArrayElement(index + 1, index);
                 }
-                deleted++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
 
@@ -108,21 +108,21 @@ public class UIButtonMessageInspectorPlus : Editor
             else if (sp.depth == 1)
             {
                 isFirst = false;
-                plusButtonProperty = sp.Copy();
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 // "+" is withheld when selected objects disagree on array size.
-                if (!plusButtonProperty.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
                 {
                     arrayProperty.arraySize++;
                 }
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             }
             else
             {
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(visible)) break;
+            if (!sp.NextVisible(expanded)) break;
         }
         // sp has been moved past the array, so it is reset.
         sp.Reset();
@@ -132,7 +132,7 @@ public class UIButtonMessageInspectorPlus : Editor
         }
         if (arrayProperty.isExpanded)
         {
-            if (!plusButtonProperty.hasMultipleDifferentValues)
+            if (!size.hasMultipleDifferentValues)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("+", GUILayout.Width(24f)))

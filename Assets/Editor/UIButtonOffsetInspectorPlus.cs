@@ -45,8 +45,8 @@ public class UIButtonOffsetInspectorPlus : Editor
             {
                 if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) break;
                 EditorGUI.indentLevel = sp.depth;
-                bool visible = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(visible)) break;
+                bool expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded)) break;
             }
         }
         else
@@ -67,38 +67,38 @@ public class UIButtonOffsetInspectorPlus : Editor
       
         
 
-        int deleted = 0;
+        int index = 0;
         int deleteSelection = -1;
         SerializedProperty arrayProperty = sp.Copy();
-        SerializedProperty plusButtonProperty=null;
+        SerializedProperty size=null;
         bool isFirst = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + ".")) break;
 
             EditorGUI.indentLevel = sp.depth;
-            bool visible;
+            bool expanded;
             if (sp.depth == 1 && !isFirst)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24f)))
                 {
                     // Removal is deferred until after the walk so the iterator stays valid.
-                    deleteSelection = deleted;
+                    deleteSelection = index;
                 }
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 // Up is disabled on the first element and down on the last.
-                GUI.enabled = deleted > 0;
+                GUI.enabled = index > 0;
                 if (GUILayout.Button("U", GUILayout.Width(24f),GUILayout.Height(18f)))
                 {
-                    arrayProperty.MoveArrayElement(deleted - 1, deleted);
+                    arrayProperty.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = deleted < (arrayProperty.arraySize - 1);
+                GUI.enabled = index < (arrayProperty.arraySize - 1);
                 if (GUILayout.Button("D", GUILayout.Width(24f),GUILayout.Height(18f)))
                 {
-                    arrayProperty.MoveArrayElement(deleted + 1, deleted);
+                    arrayProperty.MoveArrayElement(index + 1, index);
                 }
-                deleted++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
 
@@ -106,21 +106,21 @@ public class UIButtonOffsetInspectorPlus : Editor
             else if (sp.depth == 1)
             {
                 isFirst = false;
-                plusButtonProperty = sp.Copy();
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 // Growing is hidden when selected objects have differing sizes.
-                if (!plusButtonProperty.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
                 {
                     arrayProperty.arraySize++;
                 }
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             }
             else
             {
-                visible = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(visible)) break;
+            if (!sp.NextVisible(expanded)) break;
         }
         sp.Reset();
         if (deleteSelection != -1)
@@ -129,7 +129,7 @@ public class UIButtonOffsetInspectorPlus : Editor
         }
         if (arrayProperty.isExpanded)
         {
-            if (!plusButtonProperty.hasMultipleDifferentValues)
+            if (!size.hasMultipleDifferentValues)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("+", GUILayout.Width(24f)))

@@ -54,20 +54,20 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 		EditorGUIUtility.LookLikeControls(120f, 40f);
 		GUILayout.Space(4f);
 		EditorGUILayout.BeginVertical("box", new GUILayoutOption[0]);
-		int num = 0;
-		int num2 = -1;
+		int index = 0;
+		int deleteIndex = -1;
 		// Fixed handle on the array root. The loop below advances sp, so resize, move and delete
 		// must go through this copy instead.
-		SerializedProperty serializedProperty = sp.Copy();
-		SerializedProperty serializedProperty2 = null;
+		SerializedProperty array = sp.Copy();
+		SerializedProperty size = null;
 		// The first depth-1 child of an array is its size field, and every later depth-1 child is
 		// an element. This flag tells the two apart.
-		bool flag = true;
+		bool first = true;
 		while (sp.propertyPath == name || sp.propertyPath.StartsWith(name + "."))
 		{
 			EditorGUI.indentLevel = sp.depth;
 			bool enterChildren;
-			if (sp.depth == 1 && !flag)
+			if (sp.depth == 1 && !first)
 			{
 				EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				if (GUILayout.Button("-", new GUILayoutOption[]
@@ -77,10 +77,10 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 				{
 					// Only the index is recorded here. Deleting inside the loop would shift the
 					// elements the loop is still drawing.
-					num2 = num;
+					deleteIndex = index;
 				}
 				enterChildren = EditorGUILayout.PropertyField(sp, new GUILayoutOption[0]);
-				GUI.enabled = (num > 0);
+				GUI.enabled = (index > 0);
 				if (GUILayout.Button("U", new GUILayoutOption[]
 					{
 						GUILayout.Width(24f),
@@ -89,10 +89,10 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 				{
 					// Moves the previous element into this slot, so this element moves up one.
 					// This is disabled for index 0.
-					serializedProperty.MoveArrayElement(num - 1, num);
+					array.MoveArrayElement(index - 1, index);
 				}
 				// Disabled on the last element, because there is no slot below it.
-				GUI.enabled = (num < serializedProperty.arraySize - 1);
+				GUI.enabled = (index < array.arraySize - 1);
 				if (GUILayout.Button("D", new GUILayoutOption[]
 					{
 						GUILayout.Width(24f),
@@ -100,27 +100,27 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 					}))
 				{
 					// Moves the next element into this slot, so this element moves down one.
-					serializedProperty.MoveArrayElement(num + 1, num);
+					array.MoveArrayElement(index + 1, index);
 				}
-				// num counts only element rows, not the size field, so it matches array indices.
-				num++;
+				// index counts only element rows, not the size field, so it matches array indices.
+				index++;
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 			}
 			else if (sp.depth == 1)
 			{
-				flag = false;
+				first = false;
 				// Kept to check whether the selected objects disagree on array size.
-				serializedProperty2 = sp.Copy();
+				size = sp.Copy();
 				EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				// Growing is offered only when every selected object has the same size, so
 				// multi-edit never resizes arrays of different lengths together.
-				if (!serializedProperty2.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[]
+				if (!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[]
 					{
 						GUILayout.Width(24f)
 					}))
 				{
-					serializedProperty.arraySize++;
+					array.arraySize++;
 				}
 				enterChildren = EditorGUILayout.PropertyField(sp, new GUILayoutOption[0]);
 				EditorGUILayout.EndHorizontal();
@@ -136,14 +136,14 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 		}
 		// Returns sp to the start of its iteration after the walk moved it.
 		sp.Reset();
-		if (num2 != -1)
+		if (deleteIndex != -1)
 		{
 			// The deferred delete runs here, once drawing is finished.
-			serializedProperty.DeleteArrayElementAtIndex(num2);
+			array.DeleteArrayElementAtIndex(deleteIndex);
 		}
 		// The trailing add row appears only for an expanded array whose size agrees across the
 		// selection.
-		if (serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues)
+		if (array.isExpanded && !size.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			if (GUILayout.Button("+", new GUILayoutOption[]
@@ -151,12 +151,12 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 					GUILayout.Width(24f)
 				}))
 			{
-				serializedProperty.arraySize++;
+				array.arraySize++;
 			}
 			GUI.enabled = false;
 			// Read-only preview of the last element, labelled with the array size. For example, a
 			// size of 3 gives the label "3".
-			EditorGUILayout.PropertyField(serializedProperty.GetArrayElementAtIndex(serializedProperty.arraySize - 1), new GUIContent(string.Empty + serializedProperty.arraySize), new GUILayoutOption[0]);
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}
@@ -204,23 +204,23 @@ public class UIButtonPlayAnimationInspectorPlus : Editor
 	{
 		EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
 		EditorGUI.BeginChangeCheck();
-		SerializedProperty serializedProperty = sp.FindPropertyRelative("x");
-		SerializedProperty serializedProperty2 = sp.FindPropertyRelative("y");
-		SerializedProperty serializedProperty3 = sp.FindPropertyRelative("z");
-		SerializedProperty serializedProperty4 = sp.FindPropertyRelative("w");
+		SerializedProperty x = sp.FindPropertyRelative("x");
+		SerializedProperty y = sp.FindPropertyRelative("y");
+		SerializedProperty z = sp.FindPropertyRelative("z");
+		SerializedProperty w = sp.FindPropertyRelative("w");
 		// The stored quaternion is shown as Euler angles and converted back on edit. The stored x,
 		// y, z and w can therefore differ from the typed values while still giving the same
 		// rotation.
-		Quaternion quaternion = new Quaternion(serializedProperty.floatValue, serializedProperty2.floatValue, serializedProperty3.floatValue, serializedProperty4.floatValue);
+		Quaternion quaternion = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
 		// The label is this.name, the name last set by OnInspectorGUI, not sp.name.
 		Vector3 vector = EditorGUILayout.Vector3Field(this.name, quaternion.eulerAngles, new GUILayoutOption[0]);
 		if (EditorGUI.EndChangeCheck())
 		{
 			Quaternion quaternion2 = Quaternion.Euler(vector);
-			serializedProperty.floatValue = quaternion2.x;
-			serializedProperty2.floatValue = quaternion2.y;
-			serializedProperty3.floatValue = quaternion2.z;
-			serializedProperty4.floatValue = quaternion2.w;
+			x.floatValue = quaternion2.x;
+			y.floatValue = quaternion2.y;
+			z.floatValue = quaternion2.z;
+			w.floatValue = quaternion2.w;
 		}
 		EditorGUI.EndProperty();
 	}

@@ -60,14 +60,14 @@ public class UIButtonTweenInspectorPlus : Editor
 		GUILayout.Space(4);
 		EditorGUILayout.BeginVertical("box");
 		
-		// sizeout counts the rows after the first depth-1 entry, so it equals the array index of
+		// index counts the rows after the first depth-1 entry, so it equals the array index of
 		// the row being drawn.
-		int sizeout = 0;
-		int indexout = -1;
+		int index = 0;
+		int deleteIndex = -1;
 		
-		SerializedProperty spsize = sp.Copy();
+		SerializedProperty array = sp.Copy();
 		
-		SerializedProperty sparrayelement = null;
+		SerializedProperty size = null;
 		bool first = true;
 		
 		while (name == sp.propertyPath || sp.propertyPath.StartsWith(name + "."))
@@ -85,29 +85,29 @@ public class UIButtonTweenInspectorPlus : Editor
 				{
 					// The deletion is only recorded here and carried out after the loop, so the
 					// property being iterated is not changed mid-walk.
-					indexout = sizeout;
+					deleteIndex = index;
 				}
 				
 				visible = EditorGUILayout.PropertyField(sp);
 				
 				// "U" is disabled on index 0, because there is no element above it.
-				GUI.enabled = sizeout > 0;
+				GUI.enabled = index > 0;
 				
 				if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18)))
 				{
 					// This moves the previous element down into this index, which swaps the two.
-					spsize.MoveArrayElement(sizeout-1, sizeout);
+					array.MoveArrayElement(index-1, index);
 				}
 				
 				// "D" is disabled on the last index, arraySize - 1.
-				GUI.enabled = sizeout < spsize.arraySize-1;
+				GUI.enabled = index < array.arraySize-1;
 				
 				if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18)))
 				{
-					spsize.MoveArrayElement(sizeout+1, sizeout);
+					array.MoveArrayElement(index+1, index);
 				}
 				
-				++sizeout;
+				++index;
 				
 				GUI.enabled = true;
 				
@@ -117,14 +117,14 @@ public class UIButtonTweenInspectorPlus : Editor
 			{
 				first = false;
 				
-				sparrayelement = sp.Copy();
+				size = sp.Copy();
 				
 				EditorGUILayout.BeginHorizontal();
 				
 				// Resizing is not offered when the selected objects disagree on this value.
-				if (!sparrayelement.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
+				if (!size.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
 				{
-					spsize.arraySize++;
+					array.arraySize++;
 				}
 				
 				visible = EditorGUILayout.PropertyField(sp);
@@ -142,23 +142,23 @@ public class UIButtonTweenInspectorPlus : Editor
 		// The iterator is reset so the caller's property is not left positioned past the array.
 		sp.Reset();
 				
-		if (indexout != -1)
+		if (deleteIndex != -1)
 		{
-			spsize.DeleteArrayElementAtIndex(indexout);
+			array.DeleteArrayElementAtIndex(deleteIndex);
 		}
 		
-		if (spsize.isExpanded && !sparrayelement.hasMultipleDifferentValues)
+		if (array.isExpanded && !size.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 			
 			if (GUILayout.Button("+", GUILayout.Width(24)))
 			{
-				spsize.arraySize++;
+				array.arraySize++;
 			}
 			
 			GUI.enabled = false;
 			// This shows the last element read-only, labelled with the current array size.
-			EditorGUILayout.PropertyField(spsize.GetArrayElementAtIndex(spsize.arraySize - 1), new GUIContent("" + spsize.arraySize));
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 			
 			EditorGUILayout.EndHorizontal();

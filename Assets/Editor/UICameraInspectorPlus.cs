@@ -85,7 +85,7 @@ public class UICameraInspectorPlus : Editor
 
 		int arrayIndex = 0;
 		int deleteIndex = -1;
-		SerializedProperty arrayElement = sp.Copy();
+		SerializedProperty array = sp.Copy();
 		SerializedProperty arraySize = null;
 		bool first = true;
 
@@ -116,10 +116,10 @@ public class UICameraInspectorPlus : Editor
 				// The up button is disabled on the first element and the down button on the last,
 				// so MoveArrayElement is never given an index outside the array.
 				GUI.enabled = (arrayIndex > 0);
-				if (GUILayout.Button("U", GUILayout.Width(24f), GUILayout.Height(18))) arrayElement.MoveArrayElement(arrayIndex - 1, arrayIndex);
+				if (GUILayout.Button("U", GUILayout.Width(24f), GUILayout.Height(18))) array.MoveArrayElement(arrayIndex - 1, arrayIndex);
 
-				GUI.enabled = (arrayIndex < (arrayElement.arraySize - 1));
-				if (GUILayout.Button("D", GUILayout.Width(24f), GUILayout.Height(18))) arrayElement.MoveArrayElement(arrayIndex + 1, arrayIndex);
+				GUI.enabled = (arrayIndex < (array.arraySize - 1));
+				if (GUILayout.Button("D", GUILayout.Width(24f), GUILayout.Height(18))) array.MoveArrayElement(arrayIndex + 1, arrayIndex);
 
 				++arrayIndex;
 				GUI.enabled = true;
@@ -137,7 +137,7 @@ public class UICameraInspectorPlus : Editor
 				// of them.
 				if (!arraySize.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24f)))
 				{
-					arrayElement.arraySize++;
+					array.arraySize++;
 				}
 
 				// Array Length
@@ -161,23 +161,23 @@ public class UICameraInspectorPlus : Editor
 		sp.Reset();
 
 		if (deleteIndex != -1)
-			arrayElement.DeleteArrayElementAtIndex(deleteIndex);
+			array.DeleteArrayElementAtIndex(deleteIndex);
 
 		// This reads arraySize, which is only set once a depth-1 size child has been visited. With
 		// a collapsed array that never happens, and arraySize stays null at this point.
-		if (arrayElement.isExpanded && !arraySize.hasMultipleDifferentValues)
+		if (array.isExpanded && !arraySize.hasMultipleDifferentValues)
 		{
 			EditorGUILayout.BeginHorizontal();
 
 			if (GUILayout.Button("+", GUILayout.Width(24f)))
 			{
-				arrayElement.arraySize++;
+				array.arraySize++;
 			}
 
 			GUI.enabled = false;
 			// The last element is drawn read-only, labelled with the array's length, as a preview
 			// next to the trailing add button. With an empty array the index passed is -1.
-			EditorGUILayout.PropertyField(arrayElement.GetArrayElementAtIndex(arrayElement.arraySize - 1), new GUIContent("" + arrayElement.arraySize));
+			EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
 			GUI.enabled = true;
 
 			EditorGUILayout.EndHorizontal();

@@ -75,16 +75,16 @@ public class UICheckboxControlledObjectInspectorPlus : Editor
         EditorGUILayout.BeginVertical("box");
         int editIndex = 0;
         int deleteIndex = -1;
-        SerializedProperty ArraySizeProp = sp.Copy();
-        SerializedProperty ArraySizeProp2 = null;
-        bool childsOnly = true;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         while (true)
         {
             if ((sp.propertyPath == name) || (sp.propertyPath.StartsWith(name + ".")))
             {
                 EditorGUI.indentLevel = sp.depth;
                 bool expanded;
-                if (sp.depth == 1 && childsOnly == false)
+                if (sp.depth == 1 && first == false)
                 {
                     EditorGUILayout.BeginHorizontal();
                     // The index is only recorded here and removed after the loop, because deleting
@@ -92,22 +92,22 @@ public class UICheckboxControlledObjectInspectorPlus : Editor
                     if (GUILayout.Button("-", GUILayout.Width(24))) deleteIndex = editIndex;
                     expanded = EditorGUILayout.PropertyField(sp);
                     GUI.enabled = editIndex > 0;
-                    if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18))) ArraySizeProp.MoveArrayElement(editIndex - 1, editIndex);
-                    GUI.enabled = editIndex < (ArraySizeProp.arraySize - 1);
+                    if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18))) array.MoveArrayElement(editIndex - 1, editIndex);
+                    GUI.enabled = editIndex < (array.arraySize - 1);
                     // Pulls the next element into this slot, which swaps the pair. It is disabled
                     // on the last element, where there is nothing below.
-                    if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18))) ArraySizeProp.MoveArrayElement(editIndex + 1, editIndex);
+                    if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18))) array.MoveArrayElement(editIndex + 1, editIndex);
                     editIndex++;
                     GUI.enabled = true;
                     EditorGUILayout.EndHorizontal();
                 }
                 else if (sp.depth == 1)
                 {
-                    childsOnly = false;
-                    ArraySizeProp2 = sp.Copy();
+                    first = false;
+                    size = sp.Copy();
                     EditorGUILayout.BeginHorizontal();
                     // Adding is offered only when the selected objects agree on the array size.
-                    if (!(ArraySizeProp2.hasMultipleDifferentValues) && (GUILayout.Button("+", GUILayout.Width(24)))) ArraySizeProp.arraySize++;
+                    if (!(size.hasMultipleDifferentValues) && (GUILayout.Button("+", GUILayout.Width(24)))) array.arraySize++;
                     expanded = EditorGUILayout.PropertyField(sp);
                     EditorGUILayout.EndHorizontal();
                 }
@@ -125,15 +125,15 @@ public class UICheckboxControlledObjectInspectorPlus : Editor
         // Returns the iterator to its start after the walk has advanced it to the end of the
         // array.
         sp.Reset();
-        if (deleteIndex != -1) ArraySizeProp.DeleteArrayElementAtIndex(deleteIndex);
-        if ((ArraySizeProp.isExpanded == true) && !(ArraySizeProp2.hasMultipleDifferentValues))
+        if (deleteIndex != -1) array.DeleteArrayElementAtIndex(deleteIndex);
+        if ((array.isExpanded == true) && !(size.hasMultipleDifferentValues))
         {
             EditorGUILayout.BeginHorizontal();   
-            if (GUILayout.Button("+", GUILayout.Width(24))) ArraySizeProp.arraySize++;
+            if (GUILayout.Button("+", GUILayout.Width(24))) array.arraySize++;
             GUI.enabled = false;
             // The read-only last element is labelled with the array size. With 4 elements it shows
             // "4".
-            if (ArraySizeProp.arraySize > 0) EditorGUILayout.PropertyField(ArraySizeProp.GetArrayElementAtIndex(ArraySizeProp.arraySize - 1), new GUIContent("" + ArraySizeProp.arraySize));
+            if (array.arraySize > 0) EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -169,19 +169,19 @@ public class UICheckboxControlledObjectInspectorPlus : Editor
     {
         EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
             EditorGUI.BeginChangeCheck();
-                SerializedProperty V1 = sp.FindPropertyRelative("x");
-                SerializedProperty V2 = sp.FindPropertyRelative("y");
-                SerializedProperty V3 = sp.FindPropertyRelative("z");
-                SerializedProperty V4 = sp.FindPropertyRelative("w");
-                Quaternion q = new Quaternion(V1.floatValue, V2.floatValue, V3.floatValue, V4.floatValue);
+                SerializedProperty x = sp.FindPropertyRelative("x");
+                SerializedProperty y = sp.FindPropertyRelative("y");
+                SerializedProperty z = sp.FindPropertyRelative("z");
+                SerializedProperty w = sp.FindPropertyRelative("w");
+                Quaternion q = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
                 Vector3 v = EditorGUILayout.Vector3Field(name, q.eulerAngles);
             if (EditorGUI.EndChangeCheck()) 
             {
             Quaternion newV = Quaternion.Euler(v);
-                V1.floatValue = newV.x;
-                V2.floatValue = newV.y;
-                V3.floatValue = newV.z;
-                V4.floatValue = newV.w;
+                x.floatValue = newV.x;
+                y.floatValue = newV.y;
+                z.floatValue = newV.z;
+                w.floatValue = newV.w;
             }
         EditorGUI.EndProperty();
     }

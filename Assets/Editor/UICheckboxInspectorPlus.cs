@@ -74,16 +74,16 @@ public class UICheckboxInspectorPlus : Editor
         EditorGUILayout.BeginVertical("box");
         int editIndex = 0;
         int deleteIndex = -1;
-        SerializedProperty ArraySizeProp = sp.Copy();
-        SerializedProperty ArraySizeProp2 = null;
-        bool childsOnly = true;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         while (true)
         {
             if ((sp.propertyPath == name) || (sp.propertyPath.StartsWith(name + ".")))
             {
                 EditorGUI.indentLevel = sp.depth;
                 bool expanded;
-                if (sp.depth == 1 && childsOnly == false)
+                if (sp.depth == 1 && first == false)
                 {
                     EditorGUILayout.BeginHorizontal();
                     // Removal is deferred until the walk ends so the iterator never points into a
@@ -93,23 +93,23 @@ public class UICheckboxInspectorPlus : Editor
                     GUI.enabled = editIndex > 0;
                     // Swaps this element with the one above. For example, pressing U at index 1
                     // exchanges indices 0 and 1.
-                    if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18))) ArraySizeProp.MoveArrayElement(editIndex - 1, editIndex);
-                    GUI.enabled = editIndex < (ArraySizeProp.arraySize - 1);
+                    if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18))) array.MoveArrayElement(editIndex - 1, editIndex);
+                    GUI.enabled = editIndex < (array.arraySize - 1);
                     // Swaps this element with the one below. It is disabled on the last index,
                     // size minus 1.
-                    if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18))) ArraySizeProp.MoveArrayElement(editIndex + 1, editIndex);
+                    if (GUILayout.Button("D", GUILayout.Width(24), GUILayout.Height(18))) array.MoveArrayElement(editIndex + 1, editIndex);
                     editIndex++;
                     GUI.enabled = true;
                     EditorGUILayout.EndHorizontal();
                 }
                 else if (sp.depth == 1)
                 {
-                    childsOnly = false;
-                    ArraySizeProp2 = sp.Copy();
+                    first = false;
+                    size = sp.Copy();
                     EditorGUILayout.BeginHorizontal();
                     // The add button is hidden when the selected objects have differing sizes,
                     // since one increment cannot satisfy them all.
-                    if (!(ArraySizeProp2.hasMultipleDifferentValues) && (GUILayout.Button("+", GUILayout.Width(24)))) ArraySizeProp.arraySize++;
+                    if (!(size.hasMultipleDifferentValues) && (GUILayout.Button("+", GUILayout.Width(24)))) array.arraySize++;
                     expanded = EditorGUILayout.PropertyField(sp);
                     EditorGUILayout.EndHorizontal();
                 }
@@ -126,14 +126,14 @@ public class UICheckboxInspectorPlus : Editor
         }
         // Resets the iterator the walk moved past the array's end.
         sp.Reset();
-        if (deleteIndex != -1) ArraySizeProp.DeleteArrayElementAtIndex(deleteIndex);
-        if ((ArraySizeProp.isExpanded == true) && !(ArraySizeProp2.hasMultipleDifferentValues))
+        if (deleteIndex != -1) array.DeleteArrayElementAtIndex(deleteIndex);
+        if ((array.isExpanded == true) && !(size.hasMultipleDifferentValues))
         {
             EditorGUILayout.BeginHorizontal();   
-            if (GUILayout.Button("+", GUILayout.Width(24))) ArraySizeProp.arraySize++;
+            if (GUILayout.Button("+", GUILayout.Width(24))) array.arraySize++;
             GUI.enabled = false;
             // Greyed preview of the final element, labelled with the element count.
-            if (ArraySizeProp.arraySize > 0) EditorGUILayout.PropertyField(ArraySizeProp.GetArrayElementAtIndex(ArraySizeProp.arraySize - 1), new GUIContent("" + ArraySizeProp.arraySize));
+            if (array.arraySize > 0) EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent("" + array.arraySize));
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -175,19 +175,19 @@ public class UICheckboxInspectorPlus : Editor
     {
         EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
             EditorGUI.BeginChangeCheck();
-                SerializedProperty V1 = sp.FindPropertyRelative("x");
-                SerializedProperty V2 = sp.FindPropertyRelative("y");
-                SerializedProperty V3 = sp.FindPropertyRelative("z");
-                SerializedProperty V4 = sp.FindPropertyRelative("w");
-                Quaternion q = new Quaternion(V1.floatValue, V2.floatValue, V3.floatValue, V4.floatValue);
+                SerializedProperty x = sp.FindPropertyRelative("x");
+                SerializedProperty y = sp.FindPropertyRelative("y");
+                SerializedProperty z = sp.FindPropertyRelative("z");
+                SerializedProperty w = sp.FindPropertyRelative("w");
+                Quaternion q = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
                 Vector3 v = EditorGUILayout.Vector3Field(name, q.eulerAngles);
             if (EditorGUI.EndChangeCheck()) 
             {
             Quaternion newV = Quaternion.Euler(v);
-                V1.floatValue = newV.x;
-                V2.floatValue = newV.y;
-                V3.floatValue = newV.z;
-                V4.floatValue = newV.w;
+                x.floatValue = newV.x;
+                y.floatValue = newV.y;
+                z.floatValue = newV.z;
+                w.floatValue = newV.w;
             }
         EditorGUI.EndProperty();
     }

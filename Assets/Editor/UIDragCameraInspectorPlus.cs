@@ -66,13 +66,13 @@ public class UIDragCameraInspectorPlus : Editor
 			{
 				EditorGUI.indentLevel = sp.depth;
 				
-				bool isArray;
+				bool expanded;
 				
 				if (sp.depth == 1 && first == false)
 				{
 					EditorGUILayout.BeginHorizontal();
 					if (GUILayout.Button("-", GUILayout.Width(24))) delete = i;
-					isArray = EditorGUILayout.PropertyField(sp);
+					expanded = EditorGUILayout.PropertyField(sp);
 					
 					GUI.enabled = i > 0;
 					if (GUILayout.Button("U", GUILayout.Width(24), GUILayout.Height(18))) array.MoveArrayElement(i-1, i);
@@ -94,15 +94,15 @@ public class UIDragCameraInspectorPlus : Editor
 					if (!prop.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24))) 
 						array.arraySize += 1;
 					
-					isArray = EditorGUILayout.PropertyField(sp);
+					expanded = EditorGUILayout.PropertyField(sp);
 					EditorGUILayout.EndHorizontal();
 				}
 				else 
 				{
-					isArray = EditorGUILayout.PropertyField(sp);
+					expanded = EditorGUILayout.PropertyField(sp);
 				}
 					
-				if (!sp.NextVisible(isArray)) break;
+				if (!sp.NextVisible(expanded)) break;
 			}
 			else break;
 		}

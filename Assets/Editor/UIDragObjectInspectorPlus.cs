@@ -74,60 +74,60 @@ public class UIDragObjectInspectorPlus : Editor {
         GUILayout.Space(4f);
         EditorGUILayout.BeginVertical((GUIStyle)"box", new GUILayoutOption[0]);
 
-        int num = 0;
-        int num2 = -1;
-        SerializedProperty serializedProperty = sp.Copy();
-        SerializedProperty serializedProperty2 = null;
-        bool flag = true;
+        int index = 0;
+        int deleteIndex = -1;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         do {
             // The condition is true when the path equals name or lies under "name.". Any other
             // path ends the list.
             if(!(sp.propertyPath != name) || sp.propertyPath.StartsWith(name + ".")) {
                 EditorGUI.indentLevel = sp.depth;
                 bool visible;
-                if(sp.depth == 1 && !flag) {
+                if(sp.depth == 1 && !first) {
                     EditorGUILayout.BeginHorizontal();
 
                     if(GUILayout.Button("-", new GUILayoutOption[] { GUILayout.Width(24f) })) {
                         // The deletion is only recorded here and applied after the loop, so the
                         // walk never sees the array shrink partway through.
-                        num2 = num;
+                        deleteIndex = index;
                     }
 
                     visible = EditorGUILayout.PropertyField(sp);
                     // U is greyed out on element 0 and D on the last element. With arraySize 3,
                     // only elements 0 and 1 can move down.
-                    GUI.enabled = (num > 0);
+                    GUI.enabled = (index > 0);
 
                     if(GUILayout.Button("U", new GUILayoutOption[]
 				    {
 					    GUILayout.Width(24f),
 					    GUILayout.Height(18f)
 				    })) {
-                        serializedProperty.MoveArrayElement(num - 1, num);
+                        array.MoveArrayElement(index - 1, index);
                     }
 
-                    GUI.enabled = (num < serializedProperty.arraySize - 1);
+                    GUI.enabled = (index < array.arraySize - 1);
                     if(GUILayout.Button("D", new GUILayoutOption[]
 				    {
 					    GUILayout.Width(24f),
 					    GUILayout.Height(18f)
 				    })) {
-                        serializedProperty.MoveArrayElement(num + 1, num);
+                        array.MoveArrayElement(index + 1, index);
                     }
 
-                    num++;
+                    index++;
 
                     GUI.enabled = true;
                     EditorGUILayout.EndHorizontal();
                 }
                 else if(sp.depth == 1) {
-                    flag = false;
-                    serializedProperty2 = sp.Copy();
+                    first = false;
+                    size = sp.Copy();
                     EditorGUILayout.BeginHorizontal();
 
-                    if(!serializedProperty2.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] { GUILayout.Width(24f) })) {
-                        serializedProperty.arraySize++;
+                    if(!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] { GUILayout.Width(24f) })) {
+                        array.arraySize++;
                     }
 
                     visible = EditorGUILayout.PropertyField(sp);
@@ -149,23 +149,23 @@ public class UIDragObjectInspectorPlus : Editor {
 
         // DeleteArrayElementAtIndex runs only after the iteration has ended and sp has been reset.
         sp.Reset();
-        if(num2 != -1) {
-            serializedProperty.DeleteArrayElementAtIndex(num2);
+        if(deleteIndex != -1) {
+            array.DeleteArrayElementAtIndex(deleteIndex);
         }
 
-        // serializedProperty2 is set only when a depth-1 size row was reached. If the array was
+        // size is set only when a depth-1 size row was reached. If the array was
         // never expanded, the isExpanded check comes first and short-circuits before it is read.
-        if(serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues) {
+        if(array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
 
             if(GUILayout.Button("+", new GUILayoutOption[] { GUILayout.Width(24f) })) {
-                serializedProperty.arraySize++;
+                array.arraySize++;
             }
 
             GUI.enabled = false;
             // Shows the last element read-only, labelled with the array size. With 4 elements,
             // element 3 is shown with the label "4".
-            EditorGUILayout.PropertyField(serializedProperty.GetArrayElementAtIndex(serializedProperty.arraySize - 1), new GUIContent(string.Empty + serializedProperty.arraySize), new GUILayoutOption[0]);
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
 
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
@@ -518,14 +518,14 @@ public class UIDragObjectInspectorPlus : Editor {
 
         name = "scale";
         Vector3 v3 = (Vector3)GetTargetField(name);
-        Vector3 offset = Vector3.zero;
+        Vector3 newScale = Vector3.zero;
         bool local = false;
         // local is always false, so the handle edits the raw scale value, not one offset by
         // localScale.
         Vector3 v3i = (!local ? v3 : t.localScale + v3);
         Vector3 tempoffset = new Vector3(1, 0, 0);
-        offset = Handles.ScaleHandle(v3i, t.position + tempoffset, t.rotation, HandleUtility.GetHandleSize(t.position + tempoffset)) - (!local ? Vector3.zero : t.localScale);
-        object newValue = offset;
+        newScale = Handles.ScaleHandle(v3i, t.position + tempoffset, t.rotation, HandleUtility.GetHandleSize(t.position + tempoffset)) - (!local ? Vector3.zero : t.localScale);
+        object newValue = newScale;
         // The write goes through reflection, so it bypasses SerializedObject. It covers only the
         // first selected object.
         SetTargetField(name, newValue);

@@ -69,54 +69,54 @@ public class UIDragPanelContentsInspectorPlus : Editor {
         GUILayout.Space(4f);
         EditorGUILayout.BeginVertical((GUIStyle)"box", new GUILayoutOption[0]);
 
-        int num = 0;
-        int num2 = -1;
-        SerializedProperty serializedProperty = sp.Copy();
-        SerializedProperty serializedProperty2 = null;
-        bool flag = true;
+        int index = 0;
+        int deleteIndex = -1;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         do {
             if(!(sp.propertyPath != name) || sp.propertyPath.StartsWith(name + ".")) {
                 EditorGUI.indentLevel = sp.depth;
                 bool visible;
-                if(sp.depth == 1 && !flag) {
+                if(sp.depth == 1 && !first) {
                     EditorGUILayout.BeginHorizontal();
 
                     if(GUILayout.Button("-", new GUILayoutOption[] { GUILayout.Width(24f) })) {
-                        num2 = num;
+                        deleteIndex = index;
                     }
 
                     visible = EditorGUILayout.PropertyField(sp);
-                    GUI.enabled = (num > 0);
+                    GUI.enabled = (index > 0);
 
                     if(GUILayout.Button("U", new GUILayoutOption[]
 				    {
 					    GUILayout.Width(24f),
 					    GUILayout.Height(18f)
 				    })) {
-                        serializedProperty.MoveArrayElement(num - 1, num);
+                        array.MoveArrayElement(index - 1, index);
                     }
 
-                    GUI.enabled = (num < serializedProperty.arraySize - 1);
+                    GUI.enabled = (index < array.arraySize - 1);
                     if(GUILayout.Button("D", new GUILayoutOption[]
 				    {
 					    GUILayout.Width(24f),
 					    GUILayout.Height(18f)
 				    })) {
-                        serializedProperty.MoveArrayElement(num + 1, num);
+                        array.MoveArrayElement(index + 1, index);
                     }
 
-                    num++;
+                    index++;
 
                     GUI.enabled = true;
                     EditorGUILayout.EndHorizontal();
                 }
                 else if(sp.depth == 1) {
-                    flag = false;
-                    serializedProperty2 = sp.Copy();
+                    first = false;
+                    size = sp.Copy();
                     EditorGUILayout.BeginHorizontal();
 
-                    if(!serializedProperty2.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] { GUILayout.Width(24f) })) {
-                        serializedProperty.arraySize++;
+                    if(!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] { GUILayout.Width(24f) })) {
+                        array.arraySize++;
                     }
 
                     visible = EditorGUILayout.PropertyField(sp);
@@ -137,20 +137,20 @@ public class UIDragPanelContentsInspectorPlus : Editor {
         } while(true);
 
         sp.Reset();
-        if(num2 != -1) {
-            serializedProperty.DeleteArrayElementAtIndex(num2);
+        if(deleteIndex != -1) {
+            array.DeleteArrayElementAtIndex(deleteIndex);
         }
 
-        // serializedProperty2 is read only after isExpanded has proved the size row was visited.
-        if(serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues) {
+        // size is read only after isExpanded has proved the size row was visited.
+        if(array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
 
             if(GUILayout.Button("+", new GUILayoutOption[] { GUILayout.Width(24f) })) {
-                serializedProperty.arraySize++;
+                array.arraySize++;
             }
 
             GUI.enabled = false;
-            EditorGUILayout.PropertyField(serializedProperty.GetArrayElementAtIndex(serializedProperty.arraySize - 1), new GUIContent(string.Empty + serializedProperty.arraySize), new GUILayoutOption[0]);
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
 
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();

@@ -48,11 +48,11 @@ public class UIDraggableCameraInspectorPlus : Editor
 	                break;
 	
 	            EditorGUI.indentLevel = sp.depth;
-	            bool b = EditorGUILayout.PropertyField(sp);
+	            bool expanded = EditorGUILayout.PropertyField(sp);
 	
 	            // Passing the result of PropertyField means children are visited only when the
 	            // foldout is expanded.
-	            if (!sp.NextVisible(b))
+	            if (!sp.NextVisible(expanded))
 	                break;
 	        }
 	    }
@@ -82,7 +82,7 @@ public class UIDraggableCameraInspectorPlus : Editor
 
             EditorGUI.indentLevel = sp.depth;
 
-			bool b;
+			bool expanded;
 
 			if(sp.depth == 1 && !isFirst)
             {
@@ -92,7 +92,7 @@ public class UIDraggableCameraInspectorPlus : Editor
 				if (GUILayout.Button("-", GUILayout.Width(24)))
 					delIndex = intIndex;
 
-				b = EditorGUILayout.PropertyField(sp);
+				expanded = EditorGUILayout.PropertyField(sp);
 
                 // up button
                	GUI.enabled = intIndex > 0;
@@ -129,16 +129,16 @@ public class UIDraggableCameraInspectorPlus : Editor
 				if (!arrayPropertyCount.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
 					arrayProperty.arraySize++;
 
-				b = EditorGUILayout.PropertyField(sp);
+				expanded = EditorGUILayout.PropertyField(sp);
 
 				EditorGUILayout.EndHorizontal();
             }
 			else
 			{
-				b = EditorGUILayout.PropertyField(sp);
+				expanded = EditorGUILayout.PropertyField(sp);
 			}
 						
-            if (!sp.NextVisible(b))
+            if (!sp.NextVisible(expanded))
                 break;
         }
 

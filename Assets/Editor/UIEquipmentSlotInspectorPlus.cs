@@ -111,23 +111,23 @@ public class UIEquipmentSlotInspectorPlus : UnityEditor.Editor{
         GUILayout.Space(4);
         EditorGUILayout.BeginVertical("box");
         int index = 0;
-        int deleted = -1;
+        int deleteIndex = -1;
         var array = sp.Copy();
         SerializedProperty self = null;
-        bool isArray = true;
+        bool first = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))
                 break;
             EditorGUI.indentLevel = sp.depth;
             bool b;
-            // The first depth-1 entry is the size field; isArray becomes false there, so later
+            // The first depth-1 entry is the size field; first becomes false there, so later
             // depth-1 entries are treated as elements.
-            if (sp.depth == 1 && !isArray)
+            if (sp.depth == 1 && !first)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24)))
-                    deleted = index;
+                    deleteIndex = index;
                 b = EditorGUILayout.PropertyField(sp);
 
                 GUI.enabled = index > 0;
@@ -143,7 +143,7 @@ public class UIEquipmentSlotInspectorPlus : UnityEditor.Editor{
             }
             else if (sp.depth == 1)
             {
-                isArray = false;
+                first = false;
                 self = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 if (!self.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
@@ -160,8 +160,8 @@ public class UIEquipmentSlotInspectorPlus : UnityEditor.Editor{
                 break;
         }
         sp.Reset();
-        if (deleted != -1)
-            array.DeleteArrayElementAtIndex(deleted);
+        if (deleteIndex != -1)
+            array.DeleteArrayElementAtIndex(deleteIndex);
         // self is only set once a size row has been seen, so it stays null if that row is never
         // reached.
         if (array.isExpanded && !self.hasMultipleDifferentValues)

@@ -112,23 +112,23 @@ public class UIEventListenerInspectorPlus : UnityEditor.Editor{
         GUILayout.Space(4);
         EditorGUILayout.BeginVertical("box");
         int index = 0;
-        int deleted = -1;
+        int deleteIndex = -1;
         var array = sp.Copy();
         SerializedProperty self = null;
-        bool isArray = true;
+        bool first = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))
                 break;
             EditorGUI.indentLevel = sp.depth;
             bool b;
-            // After the size field clears isArray, each depth-1 entry is an element with its index
+            // After the size field clears first, each depth-1 entry is an element with its index
             // counted from 0.
-            if (sp.depth == 1 && !isArray)
+            if (sp.depth == 1 && !first)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24)))
-                    deleted = index;
+                    deleteIndex = index;
                 b = EditorGUILayout.PropertyField(sp);
 
                 GUI.enabled = index > 0;
@@ -146,7 +146,7 @@ public class UIEventListenerInspectorPlus : UnityEditor.Editor{
             }
             else if (sp.depth == 1)
             {
-                isArray = false;
+                first = false;
                 self = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 if (!self.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
@@ -163,8 +163,8 @@ public class UIEventListenerInspectorPlus : UnityEditor.Editor{
                 break;
         }
         sp.Reset();
-        if (deleted != -1)
-            array.DeleteArrayElementAtIndex(deleted);
+        if (deleteIndex != -1)
+            array.DeleteArrayElementAtIndex(deleteIndex);
         // self is assigned only when a size row is met; otherwise it is still null here.
         if (array.isExpanded && !self.hasMultipleDifferentValues)
         {

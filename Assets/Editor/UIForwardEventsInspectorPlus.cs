@@ -109,10 +109,10 @@ public class UIForwardEventsInspectorPlus : UnityEditor.Editor{
         GUILayout.Space(4);
         EditorGUILayout.BeginVertical("box");
         int index = 0;
-        int deleted = -1;
+        int deleteIndex = -1;
         var array = sp.Copy();
         SerializedProperty self = null;
-        bool isArray = true;
+        bool first = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))
@@ -120,11 +120,11 @@ public class UIForwardEventsInspectorPlus : UnityEditor.Editor{
             EditorGUI.indentLevel = sp.depth;
             bool b;
             // Entries at depth 1 after the size field are elements; index counts them from 0.
-            if (sp.depth == 1 && !isArray)
+            if (sp.depth == 1 && !first)
             {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", GUILayout.Width(24)))
-                    deleted = index;
+                    deleteIndex = index;
                 b = EditorGUILayout.PropertyField(sp);
 
                 GUI.enabled = index > 0;
@@ -141,7 +141,7 @@ public class UIForwardEventsInspectorPlus : UnityEditor.Editor{
             }
             else if (sp.depth == 1)
             {
-                isArray = false;
+                first = false;
                 self = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 if (!self.hasMultipleDifferentValues && GUILayout.Button("+", GUILayout.Width(24)))
@@ -160,8 +160,8 @@ public class UIForwardEventsInspectorPlus : UnityEditor.Editor{
         sp.Reset();
         // The recorded deletion is applied only after iteration ends, keeping the loop's iterator
         // valid.
-        if (deleted != -1)
-            array.DeleteArrayElementAtIndex(deleted);
+        if (deleteIndex != -1)
+            array.DeleteArrayElementAtIndex(deleteIndex);
         // self is null unless a size row was drawn in the loop.
         if (array.isExpanded && !self.hasMultipleDifferentValues)
         {

@@ -63,7 +63,7 @@ public class UIInputInspectorPlus : Editor
 	    int destroy_index = -1;
 	    
 	    SerializedProperty arr = sp.Copy();
-	    SerializedProperty last_elem = null;
+	    SerializedProperty size = null;
 	    bool on_header = true;
 	    
 	    while(sp.propertyPath == name || sp.propertyPath.StartsWith(name+".")) {
@@ -97,12 +97,12 @@ public class UIInputInspectorPlus : Editor
 	        }
 	        else if(sp.depth == 1) {
 	            on_header = false;
-	            last_elem = sp.Copy();
+	            size = sp.Copy();
 	            
 	            EditorGUILayout.BeginHorizontal();
 	                // The add button is hidden when selected objects differ, because resizing
 	                // would force one size onto all of them.
-	                if(!last_elem.hasMultipleDifferentValues
+	                if(!size.hasMultipleDifferentValues
 	                        && GUILayout.Button("+", GUILayout.Width(24f)))
 	                    arr.arraySize++;
 	                
@@ -122,7 +122,7 @@ public class UIInputInspectorPlus : Editor
 	    if(destroy_index != -1)
 	        arr.DeleteArrayElementAtIndex(destroy_index);
 	    
-	    if(arr.isExpanded && !last_elem.hasMultipleDifferentValues) {
+	    if(arr.isExpanded && !size.hasMultipleDifferentValues) {
 	        EditorGUILayout.BeginHorizontal();
 	            
 	            if(GUILayout.Button("+", GUILayout.Width(24f)))
@@ -166,9 +166,9 @@ public class UIInputInspectorPlus : Editor
 	        // and context menu for the property.
 	        EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
 		        EditorGUI.BeginChangeCheck();
-		        Vector2 foo = EditorGUILayout.Vector2Field(sp.name, sp.vector2Value);
+		        Vector2 value = EditorGUILayout.Vector2Field(sp.name, sp.vector2Value);
 		        if(EditorGUI.EndChangeCheck()) {
-		                sp.vector2Value = foo;
+		                sp.vector2Value = value;
 		        }
 	        EditorGUI.EndProperty();
 	}

@@ -66,11 +66,11 @@ public class UIInputSavedInspectorPlus : UnityEditor.Editor
         
         UnityEditor.EditorGUILayout.BeginVertical("box");
         
-        int count = 0;
-        int index = -1;
+        int index = 0;
+        int deleteIndex = -1;
 
-        UnityEditor.SerializedProperty size = sp.Copy();
-        UnityEditor.SerializedProperty data = null; 
+        UnityEditor.SerializedProperty array = sp.Copy();
+        UnityEditor.SerializedProperty size = null; 
         
         bool first = true;
         
@@ -85,23 +85,23 @@ public class UIInputSavedInspectorPlus : UnityEditor.Editor
                 UnityEditor.EditorGUILayout.BeginHorizontal();
                  
                 if(UnityEngine.GUILayout.Button("-",UnityEngine.GUILayout.Width(24)))
-                    index = count;
+                    deleteIndex = index;
                 
                 showChildren = UnityEditor.EditorGUILayout.PropertyField(sp); 
  
-                UnityEngine.GUI.enabled = count > 0;
+                UnityEngine.GUI.enabled = index > 0;
                     
                 if(UnityEngine.GUILayout.Button("U",UnityEngine.GUILayout.Width(24),UnityEngine.GUILayout.Height(18)))
-                    size.MoveArrayElement(count-1,count);
+                    array.MoveArrayElement(index-1,index);
                 
                         // Disables "D" on the last element. With a size of 3 it is enabled only
                         // for elements 0 and 1.
-                        UnityEngine.GUI.enabled = count < size.arraySize-1;
+                        UnityEngine.GUI.enabled = index < array.arraySize-1;
                 
                 if(UnityEngine.GUILayout.Button("D",UnityEngine.GUILayout.Width(24),UnityEngine.GUILayout.Height(18)))
-                    size.MoveArrayElement(count+1,count);
+                    array.MoveArrayElement(index+1,index);
                 
-                count++;
+                index++;
                 UnityEngine.GUI.enabled = true;
         
                 UnityEditor.EditorGUILayout.EndHorizontal();
@@ -111,10 +111,10 @@ public class UIInputSavedInspectorPlus : UnityEditor.Editor
             {
                 first = false;
                 
-                data = sp.Copy();
+                size = sp.Copy();
                 UnityEditor.EditorGUILayout.BeginHorizontal();
-                if(!data.hasMultipleDifferentValues && UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
-                    size.arraySize += 1;
+                if(!size.hasMultipleDifferentValues && UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
+                    array.arraySize += 1;
               
                 showChildren = UnityEditor.EditorGUILayout.PropertyField(sp); 
                 
@@ -131,21 +131,21 @@ public class UIInputSavedInspectorPlus : UnityEditor.Editor
         // Resets the shared iterator after the walk so it no longer points into the array.
         sp.Reset();
         
-        if(index != -1)
-            size.DeleteArrayElementAtIndex(index);
+        if(deleteIndex != -1)
+            array.DeleteArrayElementAtIndex(deleteIndex);
         
-        // data holds the size field captured in the loop. The "+" row shows only for a collapsed
+        // size holds the size field captured in the loop. The "+" row shows only for an expanded
         // array when all selected objects agree on the size.
-        if(size.isExpanded && !data.hasMultipleDifferentValues)
+        if(array.isExpanded && !size.hasMultipleDifferentValues)
         {
             UnityEditor.EditorGUILayout.BeginHorizontal();
             if(UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
-                size.arraySize += 1;
+                array.arraySize += 1;
                     
             UnityEngine.GUI.enabled = false;
             // Shows the last element read-only with its 1-based count as the label, e.g. "3" for a
             // size of 3, so the user can see what "+" will copy.
-            if(size.arraySize > 0) UnityEditor.EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize-1), new UnityEngine.GUIContent(""+size.arraySize),null); 
+            if(array.arraySize > 0) UnityEditor.EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize-1), new UnityEngine.GUIContent(""+array.arraySize),null); 
            UnityEngine.GUI.enabled = true;
                 
             UnityEditor.EditorGUILayout.EndHorizontal();

@@ -59,11 +59,11 @@ public class UIInputValidatorInspectorPlus : UnityEditor.Editor
         
         UnityEditor.EditorGUILayout.BeginVertical("box");
         
-        int count = 0;
-        int index = -1;
+        int index = 0;
+        int deleteIndex = -1;
 
-        UnityEditor.SerializedProperty size = sp.Copy();
-        UnityEditor.SerializedProperty data = null; 
+        UnityEditor.SerializedProperty array = sp.Copy();
+        UnityEditor.SerializedProperty size = null; 
         
         bool first = true;
         
@@ -78,22 +78,22 @@ public class UIInputValidatorInspectorPlus : UnityEditor.Editor
                 UnityEditor.EditorGUILayout.BeginHorizontal();
                  
                 if(UnityEngine.GUILayout.Button("-",UnityEngine.GUILayout.Width(24)))
-                    index = count;
+                    deleteIndex = index;
                 
                 showChildren = UnityEditor.EditorGUILayout.PropertyField(sp); 
  
-                UnityEngine.GUI.enabled = count > 0;
+                UnityEngine.GUI.enabled = index > 0;
                     
                 if(UnityEngine.GUILayout.Button("U",UnityEngine.GUILayout.Width(24),UnityEngine.GUILayout.Height(18)))
-                    size.MoveArrayElement(count-1,count);
+                    array.MoveArrayElement(index-1,index);
                 
                         // The last element gets no "D" button because it has no element below it.
-                        UnityEngine.GUI.enabled = count < size.arraySize-1;
+                        UnityEngine.GUI.enabled = index < array.arraySize-1;
                 
                 if(UnityEngine.GUILayout.Button("D",UnityEngine.GUILayout.Width(24),UnityEngine.GUILayout.Height(18)))
-                    size.MoveArrayElement(count+1,count);
+                    array.MoveArrayElement(index+1,index);
                 
-                count++;
+                index++;
                 UnityEngine.GUI.enabled = true;
         
                 UnityEditor.EditorGUILayout.EndHorizontal();
@@ -103,10 +103,10 @@ public class UIInputValidatorInspectorPlus : UnityEditor.Editor
             {
                 first = false;
                 
-                data = sp.Copy();
+                size = sp.Copy();
                 UnityEditor.EditorGUILayout.BeginHorizontal();
-                if(!data.hasMultipleDifferentValues && UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
-                    size.arraySize += 1;
+                if(!size.hasMultipleDifferentValues && UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
+                    array.arraySize += 1;
               
                 showChildren = UnityEditor.EditorGUILayout.PropertyField(sp); 
                 
@@ -123,18 +123,18 @@ public class UIInputValidatorInspectorPlus : UnityEditor.Editor
         sp.Reset();
         
         // The delete is held back until after the walk so the iterator stays valid.
-        if(index != -1)
-            size.DeleteArrayElementAtIndex(index);
+        if(deleteIndex != -1)
+            array.DeleteArrayElementAtIndex(deleteIndex);
         
         // The "+" row and preview are hidden when the selection has different sizes.
-        if(size.isExpanded && !data.hasMultipleDifferentValues)
+        if(array.isExpanded && !size.hasMultipleDifferentValues)
         {
             UnityEditor.EditorGUILayout.BeginHorizontal();
             if(UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
-                size.arraySize += 1;
+                array.arraySize += 1;
                     
             UnityEngine.GUI.enabled = false;
-            UnityEditor.EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize-1), new UnityEngine.GUIContent(""+size.arraySize),null); 
+            UnityEditor.EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize-1), new UnityEngine.GUIContent(""+array.arraySize),null); 
            UnityEngine.GUI.enabled = true;
                 
             UnityEditor.EditorGUILayout.EndHorizontal();

@@ -58,11 +58,11 @@ public class UIItemSlotInspectorPlus : UnityEditor.Editor
         
         UnityEditor.EditorGUILayout.BeginVertical("box");
         
-        int count = 0;
-        int index = -1;
+        int index = 0;
+        int deleteIndex = -1;
 
-        UnityEditor.SerializedProperty size = sp.Copy();
-        UnityEditor.SerializedProperty data = null; 
+        UnityEditor.SerializedProperty array = sp.Copy();
+        UnityEditor.SerializedProperty size = null; 
         
         bool first = true;
         
@@ -77,23 +77,23 @@ public class UIItemSlotInspectorPlus : UnityEditor.Editor
                 UnityEditor.EditorGUILayout.BeginHorizontal();
                  
                 if(UnityEngine.GUILayout.Button("-",UnityEngine.GUILayout.Width(24)))
-                    index = count;
+                    deleteIndex = index;
                 
                 showChildren = UnityEditor.EditorGUILayout.PropertyField(sp); 
  
-                UnityEngine.GUI.enabled = count > 0;
+                UnityEngine.GUI.enabled = index > 0;
                     
                 if(UnityEngine.GUILayout.Button("U",UnityEngine.GUILayout.Width(24),UnityEngine.GUILayout.Height(18)))
-                    size.MoveArrayElement(count-1,count);
+                    array.MoveArrayElement(index-1,index);
                 
                         // "D" is disabled on the last element; with a size of 2 only element 0 can
                         // move down.
-                        UnityEngine.GUI.enabled = count < size.arraySize-1;
+                        UnityEngine.GUI.enabled = index < array.arraySize-1;
                 
                 if(UnityEngine.GUILayout.Button("D",UnityEngine.GUILayout.Width(24),UnityEngine.GUILayout.Height(18)))
-                    size.MoveArrayElement(count+1,count);
+                    array.MoveArrayElement(index+1,index);
                 
-                count++;
+                index++;
                 UnityEngine.GUI.enabled = true;
         
                 UnityEditor.EditorGUILayout.EndHorizontal();
@@ -103,10 +103,10 @@ public class UIItemSlotInspectorPlus : UnityEditor.Editor
             {
                 first = false;
                 
-                data = sp.Copy();
+                size = sp.Copy();
                 UnityEditor.EditorGUILayout.BeginHorizontal();
-                if(!data.hasMultipleDifferentValues && UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
-                    size.arraySize += 1;
+                if(!size.hasMultipleDifferentValues && UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
+                    array.arraySize += 1;
               
                 showChildren = UnityEditor.EditorGUILayout.PropertyField(sp); 
                 
@@ -123,20 +123,20 @@ public class UIItemSlotInspectorPlus : UnityEditor.Editor
         sp.Reset();
         
         // The delete is applied after the walk so the iterator never runs on a shortened array.
-        if(index != -1)
-            size.DeleteArrayElementAtIndex(index);
+        if(deleteIndex != -1)
+            array.DeleteArrayElementAtIndex(deleteIndex);
         
-        // data is the size field captured in the loop; "+" is offered only when all selected
+        // size is the size field captured in the loop; "+" is offered only when all selected
         // objects have the same size.
-        if(size.isExpanded && !data.hasMultipleDifferentValues)
+        if(array.isExpanded && !size.hasMultipleDifferentValues)
         {
             UnityEditor.EditorGUILayout.BeginHorizontal();
             if(UnityEngine.GUILayout.Button("+",UnityEngine.GUILayout.Width(24)))
-                size.arraySize += 1;
+                array.arraySize += 1;
                     
             UnityEngine.GUI.enabled = false;
             // A read-only preview of the last element, labelled with the size, e.g. "4".
-            UnityEditor.EditorGUILayout.PropertyField(size.GetArrayElementAtIndex(size.arraySize-1), new UnityEngine.GUIContent(""+size.arraySize),null); 
+            UnityEditor.EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize-1), new UnityEngine.GUIContent(""+array.arraySize),null); 
            UnityEngine.GUI.enabled = true;
                 
             UnityEditor.EditorGUILayout.EndHorizontal();

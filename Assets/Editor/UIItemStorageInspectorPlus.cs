@@ -52,8 +52,8 @@ public class UIItemStorageInspectorPlus : Editor
                 EditorGUI.indentLevel = sp.depth;
                 // The returned expanded state tells NextVisible whether to descend into this
                 // property's children.
-                bool predicate = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(predicate))break;
+                bool expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded))break;
             }
         } else {
             EditorGUILayout.PropertyField(sp);
@@ -70,86 +70,86 @@ public class UIItemStorageInspectorPlus : Editor
         EditorGUIUtility.LookLikeControls(120f, 40f);
         GUILayout.Space(4f);
         EditorGUILayout.BeginVertical("box");
-        int num = 0;
+        int index = 0;
         // Index of the element whose "-" was pressed, or -1. The delete waits until the walk ends
         // because removing an element mid-walk would move the iterator out from under the loop.
-        int num2 = -1;
+        int deleteIndex = -1;
         // The copy stays on the array while sp advances, so resize and move calls still target the
         // array.
-        SerializedProperty serializedProperty = sp.Copy();
-        SerializedProperty serializedProperty2 = null;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
         // True until the size field is seen, so the first depth-1 child is never given element
         // buttons.
-        bool flag = true;
+        bool first = true;
         while (true) {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))break;
             EditorGUI.indentLevel = sp.depth;
-            bool predicate;
-            if (sp.depth == 1 && !flag) {
+            bool expanded;
+            if (sp.depth == 1 && !first) {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", new GUILayoutOption[] {
                     GUILayout.Width(24f)
                 })) {
-                    num2 = num;
+                    deleteIndex = index;
                 }
-                predicate = EditorGUILayout.PropertyField(sp);
-                GUI.enabled = (num > 0);
+                expanded = EditorGUILayout.PropertyField(sp);
+                GUI.enabled = (index > 0);
                 if (GUILayout.Button("U", new GUILayoutOption[] {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 })) {
-                    // Swaps with the previous element; disabled for index 0, so num - 1 is never
+                    // Swaps with the previous element; disabled for index 0, so index - 1 is never
                     // negative.
-                    serializedProperty.MoveArrayElement(num - 1, num);
+                    array.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = (num < serializedProperty.arraySize - 1);
+                GUI.enabled = (index < array.arraySize - 1);
                 if (GUILayout.Button("D", new GUILayoutOption[] {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 })) {
                     // Swaps with the next element; disabled for the last one. With 3 elements,
                     // only indices 0 and 1 can move down.
-                    serializedProperty.MoveArrayElement(num + 1, num);
+                    array.MoveArrayElement(index + 1, index);
                 }
-                num++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             } else if (sp.depth == 1) {
-                flag = false;
-                serializedProperty2 = sp.Copy();
+                first = false;
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
                 // When the selected objects hold arrays of different sizes, the "+" is hidden so
                 // one click cannot force a single size onto all of them.
-                if (!serializedProperty2.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] {
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] {
                     GUILayout.Width(24f)
                 })) {
-                    serializedProperty.arraySize++;
+                    array.arraySize++;
                 }
-                predicate = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             } else {
-                predicate = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(predicate))break;
+            if (!sp.NextVisible(expanded))break;
         }
         // Rewinds sp so the iterator left at the end of the walk does not leak into later drawing.
         sp.Reset();
-        if (num2 != -1) {
-            serializedProperty.DeleteArrayElementAtIndex(num2);
+        if (deleteIndex != -1) {
+            array.DeleteArrayElementAtIndex(deleteIndex);
         }
-        // serializedProperty2 is only set once a depth-1 child has been seen; an expanded array
+        // size is only set once a depth-1 child has been seen; an expanded array
         // whose children never appeared would throw here.
-        if (serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues) {
+        if (array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
             if (GUILayout.Button("+", new GUILayoutOption[] {
                 GUILayout.Width(24f)
             })) {
-                serializedProperty.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
             // Shows the last element read-only beside the add button, labelled with the array
             // size; on an empty array, index -1 is requested.
-            EditorGUILayout.PropertyField(serializedProperty.GetArrayElementAtIndex(serializedProperty.arraySize - 1), new GUIContent(string.Empty + serializedProperty.arraySize), new GUILayoutOption[0]);
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -200,19 +200,19 @@ public class UIItemStorageInspectorPlus : Editor
     {
         EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
         EditorGUI.BeginChangeCheck();
-        SerializedProperty serializedProperty = sp.FindPropertyRelative("x");
-        SerializedProperty serializedProperty2 = sp.FindPropertyRelative("y");
-        SerializedProperty serializedProperty3 = sp.FindPropertyRelative("z");
-        SerializedProperty serializedProperty4 = sp.FindPropertyRelative("w");
-        Quaternion lhs = new Quaternion(serializedProperty.floatValue, serializedProperty2.floatValue, serializedProperty3.floatValue, serializedProperty4.floatValue);
-        Vector3 eulerAngles = lhs.eulerAngles;
+        SerializedProperty x = sp.FindPropertyRelative("x");
+        SerializedProperty y = sp.FindPropertyRelative("y");
+        SerializedProperty z = sp.FindPropertyRelative("z");
+        SerializedProperty w = sp.FindPropertyRelative("w");
+        Quaternion value = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
+        Vector3 eulerAngles = value.eulerAngles;
         Vector3 vector = EditorGUILayout.Vector3Field(name, eulerAngles);
         if (EditorGUI.EndChangeCheck()) {
             Quaternion quaternion = Quaternion.Euler(vector);
-            serializedProperty.floatValue = quaternion.x;
-            serializedProperty2.floatValue = quaternion.y;
-            serializedProperty3.floatValue = quaternion.z;
-            serializedProperty4.floatValue = quaternion.w;
+            x.floatValue = quaternion.x;
+            y.floatValue = quaternion.y;
+            z.floatValue = quaternion.z;
+            w.floatValue = quaternion.w;
         }
         EditorGUI.EndProperty();
     }

@@ -41,8 +41,8 @@ public class UILocalizeInspectorPlus : Editor
             while (true) {
                 if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))break;
                 EditorGUI.indentLevel = sp.depth;
-                bool predicate = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(predicate))break;
+                bool expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded))break;
             }
         } else {
             EditorGUILayout.PropertyField(sp);
@@ -58,71 +58,71 @@ public class UILocalizeInspectorPlus : Editor
         EditorGUIUtility.LookLikeControls(120f, 40f);
         GUILayout.Space(4f);
         EditorGUILayout.BeginVertical("box");
-        int num = 0;
-        int num2 = -1;
-        SerializedProperty serializedProperty = sp.Copy();
-        SerializedProperty serializedProperty2 = null;
-        bool flag = true;
+        int index = 0;
+        int deleteIndex = -1;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         while (true) {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))break;
             EditorGUI.indentLevel = sp.depth;
-            bool predicate;
-            if (sp.depth == 1 && !flag) {
+            bool expanded;
+            if (sp.depth == 1 && !first) {
                 EditorGUILayout.BeginHorizontal();
                 if (GUILayout.Button("-", new GUILayoutOption[] {
                     GUILayout.Width(24f)
                 })) {
-                    num2 = num;
+                    deleteIndex = index;
                 }
-                predicate = EditorGUILayout.PropertyField(sp);
-                GUI.enabled = (num > 0);
+                expanded = EditorGUILayout.PropertyField(sp);
+                GUI.enabled = (index > 0);
                 if (GUILayout.Button("U", new GUILayoutOption[] {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 })) {
-                    // Disabled at index 0, so num - 1 stays in range.
-                    serializedProperty.MoveArrayElement(num - 1, num);
+                    // Disabled at index 0, so index - 1 stays in range.
+                    array.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = (num < serializedProperty.arraySize - 1);
+                GUI.enabled = (index < array.arraySize - 1);
                 if (GUILayout.Button("D", new GUILayoutOption[] {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 })) {
-                    serializedProperty.MoveArrayElement(num + 1, num);
+                    array.MoveArrayElement(index + 1, index);
                 }
-                num++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             } else if (sp.depth == 1) {
-                flag = false;
-                serializedProperty2 = sp.Copy();
+                first = false;
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal();
-                if (!serializedProperty2.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] {
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[] {
                     GUILayout.Width(24f)
                 })) {
-                    serializedProperty.arraySize++;
+                    array.arraySize++;
                 }
-                predicate = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             } else {
-                predicate = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(predicate))break;
+            if (!sp.NextVisible(expanded))break;
         }
         sp.Reset();
-        if (num2 != -1) {
-            serializedProperty.DeleteArrayElementAtIndex(num2);
+        if (deleteIndex != -1) {
+            array.DeleteArrayElementAtIndex(deleteIndex);
         }
-        // Reads serializedProperty2, which is only set once a size field has been walked.
-        if (serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues) {
+        // Reads size, which is only set once a size field has been walked.
+        if (array.isExpanded && !size.hasMultipleDifferentValues) {
             EditorGUILayout.BeginHorizontal();
             if (GUILayout.Button("+", new GUILayoutOption[] {
                 GUILayout.Width(24f)
             })) {
-                serializedProperty.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
-            EditorGUILayout.PropertyField(serializedProperty.GetArrayElementAtIndex(serializedProperty.arraySize - 1), new GUIContent(string.Empty + serializedProperty.arraySize), new GUILayoutOption[0]);
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -152,19 +152,19 @@ public class UILocalizeInspectorPlus : Editor
     {
         EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
         EditorGUI.BeginChangeCheck();
-        SerializedProperty serializedProperty = sp.FindPropertyRelative("x");
-        SerializedProperty serializedProperty2 = sp.FindPropertyRelative("y");
-        SerializedProperty serializedProperty3 = sp.FindPropertyRelative("z");
-        SerializedProperty serializedProperty4 = sp.FindPropertyRelative("w");
-        Quaternion lhs = new Quaternion(serializedProperty.floatValue, serializedProperty2.floatValue, serializedProperty3.floatValue, serializedProperty4.floatValue);
-        Vector3 eulerAngles = lhs.eulerAngles;
+        SerializedProperty x = sp.FindPropertyRelative("x");
+        SerializedProperty y = sp.FindPropertyRelative("y");
+        SerializedProperty z = sp.FindPropertyRelative("z");
+        SerializedProperty w = sp.FindPropertyRelative("w");
+        Quaternion value = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
+        Vector3 eulerAngles = value.eulerAngles;
         Vector3 vector = EditorGUILayout.Vector3Field(name, eulerAngles);
         if (EditorGUI.EndChangeCheck()) {
             Quaternion quaternion = Quaternion.Euler(vector);
-            serializedProperty.floatValue = quaternion.x;
-            serializedProperty2.floatValue = quaternion.y;
-            serializedProperty3.floatValue = quaternion.z;
-            serializedProperty4.floatValue = quaternion.w;
+            x.floatValue = quaternion.x;
+            y.floatValue = quaternion.y;
+            z.floatValue = quaternion.z;
+            w.floatValue = quaternion.w;
         }
         EditorGUI.EndProperty();
     }

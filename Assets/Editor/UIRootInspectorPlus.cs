@@ -57,7 +57,7 @@ public class UIRootInspectorPlus : Editor
 		GUILayout.Space(4);
 		EditorGUILayout.BeginVertical("box");
 		
-		int offset = 0;
+		int index = 0;
 		int elementToDelete = -1;
 		
 		SerializedProperty copy = sp.Copy();
@@ -72,7 +72,7 @@ public class UIRootInspectorPlus : Editor
 
 			EditorGUI.indentLevel = sp.depth;
 
-			bool showControls = false;
+			bool expanded = false;
 				
 			//Array elements follow the size variable
 			if (sp.depth == 1 && !first) {
@@ -84,26 +84,26 @@ public class UIRootInspectorPlus : Editor
 				if (GUILayout.Button (new GUIContent ("-"), GUILayout.Width (24))) {
 					// Deletion waits until after the loop so the walk never runs over a shrunk
 					// array.
-					elementToDelete = offset;
+					elementToDelete = index;
 				}
 
 				//Show the variable
-				showControls = EditorGUILayout.PropertyField (sp);
+				expanded = EditorGUILayout.PropertyField (sp);
 
 				//Move up button
-				GUI.enabled = offset > 0;
+				GUI.enabled = index > 0;
 				if (GUILayout.Button(new GUIContent ("U"),GUILayout.Width(24),GUILayout.Height (18))) {
 					// Moving the previous element into this slot swaps the two: at index 2,
 					// elements 1 and 2 trade places.
-					copy.MoveArrayElement (offset-1, offset);
+					copy.MoveArrayElement (index-1, index);
 				}
 
 				//Move down button
-				GUI.enabled = offset < copy.arraySize-1;
+				GUI.enabled = index < copy.arraySize-1;
 				if (GUILayout.Button(new GUIContent ("D"),GUILayout.Width(24),GUILayout.Height (18))) {
-					copy.MoveArrayElement (offset+1, offset);
+					copy.MoveArrayElement (index+1, index);
 				}
-				offset++;
+				index++;
 
 				GUI.enabled = true;
 				
@@ -118,13 +118,13 @@ public class UIRootInspectorPlus : Editor
 				if (!topArraySizeProp.hasMultipleDifferentValues && GUILayout.Button(new GUIContent("+"),GUILayout.Width(24))) {
 					copy.arraySize += 1;
 				}
-				showControls = EditorGUILayout.PropertyField (sp);
+				expanded = EditorGUILayout.PropertyField (sp);
 				EditorGUILayout.EndHorizontal();
 
 			} else {
-				showControls = EditorGUILayout.PropertyField (sp);
+				expanded = EditorGUILayout.PropertyField (sp);
 			}
-			if (!sp.NextVisible(showControls)) break;
+			if (!sp.NextVisible(expanded)) break;
 		}
 			
 		//Reset variable to not modify the serializedObject (hack probably)

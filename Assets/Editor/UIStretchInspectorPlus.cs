@@ -87,14 +87,14 @@ public class UIStretchInspectorPlus : Editor {
         while( true ){
             if( sp.propertyPath == name || sp.propertyPath.StartsWith( name + "." ) ){
                 EditorGUI.indentLevel = sp.depth;
-                bool inside_array ;
+                bool expanded ;
                 
                 // Elements other than the first
                 if( sp.depth == 1 && !first_array ){
                     EditorGUILayout.BeginHorizontal();
                     if( GUILayout.Button( "-", GUILayout.Width( 24 ) ) )
                         delete_element_at_index = index;
-                    inside_array = EditorGUILayout.PropertyField( sp );
+                    expanded = EditorGUILayout.PropertyField( sp );
                     
                     // swapping
                     GUI.enabled = index > 0;
@@ -117,15 +117,15 @@ public class UIStretchInspectorPlus : Editor {
                     // Resizing is hidden when the selected objects differ in array length.
                     if( !a_size.hasMultipleDifferentValues && GUILayout.Button( "+", GUILayout.Width( 24 ) ) )
                         array.arraySize ++;
-                    inside_array = EditorGUILayout.PropertyField( sp );
+                    expanded = EditorGUILayout.PropertyField( sp );
                     EditorGUILayout.EndHorizontal();
                 }
                 
                 // other properties
                 else
-                    inside_array = EditorGUILayout.PropertyField( sp );
+                    expanded = EditorGUILayout.PropertyField( sp );
                 
-                if( !sp.NextVisible( inside_array ) )
+                if( !sp.NextVisible( expanded ) )
                     break;
                 
                 continue;
@@ -202,10 +202,10 @@ public class UIStretchInspectorPlus : Editor {
         SerializedProperty sp_z = sp.FindPropertyRelative ("z");
         SerializedProperty sp_w = sp.FindPropertyRelative ("w");
 
-        Quaternion second_value = new Quaternion (sp_x.floatValue, sp_y.floatValue, sp_z.floatValue, sp_w.floatValue);
+        Quaternion value = new Quaternion (sp_x.floatValue, sp_y.floatValue, sp_z.floatValue, sp_w.floatValue);
         // The label comes from the name field set by the caller. Round-tripping through Euler
         // angles can normalise the typed angles.
-        Vector3 newValue = EditorGUILayout.Vector3Field( name, second_value.eulerAngles );
+        Vector3 newValue = EditorGUILayout.Vector3Field( name, value.eulerAngles );
 
         if( EditorGUI.EndChangeCheck() ) {
             Quaternion quaternion = Quaternion.Euler( newValue );

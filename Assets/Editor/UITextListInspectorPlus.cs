@@ -66,7 +66,7 @@ public class UITextListInspectorPlus : Editor
 		int index = 0;
 		int removeIndex = -1;
 		SerializedProperty arrayProperty = sp.Copy();
-		SerializedProperty first = null;
+		SerializedProperty size = null;
 		
 		bool isFirst = true;
 			
@@ -104,12 +104,12 @@ public class UITextListInspectorPlus : Editor
 			{
 				isFirst = false;
 				
-				first = sp.Copy();
+				size = sp.Copy();
 				
 				EditorGUILayout.BeginHorizontal();
 				
 				// THIS IS FIRST, SO WE ONLY SHOW THE ADD BUTTON
-				if(!first.hasMultipleDifferentValues)
+				if(!size.hasMultipleDifferentValues)
 				{
 					if(GUILayout.Button("+", GUILayout.Width(24))) arrayProperty.arraySize += 1;
 				}
@@ -133,12 +133,12 @@ public class UITextListInspectorPlus : Editor
 		// still being drawn in the same pass.
 		if(removeIndex != -1) arrayProperty.DeleteArrayElementAtIndex(removeIndex);
 		
-		// first stays null when the array is folded or nothing was drawn, so the trailing add row
+		// size stays null when the array is folded or nothing was drawn, so the trailing add row
 		// is skipped then.
-		if(arrayProperty.isExpanded && first != null)
+		if(arrayProperty.isExpanded && size != null)
 		{
 			// HERE WE SHOW THE ADD BUTTONS
-			if(!first.hasMultipleDifferentValues)
+			if(!size.hasMultipleDifferentValues)
 			{
 				EditorGUILayout.BeginHorizontal();
 				

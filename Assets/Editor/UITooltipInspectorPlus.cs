@@ -62,7 +62,7 @@ public class UITooltipInspectorPlus : Editor
 		int index = 0;
 		int removeIndex = -1;
 		SerializedProperty arrayProperty = sp.Copy();
-		SerializedProperty first = null;
+		SerializedProperty size = null;
 		
 		bool isFirst = true;
 			
@@ -98,12 +98,12 @@ public class UITooltipInspectorPlus : Editor
 			{
 				isFirst = false;
 				
-				first = sp.Copy();
+				size = sp.Copy();
 				
 				EditorGUILayout.BeginHorizontal();
 				
 				// THIS IS FIRST, SO WE ONLY SHOW THE ADD BUTTON
-				if(!first.hasMultipleDifferentValues)
+				if(!size.hasMultipleDifferentValues)
 				{
 					if(GUILayout.Button("+", GUILayout.Width(24))) arrayProperty.arraySize += 1;
 				}
@@ -127,12 +127,12 @@ public class UITooltipInspectorPlus : Editor
 		// still being drawn in the same pass.
 		if(removeIndex != -1) arrayProperty.DeleteArrayElementAtIndex(removeIndex);
 		
-		// first stays null when the array is folded or empty, so no trailing add row is drawn
+		// size stays null when the array is folded or empty, so no trailing add row is drawn
 		// then.
-		if(arrayProperty.isExpanded && first != null)
+		if(arrayProperty.isExpanded && size != null)
 		{
 			// HERE WE SHOW THE ADD BUTTONS
-			if(!first.hasMultipleDifferentValues)
+			if(!size.hasMultipleDifferentValues)
 			{
 				EditorGUILayout.BeginHorizontal();
 				

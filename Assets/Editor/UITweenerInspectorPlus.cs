@@ -72,14 +72,14 @@ public class UITweenerInspectorPlus : Editor
 		int current = 0;
 		int delete = -1;
 		// A copy that keeps pointing at the array itself while sp walks its children.
-		SerializedProperty serializedProperty = sp.Copy();
-		SerializedProperty serializedProperty2 = null;
-		bool flag = true;
+		SerializedProperty array = sp.Copy();
+		SerializedProperty size = null;
+		bool first = true;
 		while ( sp.propertyPath == name || sp.propertyPath.StartsWith( name + "." ) )
 		{
 			EditorGUI.indentLevel = sp.depth;
 			bool visibleChildren;
-			if ( sp.depth == 1 && !flag )
+			if ( sp.depth == 1 && !first )
 			{
 				EditorGUILayout.BeginHorizontal();
 				if ( GUILayout.Button( "-", GUILayout.Width( 24f ) ) )
@@ -96,12 +96,12 @@ public class UITweenerInspectorPlus : Editor
 				{
 					// Moving element current-1 into slot current swaps the element with the one
 					// above it.
-					serializedProperty.MoveArrayElement( current - 1, current );
+					array.MoveArrayElement( current - 1, current );
 				}
-				GUI.enabled = ( current < serializedProperty.arraySize - 1 );
+				GUI.enabled = ( current < array.arraySize - 1 );
 				if ( GUILayout.Button( "D", GUILayout.Width( 24f ), GUILayout.Height( 18f ) ) )
 				{
-					serializedProperty.MoveArrayElement( current + 1, current );
+					array.MoveArrayElement( current + 1, current );
 				}
 				current++;
 				GUI.enabled = true;
@@ -109,13 +109,13 @@ public class UITweenerInspectorPlus : Editor
 			}
 			else if ( sp.depth == 1 )
 			{
-				flag = false;
-				serializedProperty2 = sp.Copy();
+				first = false;
+				size = sp.Copy();
 				EditorGUILayout.BeginHorizontal();
 				// The add button is hidden when the selected objects have different array sizes.
-				if ( !serializedProperty2.hasMultipleDifferentValues && GUILayout.Button( "+", GUILayout.Width( 24f ) ) )
+				if ( !size.hasMultipleDifferentValues && GUILayout.Button( "+", GUILayout.Width( 24f ) ) )
 				{
-					serializedProperty.arraySize++;
+					array.arraySize++;
 				}
 				visibleChildren = EditorGUILayout.PropertyField( sp );
 				EditorGUILayout.EndHorizontal();
@@ -131,22 +131,22 @@ public class UITweenerInspectorPlus : Editor
 		sp.Reset();
 		if ( delete != -1 )
 		{
-			serializedProperty.DeleteArrayElementAtIndex( delete );
+			array.DeleteArrayElementAtIndex( delete );
 		}
 		// When the array is unfolded, the last element is shown read-only beside a second "+"
 		// button and labelled with the array size. For example, with 3 elements it is labelled
 		// "3".
-		if ( serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues )
+		if ( array.isExpanded && !size.hasMultipleDifferentValues )
 		{
 			EditorGUILayout.BeginHorizontal();
 			if ( GUILayout.Button( "+", GUILayout.Width( 24f ) ) )
 			{
-				serializedProperty.arraySize++;
+				array.arraySize++;
 			}
 			GUI.enabled = false;
-			if ( serializedProperty.arraySize > 0 ) EditorGUILayout.PropertyField( 
-				serializedProperty.GetArrayElementAtIndex( serializedProperty.arraySize - 1 ), 
-				new GUIContent( "" + serializedProperty.arraySize ) );
+			if ( array.arraySize > 0 ) EditorGUILayout.PropertyField( 
+				array.GetArrayElementAtIndex( array.arraySize - 1 ), 
+				new GUIContent( "" + array.arraySize ) );
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

@@ -64,14 +64,14 @@ public class UIViewportInspectorPlus : Editor
 		EditorGUILayout.BeginVertical( "box" );
 		int current = 0;
 		int delete = -1;
-		SerializedProperty serializedProperty = sp.Copy();
-		SerializedProperty serializedProperty2 = null;
-		bool flag = true;
+		SerializedProperty array = sp.Copy();
+		SerializedProperty size = null;
+		bool first = true;
 		while ( sp.propertyPath == name || sp.propertyPath.StartsWith( name + "." ) )
 		{
 			EditorGUI.indentLevel = sp.depth;
 			bool visibleChildren;
-			if ( sp.depth == 1 && !flag )
+			if ( sp.depth == 1 && !first )
 			{
 				EditorGUILayout.BeginHorizontal();
 				if ( GUILayout.Button( "-", GUILayout.Width( 24f ) ) )
@@ -84,12 +84,12 @@ public class UIViewportInspectorPlus : Editor
 				GUI.enabled = ( current > 0 );
 				if ( GUILayout.Button( "U", GUILayout.Width( 24f ), GUILayout.Height( 18f ) ) )
 				{
-					serializedProperty.MoveArrayElement( current - 1, current );
+					array.MoveArrayElement( current - 1, current );
 				}
-				GUI.enabled = ( current < serializedProperty.arraySize - 1 );
+				GUI.enabled = ( current < array.arraySize - 1 );
 				if ( GUILayout.Button( "D", GUILayout.Width( 24f ), GUILayout.Height( 18f ) ) )
 				{
-					serializedProperty.MoveArrayElement( current + 1, current );
+					array.MoveArrayElement( current + 1, current );
 				}
 				current++;
 				GUI.enabled = true;
@@ -97,12 +97,12 @@ public class UIViewportInspectorPlus : Editor
 			}
 			else if ( sp.depth == 1 )
 			{
-				flag = false;
-				serializedProperty2 = sp.Copy();
+				first = false;
+				size = sp.Copy();
 				EditorGUILayout.BeginHorizontal();
-				if ( !serializedProperty2.hasMultipleDifferentValues && GUILayout.Button( "+", GUILayout.Width( 24f ) ) )
+				if ( !size.hasMultipleDifferentValues && GUILayout.Button( "+", GUILayout.Width( 24f ) ) )
 				{
-					serializedProperty.arraySize++;
+					array.arraySize++;
 				}
 				visibleChildren = EditorGUILayout.PropertyField( sp );
 				EditorGUILayout.EndHorizontal();
@@ -117,19 +117,19 @@ public class UIViewportInspectorPlus : Editor
 		sp.Reset();
 		if ( delete != -1 )
 		{
-			serializedProperty.DeleteArrayElementAtIndex( delete );
+			array.DeleteArrayElementAtIndex( delete );
 		}
-		if ( serializedProperty.isExpanded && !serializedProperty2.hasMultipleDifferentValues )
+		if ( array.isExpanded && !size.hasMultipleDifferentValues )
 		{
 			EditorGUILayout.BeginHorizontal();
 			if ( GUILayout.Button( "+", GUILayout.Width( 24f ) ) )
 			{
-				serializedProperty.arraySize++;
+				array.arraySize++;
 			}
 			GUI.enabled = false;
 			EditorGUILayout.PropertyField( 
-				serializedProperty.GetArrayElementAtIndex( serializedProperty.arraySize - 1 ), 
-				new GUIContent( "" + serializedProperty.arraySize ) );
+				array.GetArrayElementAtIndex( array.arraySize - 1 ), 
+				new GUIContent( "" + array.arraySize ) );
 			GUI.enabled = true;
 			EditorGUILayout.EndHorizontal();
 		}

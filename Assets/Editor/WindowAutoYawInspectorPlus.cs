@@ -44,10 +44,10 @@ public class WindowAutoYawInspectorPlus : Editor
                     break;
                 }
                 EditorGUI.indentLevel = sp.depth;
-                bool value = EditorGUILayout.PropertyField(sp);
+                bool expanded = EditorGUILayout.PropertyField(sp);
                 // Passing the expanded state means children are visited only when the foldout is
                 // open.
-                if (!sp.NextVisible(value))
+                if (!sp.NextVisible(expanded))
                 {
                     break;
                 }
@@ -64,13 +64,13 @@ public class WindowAutoYawInspectorPlus : Editor
         EditorGUIUtility.LookLikeControls(120, 40);
         GUILayout.Space(4);
         EditorGUILayout.BeginVertical("box");
-        int num = 0;
-        int deleteProperty = -1;
+        int index = 0;
+        int deleteIndex = -1;
         // sp keeps advancing through the children, so this copy stays fixed on the array itself
         // for resizing, moving and deleting.
-        SerializedProperty sp2 = sp.Copy();
-        SerializedProperty sp3 = null;
-        bool flag = true;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))
@@ -78,10 +78,10 @@ public class WindowAutoYawInspectorPlus : Editor
                 break;
             }
             EditorGUI.indentLevel = sp.depth;
-            bool flag2;
-            // Depth 1 inside an array is first the size field and then each element; flag is true
+            bool expanded;
+            // Depth 1 inside an array is first the size field and then each element; first is true
             // only until the size row has been drawn.
-            if (sp.depth == 1 && !flag)
+            if (sp.depth == 1 && !first)
             {
                 EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
                 if (GUILayout.Button("-", new GUILayoutOption[]
@@ -91,10 +91,10 @@ public class WindowAutoYawInspectorPlus : Editor
                 {
                     // Deletion is deferred until after the loop, because removing an element
                     // mid-iteration would shift the properties still being visited.
-                    deleteProperty = num;
+                    deleteIndex = index;
                 }
-                flag2 = EditorGUILayout.PropertyField(sp);
-                GUI.enabled = (num > 0);
+                expanded = EditorGUILayout.PropertyField(sp);
+                GUI.enabled = (index > 0);
                 if (GUILayout.Button("U", new GUILayoutOption[]
                 {
                     GUILayout.Width(24f),
@@ -102,57 +102,57 @@ public class WindowAutoYawInspectorPlus : Editor
                 }))
                 {
                     // Swaps this element with the one above; the button is disabled for the first
-                    // element, so num - 1 is never negative.
-                    sp2.MoveArrayElement(num - 1, num);
+                    // element, so index - 1 is never negative.
+                    array.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = (num < sp2.arraySize - 1);
+                GUI.enabled = (index < array.arraySize - 1);
                 if (GUILayout.Button("D", new GUILayoutOption[]
                 {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 }))
                 {
-                    sp2.MoveArrayElement(num + 1, num);
+                    array.MoveArrayElement(index + 1, index);
                 }
-                num++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             }
             else if (sp.depth == 1)
             {
-                flag = false;
-                sp3 = sp.Copy();
+                first = false;
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
-                if (!sp3.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[]
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[]
                 {
                     GUILayout.Width(24f)
                 }))
                 {
                     // Growing the array duplicates the last element; this is hidden when the
                     // selected objects have different sizes.
-                    sp2.arraySize++;
+                    array.arraySize++;
                 }
-                flag2 = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             }
             else
             {
-                flag2 = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(flag2))
+            if (!sp.NextVisible(expanded))
             {
                 break;
             }
         }
         // Rewinds the iterator, because the caller's property was walked past its own subtree.
         sp.Reset();
-        if (deleteProperty != -1)
+        if (deleteIndex != -1)
         {
-            sp2.DeleteArrayElementAtIndex(deleteProperty);
+            array.DeleteArrayElementAtIndex(deleteIndex);
         }
-        // sp3 is set only when a size row was reached; an array with no visible children leaves it
+        // size is set only when a size row was reached; an array with no visible children leaves it
         // null.
-        if (sp2.isExpanded && !sp3.hasMultipleDifferentValues)
+        if (array.isExpanded && !size.hasMultipleDifferentValues)
         {
             EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
             if (GUILayout.Button("+", new GUILayoutOption[]
@@ -160,12 +160,12 @@ public class WindowAutoYawInspectorPlus : Editor
                 GUILayout.Width(24f)
             }))
             {
-                sp2.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
             // Shows the last element read-only beside the "+" button, labelled with the array
             // size, so the value a new element would copy is visible.
-            EditorGUILayout.PropertyField(sp2.GetArrayElementAtIndex(sp2.arraySize - 1), new GUIContent(string.Empty + sp2.arraySize), new GUILayoutOption[0]);
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -201,21 +201,21 @@ public class WindowAutoYawInspectorPlus : Editor
     {
         EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
         EditorGUI.BeginChangeCheck();
-        SerializedProperty serializedProperty = sp.FindPropertyRelative("x");
-        SerializedProperty serializedProperty2 = sp.FindPropertyRelative("y");
-        SerializedProperty serializedProperty3 = sp.FindPropertyRelative("z");
-        SerializedProperty serializedProperty4 = sp.FindPropertyRelative("w");
-        Quaternion localRotation = new Quaternion(serializedProperty.floatValue, serializedProperty2.floatValue, serializedProperty3.floatValue, serializedProperty4.floatValue);
+        SerializedProperty x = sp.FindPropertyRelative("x");
+        SerializedProperty y = sp.FindPropertyRelative("y");
+        SerializedProperty z = sp.FindPropertyRelative("z");
+        SerializedProperty w = sp.FindPropertyRelative("w");
+        Quaternion localRotation = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
         // Edits are shown as Euler angles; on write-back Quaternion.Euler may give different
         // angles than typed, for example 190 can read back as -170.
         Vector3 vector = EditorGUILayout.Vector3Field(this.name, localRotation.eulerAngles, new GUILayoutOption[0]);
         if (EditorGUI.EndChangeCheck())
         {
             Quaternion quaternion = Quaternion.Euler(vector);
-            serializedProperty.floatValue = quaternion.x;
-            serializedProperty2.floatValue = quaternion.y;
-            serializedProperty3.floatValue = quaternion.z;
-            serializedProperty4.floatValue = quaternion.w;
+            x.floatValue = quaternion.x;
+            y.floatValue = quaternion.y;
+            z.floatValue = quaternion.z;
+            w.floatValue = quaternion.w;
         }
         EditorGUI.EndProperty();
     }

@@ -42,8 +42,8 @@ public class WindowDragTiltInspectorPlus : Editor
                     break;
                 }
                 EditorGUI.indentLevel = sp.depth;
-                bool value = EditorGUILayout.PropertyField(sp);
-                if (!sp.NextVisible(value))
+                bool expanded = EditorGUILayout.PropertyField(sp);
+                if (!sp.NextVisible(expanded))
                 {
                     break;
                 }
@@ -60,12 +60,12 @@ public class WindowDragTiltInspectorPlus : Editor
         EditorGUIUtility.LookLikeControls(120, 40);
         GUILayout.Space(4);
         EditorGUILayout.BeginVertical("box");
-        int num = 0;
-        int deleteProperty = -1;
+        int index = 0;
+        int deleteIndex = -1;
         // Fixed copy of the array property, while sp iterates through its children.
-        SerializedProperty sp2 = sp.Copy();
-        SerializedProperty sp3 = null;
-        bool flag = true;
+        SerializedProperty array = sp.Copy();
+        SerializedProperty size = null;
+        bool first = true;
         while (true)
         {
             if (sp.propertyPath != name && !sp.propertyPath.StartsWith(name + "."))
@@ -73,10 +73,10 @@ public class WindowDragTiltInspectorPlus : Editor
                 break;
             }
             EditorGUI.indentLevel = sp.depth;
-            bool flag2;
+            bool expanded;
             // The first depth-1 child is the size field, and each later one is an element with
             // remove and move buttons.
-            if (sp.depth == 1 && !flag)
+            if (sp.depth == 1 && !first)
             {
                 EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
                 if (GUILayout.Button("-", new GUILayoutOption[]
@@ -86,65 +86,65 @@ public class WindowDragTiltInspectorPlus : Editor
                 {
                     // Removed after the loop so the indices of the remaining rows stay valid
                     // during drawing.
-                    deleteProperty = num;
+                    deleteIndex = index;
                 }
-                flag2 = EditorGUILayout.PropertyField(sp);
-                GUI.enabled = (num > 0);
+                expanded = EditorGUILayout.PropertyField(sp);
+                GUI.enabled = (index > 0);
                 if (GUILayout.Button("U", new GUILayoutOption[]
                 {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 }))
                 {
-                    sp2.MoveArrayElement(num - 1, num);
+                    array.MoveArrayElement(index - 1, index);
                 }
-                GUI.enabled = (num < sp2.arraySize - 1);
+                GUI.enabled = (index < array.arraySize - 1);
                 if (GUILayout.Button("D", new GUILayoutOption[]
                 {
                     GUILayout.Width(24f),
                     GUILayout.Height(18f)
                 }))
                 {
-                    // Swaps with the next element; disabled for the last element, so num + 1 stays
+                    // Swaps with the next element; disabled for the last element, so index + 1 stays
                     // in range.
-                    sp2.MoveArrayElement(num + 1, num);
+                    array.MoveArrayElement(index + 1, index);
                 }
-                num++;
+                index++;
                 GUI.enabled = true;
                 EditorGUILayout.EndHorizontal();
             }
             else if (sp.depth == 1)
             {
-                flag = false;
-                sp3 = sp.Copy();
+                first = false;
+                size = sp.Copy();
                 EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
-                if (!sp3.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[]
+                if (!size.hasMultipleDifferentValues && GUILayout.Button("+", new GUILayoutOption[]
                 {
                     GUILayout.Width(24f)
                 }))
                 {
-                    sp2.arraySize++;
+                    array.arraySize++;
                 }
-                flag2 = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
                 EditorGUILayout.EndHorizontal();
             }
             else
             {
-                flag2 = EditorGUILayout.PropertyField(sp);
+                expanded = EditorGUILayout.PropertyField(sp);
             }
-            if (!sp.NextVisible(flag2))
+            if (!sp.NextVisible(expanded))
             {
                 break;
             }
         }
         // Returns the iterator to its start for any later use by the caller.
         sp.Reset();
-        if (deleteProperty != -1)
+        if (deleteIndex != -1)
         {
-            sp2.DeleteArrayElementAtIndex(deleteProperty);
+            array.DeleteArrayElementAtIndex(deleteIndex);
         }
-        // sp3 stays null if no size row was visited.
-        if (sp2.isExpanded && !sp3.hasMultipleDifferentValues)
+        // size stays null if no size row was visited.
+        if (array.isExpanded && !size.hasMultipleDifferentValues)
         {
             EditorGUILayout.BeginHorizontal(new GUILayoutOption[0]);
             if (GUILayout.Button("+", new GUILayoutOption[]
@@ -152,11 +152,11 @@ public class WindowDragTiltInspectorPlus : Editor
                 GUILayout.Width(24f)
             }))
             {
-                sp2.arraySize++;
+                array.arraySize++;
             }
             GUI.enabled = false;
             // The read-only last element, labelled with the size, is what "+" would duplicate.
-            EditorGUILayout.PropertyField(sp2.GetArrayElementAtIndex(sp2.arraySize - 1), new GUIContent(string.Empty + sp2.arraySize), new GUILayoutOption[0]);
+            EditorGUILayout.PropertyField(array.GetArrayElementAtIndex(array.arraySize - 1), new GUIContent(string.Empty + array.arraySize), new GUILayoutOption[0]);
             GUI.enabled = true;
             EditorGUILayout.EndHorizontal();
         }
@@ -188,21 +188,21 @@ public class WindowDragTiltInspectorPlus : Editor
     {
         EditorGUI.BeginProperty(GUILayoutUtility.GetLastRect(), new GUIContent(), sp);
         EditorGUI.BeginChangeCheck();
-        SerializedProperty serializedProperty = sp.FindPropertyRelative("x");
-        SerializedProperty serializedProperty2 = sp.FindPropertyRelative("y");
-        SerializedProperty serializedProperty3 = sp.FindPropertyRelative("z");
-        SerializedProperty serializedProperty4 = sp.FindPropertyRelative("w");
-        Quaternion localRotation = new Quaternion(serializedProperty.floatValue, serializedProperty2.floatValue, serializedProperty3.floatValue, serializedProperty4.floatValue);
+        SerializedProperty x = sp.FindPropertyRelative("x");
+        SerializedProperty y = sp.FindPropertyRelative("y");
+        SerializedProperty z = sp.FindPropertyRelative("z");
+        SerializedProperty w = sp.FindPropertyRelative("w");
+        Quaternion localRotation = new Quaternion(x.floatValue, y.floatValue, z.floatValue, w.floatValue);
         // Angles come from eulerAngles, so after a round trip through Quaternion.Euler they may
         // not match what was typed.
         Vector3 vector = EditorGUILayout.Vector3Field(this.name, localRotation.eulerAngles, new GUILayoutOption[0]);
         if (EditorGUI.EndChangeCheck())
         {
             Quaternion quaternion = Quaternion.Euler(vector);
-            serializedProperty.floatValue = quaternion.x;
-            serializedProperty2.floatValue = quaternion.y;
-            serializedProperty3.floatValue = quaternion.z;
-            serializedProperty4.floatValue = quaternion.w;
+            x.floatValue = quaternion.x;
+            y.floatValue = quaternion.y;
+            z.floatValue = quaternion.z;
+            w.floatValue = quaternion.w;
         }
         EditorGUI.EndProperty();
     }
